@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class LowQualityObject : MonoBehaviour {
+	
+	public void StopAnimation()
+	{
+	}
+	
+	public void ReStartAnimation()
+	{
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class PacketStream {
+    public byte[] buffer;
+    int bufferIndex;
+
+    public PacketStream() {
+        buffer = new byte[Packet.PACKETSIZE];
+        bufferIndex = 0;
+    }
+
+    int PacketSize() {
+        return (short)(System.BitConverter.ToInt16(new byte[] { buffer[bufferIndex], buffer[bufferIndex + 1] }, 0) + Packet.PACKETHEADERSIZE);
+    }
+
+    public Packet GetPacket(int length) {
+        if( length == 0 )
+            return null;
+
+        if( bufferIndex < 0 || bufferIndex + 1 >= buffer.Length )
+            return null;
+
+        int size = PacketSize();
+
+        if( size < Packet.PACKETHEADERSIZE )
+            return null;
+
+        if( size > buffer.Length - bufferIndex )
+            return null;
+
+        Packet retPack = new Packet(buffer, bufferIndex, bufferIndex + size);
+
+        bufferIndex += size;
+
+        return retPack;
+    }
+
+    public void Clear() {
+        bufferIndex = 0;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behaviour of its own.
+/// </summary>
+public class TextNotice : MonoBehaviour 
+{
+	void Start() 
+	{
+	
+	}
+
+	void Update () 
+	{
+	
+	}
+}
