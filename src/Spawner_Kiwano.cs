@@ -346,7 +346,7 @@ public class KiwanoPattern
         Count = Random.Range(wave.MinCount, wave.MaxCount);
         WaitingTime = Random.Range(wave.MinIntervalTime, wave.MaxIntervalTime);
 
-        float TmpDirection = FrequencyFunction.GetRandomValue(0, 1);
+        float TmpDirection = FrequencyFunction.GetRandomValue(0f, 1f);
 
         // Cumulative thresholds: RateOfEasy 0.3 and RateOfNormal 0.5 give Easy up to 0.3, Normal
         // up to 0.8, Hard above.

@@ -1,0 +1,24 @@
+// The start: runs the game in the console host, reading one command a line from standard input.
+using System;
+using System.IO;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-player", "PlayerPrefs.txt");
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--prefs") prefs = args[i + 1];
+		}
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
+		Host host = new Host(prefs);
+		Console.Write(host.Start());
+		string line;
+		while (!host.Quit && !UnityEngine.EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			Console.Write(host.Execute(line));
+		}
+		return 0;
+	}
+}

@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine: the Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable); there is no device, so calls do nothing
+namespace UnityEngine
+{
+	public delegate void AndroidJavaRunnable();
+
+	public class AndroidJavaObject
+	{
+		public AndroidJavaObject(string className, params object[] args)
+		{
+		}
+
+		public void Call(string methodName, params object[] args)
+		{
+		}
+
+		public T GetStatic<T>(string fieldName)
+		{
+			return Blank<T>();
+		}
+
+		// A Java object comes back as a blank object whose calls do nothing too; anything else as its default.
+		static T Blank<T>()
+		{
+			if (typeof(T) == typeof(AndroidJavaObject))
+				return (T)(object)new AndroidJavaObject("java.lang.Object");
+			return default(T);
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className)
+			: base(className)
+		{
+		}
+	}
+}
