@@ -87,6 +87,11 @@ namespace UnityEngine
 			return (T)Cloner.Clone(original, null, null);
 		}
 
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)Cloner.Clone(original, position, rotation);
+		}
+
 		public static Object FindObjectOfType(Type type)
 		{
 			return FindObjectsOfType(type).FirstOrDefault();

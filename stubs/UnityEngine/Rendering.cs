@@ -32,9 +32,9 @@ namespace UnityEngine
 			}
 		}
 
-		public float pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
-		public float pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
-		public float aspect { get { return pixelWidth / pixelHeight; } }
+		float pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
+		float pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
+		float aspect { get { return pixelWidth / pixelHeight; } }
 
 		// Half the height of the view, in world units, at distance z in front of the camera.
 		float HalfHeightAt(float z)

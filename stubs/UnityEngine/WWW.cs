@@ -10,8 +10,27 @@ namespace UnityEngine
 {
 	public sealed class WWW : IDisposable
 	{
-		// One client for every request; its default handler takes the proxy from the environment (http_proxy).
-		static readonly HttpClient client = new HttpClient();
+		// One client per http_proxy setting, read at each request, so a run (or a test) can point it at a server.
+		static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
+
+		static HttpClient Client()
+		{
+			string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? "";
+			lock (clients)
+			{
+				HttpClient c;
+				if (!clients.TryGetValue(proxy, out c))
+				{
+					HttpClientHandler handler = new HttpClientHandler();
+					handler.UseProxy = proxy.Length > 0;
+					if (proxy.Length > 0) handler.Proxy = new System.Net.WebProxy(proxy);
+					c = new HttpClient(handler);
+					c.Timeout = TimeSpan.FromSeconds(30);
+					clients[proxy] = c;
+				}
+				return c;
+			}
+		}
 
 		readonly object gate = new object();
 		byte[] responseBytes;
@@ -118,7 +137,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
+				using (HttpResponseMessage response = await Client().SendAsync(request).ConfigureAwait(false))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					string err = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
