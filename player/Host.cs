@@ -168,7 +168,6 @@ public sealed class Host
 	// The text a component shows on screen: its Text/text member, where it has one (SpriteText, buttons, bars).
 	static string ShownText(Component c)
 	{
-		if (c is MonoBehaviour && c.GetType().Namespace == null && c.GetType().Assembly == typeof(Host).Assembly) return null;
 		foreach (string member in new[] { "Text", "text" })
 		{
 			PropertyInfo p = c.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);

@@ -1,19 +1,33 @@
-// The scene table: for each scene number, the root objects and the src components on them that the scene holds.
+// The scene table: for each scene number, the root objects and the src components on them that the scene holds,
+// with the few inspector values a scene must set. Scene graph: shared/gaps/jobs.md.
+using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Build(int scene)
 	{
 		switch (scene)
 		{
-			case 0:
-				// Boot / title: the login form.
-				new GameObject("Login", typeof(CheckLogin));
-				break;
+			case 0: Boot(); break;
+			case 1: Preload(); break;
+			case 4: Loading(); break;
+			case 5: Cartoon(); break;
 			default:
 				Debug.Log("scene " + scene + " has no objects in this build yet");
 				break;
 		}
+	}
+
+	static GameObject Root(string name, params Type[] components)
+	{
+		return new GameObject(name, components);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 }

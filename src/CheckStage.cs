@@ -1,5 +1,4 @@
 using UnityEngine;
-using CV;
 
 /// <summary>
 /// Lobby map stage button: picks the button handler and shows lock, star, medal, difficulty and

@@ -52,7 +52,7 @@ public class Effect_Fade : UnityEngine.MonoBehaviour
         btn.methodToInvoke = string.Empty;
     }
 
-	public void StartFadeIn(float time, float alpha)
+	public void StartFadeIn(float time, float alpha = 1f)
     {
         // StopAllCoroutines also ends the fade-out before its final block runs, so fadeState stays
         // true and the overlay is not hidden.
@@ -102,7 +102,7 @@ public class Effect_Fade : UnityEngine.MonoBehaviour
         }
     }
 
-    public void StartFadeOut(float time, float alpha)
+    public void StartFadeOut(float time = 0.1f, float alpha = 0.0f)
     {
         if (this.gameObject.activeInHierarchy == true) { StartCoroutine(FadeOutCoroutine(time, alpha)); }
         else { this.gameObject.SetActive(false); }

@@ -99,7 +99,7 @@ public class EnemiesBaseAI : MonoBehaviour
     /// Init sets enemyScore again at its end, so this must be called after Init for a zero score to
     /// stick. Die resets both flags.
     /// </summary>
-    public void BeIgnoreScoreGold(bool TmpScore, bool TmpGold)
+    public void BeIgnoreScoreGold(bool TmpScore, bool TmpGold = true)
     {
         IgnoreScore = TmpScore;
         if (IgnoreScore)
@@ -139,7 +139,7 @@ public class EnemiesBaseAI : MonoBehaviour
     /// are computed from OriginMovingSpeed. The score is set last, so it overwrites any earlier
     /// zeroing by BeIgnoreScoreGold.
     /// </summary>
-    public void Init(SpawnType spawnType, int SheetLevel, Vector3 SpawnPos, int TmpStopIndex)
+    public void Init(SpawnType spawnType, int SheetLevel, Vector3 SpawnPos, int TmpStopIndex = -1)
     {
         LastHPState = -1;
 
@@ -874,7 +874,7 @@ public class EnemiesBaseAI : MonoBehaviour
     /// Applies one hit or one damage-over-time tick. The rigidbody velocity is zeroed before the
     /// Dead check, so even hits on a dead enemy stop its physics drift.
     /// </summary>
-    public void OnDamage(float TmpDamage, Vector3 other_Pos, Quaternion other_Rot, bool IgnoreWatermelonShield, bool DotDamage)
+    public void OnDamage(float TmpDamage, Vector3 other_Pos, Quaternion other_Rot, bool IgnoreWatermelonShield = false, bool DotDamage = false)
     {
         RigidBodyZero();
 

@@ -21,7 +21,7 @@ public class LIC_SATI : MonoBehaviour
 		CommonRefresh( script, type, IsNewCheck );
 	}
 	
-	public void InfoBoxRefresh( MonoBehaviour script, int type, bool IsNewCheck ) 
+	public void InfoBoxRefresh( MonoBehaviour script, int type, bool IsNewCheck = false ) 
 	{
 		Ps_Blueprint.gameObject.SetActive( false );
 		Fnt_Level.gameObject.SetActive( false );

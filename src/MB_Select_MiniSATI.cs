@@ -156,7 +156,7 @@ public class MB_Select_MiniSATI : MonoBehaviour
 	/// This only refreshes the wallet display when the parent holds MessageBox_SATI_MINISATI;
 	/// otherwise it does nothing.
 	/// </summary>
-	public void PurchaseRefresh(bool IsRefreshImmadiatly)
+	public void PurchaseRefresh(bool IsRefreshImmadiatly = false)
 	{
 		// MessageBox의 구매리프래시를 혹시 모르니 하나 걸어두었다.
 		MessageBox_SATI_MINISATI MS = transform.parent.GetComponent<MessageBox_SATI_MINISATI>();

@@ -33,7 +33,7 @@ public class Mng_Audios : MonoBehaviour
 	int CurrentAudioIndex;
 
 	//----------------------------------------------------------------
-	public void OneShotAudio(string TmpStr, bool KillFirstAudio)
+	public void OneShotAudio(string TmpStr, bool KillFirstAudio = false)
 	{
 		if(Setting.isSound == false) {
 			return;

@@ -9,6 +9,7 @@ using UnityEngine;
 public class Mng_Main : MonoBehaviour
 {
 	private static Mng_Main _instance;
+	public const int JOB_SCENE_TALK = 2;
 
 	#region Content
 	public GameObject _Main;
@@ -302,6 +303,7 @@ public class Mng_Main : MonoBehaviour
 		PlayerPrefs.SetInt ("currentStage", 0);
 		PlayerPrefs.SetInt ("ShowFirstCartoon", 0);
 		PlayerPrefs.DeleteKey("GameData");
+		PlayerPrefs.DeleteKey("StageRecord");
 		
 		// Waits half a second after the prefs are cleared before destroying the persistent
 		// objects.

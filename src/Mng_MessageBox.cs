@@ -10,6 +10,7 @@ using UnityEngine;
 /// </summary>
 public class Mng_MessageBox : MonoBehaviour
 {
+    public enum E_SelectType { BOX_SELECT_MONEY = 2, BOX_SELECT_CASH = 3 }
     public enum BoxLocation
     {
         Common,
@@ -92,7 +93,7 @@ public class Mng_MessageBox : MonoBehaviour
     /// or fade. alpha is the dim strength passed to the fade-in. script is the component the fade
     /// eases, and it is stored in parallel with mb.
     /// </summary>
-    public void PopupStart_BlackScreenPosition(GameObject mb, float alpha, MonoBehaviour script, bool IsNotAddedBackBtnStack)
+    public void PopupStart_BlackScreenPosition(GameObject mb, float alpha, MonoBehaviour script = null, bool IsNotAddedBackBtnStack = false)
     {
         // Entries for destroyed dialogs are removed first, so the duplicate check and the z scans
         // never touch a null GameObject.
@@ -501,7 +502,7 @@ public class Mng_MessageBox : MonoBehaviour
         }
     }
 
-    public void CreateMessageBox_Select(Vector3 createPoint, int selectNumber, GameObject nowGameObject)
+    public void CreateMessageBox_Select(Vector3 createPoint, int selectNumber, GameObject nowGameObject = null)
     {
         bool IsCreate = true;
         // Select type 3 is shown only when both the network check and the server status pass.
@@ -590,7 +591,7 @@ public class Mng_MessageBox : MonoBehaviour
         }
     }
 
-    public void CreateMessageBox_Inventory(Vector3 createPoint, GameObject callbackObject, string baseFunction, int slotIndex, bool AnimationFlag)
+    public void CreateMessageBox_Inventory(Vector3 createPoint, GameObject callbackObject, string baseFunction, int slotIndex, bool AnimationFlag = true)
     {
         GameObject newbox = GetPooledObject("MessageBox_Inventory", createPoint);
         MessageBox_Inventory mb = newbox.GetComponent<MessageBox_Inventory>();
@@ -696,7 +697,7 @@ public class Mng_MessageBox : MonoBehaviour
     /// The probability value itself only acts as an on/off switch here.
     /// </summary>
     public void CreateMessageBox_YesNo(Vector3 createPoint, string message,
-                            GameObject nowGameObject, string callBackFuntion, int packedState)
+                            GameObject nowGameObject, string callBackFuntion, int packedState = 0)
     {
         bool IsCreateLimitedPackage = false;
 

@@ -212,7 +212,7 @@ public class Mng_Ranking : MonoBehaviour {
         ScList.UpdateCamera();
     }
 
-    public void RankBotInfo(int rank, string name, int score, UIScrollList ScList, bool IsAddRankList)
+    public void RankBotInfo(int rank, string name, int score, UIScrollList ScList, bool IsAddRankList = true)
     {
         UIListItemContainer rankItem = Instantiate(Resources.Load("Prefabs/ListItem/LIC_RankBot", typeof(UIListItemContainer))) as UIListItemContainer;
         LIC_RankInfo rankInfo = rankItem.GetComponent<LIC_RankInfo>();
@@ -316,7 +316,7 @@ public class Mng_Ranking : MonoBehaviour {
         PlayerPrefs.SetString("SaveLocalRank", secureString);
     }
 
-    public void PutInLocalRankList(int missionLevel, int episode, int stage, List<Ranker> listRanker, string renewTime)
+    public void PutInLocalRankList(int missionLevel, int episode, int stage, List<Ranker> listRanker, string renewTime = "")
     {
         // If the current user is not in the list, the rank stays at the default 4.
         int MyRank = 4;

@@ -574,7 +574,7 @@ public class Mng_Score : MonoBehaviour
 		return ComboIndex;
 	}
 
-	public void CreateSATICombo(int ComboIndex, bool IgnoreReset)
+	public void CreateSATICombo(int ComboIndex, bool IgnoreReset = false)
 	{
 		int			Index=-1;
 		for (int i=0; i<saticomboList.Count; i++)
@@ -1172,7 +1172,7 @@ public class Mng_Score : MonoBehaviour
 		textScore.Hide(CarrierType.ScoreRemainShip, TmpScore);
 	}
 
-	public void AddCube(int CubeIndex, CubeOpenOrder cubeOrder, string keyValue)
+	public void AddCube(int CubeIndex, CubeOpenOrder cubeOrder = CubeOpenOrder.First, string keyValue = "")
 	{
 		CubeInfo	tmpCubeInfo=new CubeInfo(CubeIndex, cubeOrder);
 		tmpCubeInfo.keyValue=keyValue;

@@ -77,7 +77,7 @@ public class Mng_ScrollingStage : MonoBehaviour
 		}
 	}
 
-	public void StageScrollToItem(int episode, int stage, float scrollTime)
+	public void StageScrollToItem(int episode, int stage, float scrollTime = 0.5f)
 	{
 		// Three items per episode, and within it stages 0-9, 10-19 and 20+ map to offsets 0, 1 and
 		// 2. Episode 1, stage 15 gives item 4.

@@ -616,7 +616,7 @@ public class Mng_Server : MonoBehaviour {
         SendRequest(GetServerURL() + "/game/update_new_stage_record/", Data, "PostScore");
     }
 
-    public void GetRankAndScore(int MissionLevel, int Episode, int Stage, UIScrollList ScList, bool UseLocalData, bool IsAddRankList)
+    public void GetRankAndScore(int MissionLevel, int Episode, int Stage, UIScrollList ScList, bool UseLocalData, bool IsAddRankList = true)
     {
         if (Mng_Ranking.Instance == null)
             return;
@@ -766,8 +766,8 @@ public class Mng_Server : MonoBehaviour {
                                                         for (int index = 0; index < tmpChecks.Length; index++)
                                                         {
                                                             if (Setting.MissionLevel == MissionLevel &&
-                                                                tmpChecks[index].myEpisode == Episode &&
-                                                                tmpChecks[index].myStage == Stage)
+                                                                (int)tmpChecks[index].myEpisode == Episode &&
+                                                                (int)tmpChecks[index].myStage == Stage)
                                                             {
                                                                 tmpChecks[index].MedalState(_rank);
                                                                 break;
@@ -862,8 +862,8 @@ public class Mng_Server : MonoBehaviour {
                         for (int index = 0; index < tmpChecks.Length; index++)
                         {
                             if (Setting.MissionLevel == MissionLevel &&
-                                            tmpChecks[index].myEpisode == Episode &&
-                                            tmpChecks[index].myStage == Stage)
+                                            (int)tmpChecks[index].myEpisode == Episode &&
+                                            (int)tmpChecks[index].myStage == Stage)
                             {
                                 tmpChecks[index].MedalState(TmpIndex + 1);
                                 break;
@@ -1009,7 +1009,7 @@ public class Mng_Server : MonoBehaviour {
         return available;
     }
 
-    public void SaveData(bool checkTime, bool ShowBlock)
+    public void SaveData(bool checkTime, bool ShowBlock = false)
     {
         if (OnLogin == false || Android_Facebook.Instance.FB_IsLogin() == false)
             return;

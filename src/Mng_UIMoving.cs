@@ -139,7 +139,7 @@ public class Mng_UIMoving : MonoBehaviour
     /// Mngs the U imoving_ customization_ deactivation.
     /// </summary>
     /// <param name="go">Go.</param>
-    public void UIMove_ScaleDown(GameObject go, bool IsDestroy, GameObject back)
+    public void UIMove_ScaleDown(GameObject go, bool IsDestroy, GameObject back = null)
     {
         // Input stays locked until ScaleRestoration unlocks it. That unlock happens only if the
         // panel still exists after the delay.

@@ -73,7 +73,7 @@ public class Mng_Wallet : MonoBehaviour
     #endregion
 
     // 通常で金を得るとき
-    public void GetGold(int gold, int cash, bool IsNotBuyDirectly)
+    public void GetGold(int gold, int cash = 0, bool IsNotBuyDirectly = true)
     {
         int key = GetKey();
         SaveMemory(gold, key);
@@ -112,7 +112,7 @@ public class Mng_Wallet : MonoBehaviour
     }
 
     // 通常で金を得るとき
-    public void GetCash(int cash, bool IsNotBuyDirectly)
+    public void GetCash(int cash, bool IsNotBuyDirectly = true)
     {
         int key = GetKey();
         SaveMemory(cash, key);
@@ -387,7 +387,7 @@ public class Mng_Wallet : MonoBehaviour
         GoldAmountScale(null, Fnt_Cash);
     }
 
-    public void RenewGoldCash(SpriteText stGold, SpriteText stCash)
+    public void RenewGoldCash(SpriteText stGold = null, SpriteText stCash = null)
     {
         RenewGold(stGold);
         RenewCash(stCash);

@@ -24,7 +24,7 @@ public class Pattern : MonoBehaviour
 		FrequencyFunction.LookAtTarget(this.transform, secondPos);
 	}
 
-	public List<Vector3> GetAllSpawnPos(PatternSortType PST)
+	public List<Vector3> GetAllSpawnPos(PatternSortType PST = PatternSortType.None)
 	{
 		// The list is filled only when empty; later child changes need an explicit Refresh.
 		if (listPatternData.Count <= 0)

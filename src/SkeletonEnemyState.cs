@@ -7,6 +7,7 @@ using Spine.Unity;
 
 public class SkeletonEnemyState : MonoBehaviour
 {
+    public static readonly SkeletonEnemyState Invalid = null;
 
     /// <summary>
     /// Status-effect overlay shown on an enemy. Each effect replaces the previous one, because

@@ -306,7 +306,7 @@ public class SoundWaveController : MonoBehaviour
 					//발사체 세팅
 					PetSkill_Rock RockObject = (PetSkill_Rock) Instantiate(Resources.Load("Prefabs/40_Play/Effects/PetSkill_Rock", typeof(PetSkill_Rock)), transform.position, Quaternion.identity);
 					if(RockObject != null){ 
-						RockObject.Init(ComboIndex, Size, Damage, CVPet.Rock_FullPower_MovingSpeed, CVPet.Rock_FullPower_Acceleration,  IceTime:0f, Level:tmpLevel);
+						RockObject.Init(ComboIndex, Size, Damage, CVPet.Rock_FullPower_MovingSpeed, CVPet.Rock_FullPower_Acceleration,  0f, tmpLevel);
 					}
 					break;
 				case 1:
@@ -413,7 +413,7 @@ public class SoundWaveController : MonoBehaviour
 				if(TmpOnFullPower){
 					PetSkill_Rock tmp = (PetSkill_Rock) Instantiate(Resources.Load("Prefabs/40_Play/Effects/PetSkill_Rock", typeof(PetSkill_Rock)), transform.position, Quaternion.identity);
 					if(tmp != null){
-						tmp.Init(ComboIndex, CVPet.Set_SATI4_C_IceRock_Size, Damage, CVPet.Set_SATI4_C_IceRock_MovingSpeed, CVPet.Set_SATI4_C_IceRock_Acceleration, IceTime: CVPet.Set_SATI4_C_IceRock_IceTime, Level:-1);
+						tmp.Init(ComboIndex, CVPet.Set_SATI4_C_IceRock_Size, Damage, CVPet.Set_SATI4_C_IceRock_MovingSpeed, CVPet.Set_SATI4_C_IceRock_Acceleration, CVPet.Set_SATI4_C_IceRock_IceTime, -1);
 					}
 				}
 				break;

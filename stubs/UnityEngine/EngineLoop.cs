@@ -23,6 +23,10 @@ namespace UnityEngine
 		// The host's scene table: builds the root objects of scene n (called with the engine in loading mode).
 		public static Action<int> SceneBuilder;
 
+		// The host's prefab table: completes a template that Resources made for a path (the components and values the
+		// prefab asset would carry beside the one the code asks for).
+		public static Action<string, GameObject> PrefabBuilder;
+
 		public static bool QuitRequested { get { return s_quitRequested; } }
 
 		// Exceptions thrown by game code during messages, in order ("Type.Method: Exception: message").
@@ -352,7 +356,11 @@ namespace UnityEngine
 		// Forgets every object and timer: a fresh player (tests start from here).
 		public static void Reset()
 		{
-			foreach (GameObject go in s_objects.ToArray()) go.m_destroyed = true;
+			foreach (GameObject go in s_objects.ToArray())
+			{
+				go.m_destroyed = true;
+				foreach (Component c in go.m_components) c.m_destroyed = true;
+			}
 			s_objects.Clear();
 			s_coroutines.Clear();
 			s_invokes.Clear();

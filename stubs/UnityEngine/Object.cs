@@ -114,7 +114,9 @@ namespace UnityEngine
 					if (!c.m_destroyed && type.IsInstanceOfType(c)) found.Add(c);
 				}
 			}
-			return found.ToArray();
+			Object[] typed = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), found.Count);
+			for (int i = 0; i < found.Count; i++) typed[i] = found[i];
+			return typed;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object

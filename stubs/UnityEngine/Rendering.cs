@@ -219,11 +219,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-namespace UnityEngine.Rendering
-{
-	// Placeholder so the UnityEngine.Rendering namespace, which a script imports, exists.
-	internal static class NamespacePlaceholder
-	{
-	}
-}

@@ -64,7 +64,7 @@ namespace UnityEngine
 			if (type == typeof(Object) || type == typeof(GameObject))
 			{
 				Type own = EngineLoop.FindType(last);
-				GameObject t = Wiring.CreateTemplate(last, own != null && typeof(Component).IsAssignableFrom(own) ? own : null);
+				GameObject t = Wiring.CreateTemplate(last, own != null && typeof(Component).IsAssignableFrom(own) ? own : null, path);
 				return t;
 			}
 			if (typeof(Component).IsAssignableFrom(type))
@@ -73,7 +73,7 @@ namespace UnityEngine
 				Type own = EngineLoop.FindType(last);
 				if (own != null && type.IsAssignableFrom(own)) comp = own;
 				if (comp.IsAbstract) return null;
-				GameObject t = Wiring.CreateTemplate(last, comp);
+				GameObject t = Wiring.CreateTemplate(last, comp, path);
 				return t.GetComponent(type);
 			}
 			return null;

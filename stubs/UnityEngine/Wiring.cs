@@ -31,7 +31,7 @@ namespace UnityEngine
 			return list;
 		}
 
-		internal static GameObject CreateTemplate(string name, Type component)
+		internal static GameObject CreateTemplate(string name, Type component, string path = null)
 		{
 			EngineLoop.s_building++;
 			try
@@ -43,6 +43,7 @@ namespace UnityEngine
 					Component c = go.AddComponent(component);
 					Wire(c, 0);
 				}
+				if (EngineLoop.PrefabBuilder != null) EngineLoop.PrefabBuilder(path ?? name, go);
 				return go;
 			}
 			finally
@@ -83,6 +84,15 @@ namespace UnityEngine
 							f.SetValue(c, up);
 							continue;
 						}
+					}
+					if (f.Name.StartsWith("Pf_") || f.Name.StartsWith("Pt_"))
+					{
+						// the code's names for prefab references: a template outside the scene, as the prefab asset is
+						GameObject template = CreateTemplate(f.Name, ft == typeof(GameObject) || ft == typeof(Transform) ? null : ft);
+						if (ft == typeof(GameObject)) f.SetValue(c, template);
+						else if (ft == typeof(Transform)) f.SetValue(c, template.transform);
+						else f.SetValue(c, template.GetComponent(ft));
+						continue;
 					}
 					GameObject child = new GameObject(f.Name);
 					child.m_isAsset = c.m_gameObject.m_isAsset;

@@ -1,0 +1,80 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// 프리로딩 (씬 1). Pools the common message boxes once a session (Mng_MessageBox sets stayFlag when
+/// its pooling is done), starts the store, then goes on through the loading scene (4): to the lobby
+/// (NextSceneFlag 1), or, on the very first run, straight into stage 1-1 (NextSceneFlag 0) so a new
+/// player starts by playing; FirstForceGameStart remembers that this happened.
+/// </summary>
+public class Mng_Preloading : MonoBehaviour
+{
+	/// <summary>
+	/// Set by Mng_MessageBox when the pooling has finished.
+	/// </summary>
+	[HideInInspector]
+	public bool stayFlag = false;
+
+	void Start()
+	{
+		StartCoroutine(PreloadCoroutine());
+	}
+
+	IEnumerator PreloadCoroutine()
+	{
+		// 공통 메시지 박스는 한 세션에 한 번 (리셋하면 다시)
+		if (!Setting.poolFlag0 && Mng_MessageBox.instance != null)
+		{
+			Setting.poolFlag0 = true;
+
+			// stayFlag is cleared before the pooling starts, because a pool with nothing to load
+			// sets it at once.
+			stayFlag = false;
+			Mng_MessageBox.instance.ObjectPooling("0", Mng_MessageBox.BoxLocation.Common);
+
+			while (!stayFlag)
+			{
+				yield return null;
+			}
+
+			// 결제 초기화 (세션 당 한 번)
+			if (Mng_Server.Instance != null && FindObjectOfType(typeof(ResolutionController)) != null)
+			{
+				StoreKitXFruitAttacks.Initialize();
+			}
+		}
+
+		if (IsFirstForceGameStart())
+		{
+			// 처음 실행: 스테이지 1-1 로 바로 들어간다
+			PlayerPrefs.SetInt("FirstForceGameStart", 1);
+			PlayerPrefs.SetInt("currentMissionLevel", 0);
+			PlayerPrefs.SetInt("currentEpisode", 0);
+			PlayerPrefs.SetInt("currentStage", 0);
+
+			Setting.FirstStartFlag = true;
+			Setting.MissionLevel = 0;
+			Setting.MainSceneState = 1;
+			Setting.NextSceneFlag = 0;
+		}
+		else
+		{
+			Setting.NextSceneFlag = 1;
+		}
+
+		yield return Application.LoadLevelAsync(4);
+	}
+
+	/// <summary>
+	/// Only a player who never started a game and has cleared nothing is sent into the first
+	/// stage.
+	/// </summary>
+	bool IsFirstForceGameStart()
+	{
+		if (PlayerPrefs.GetInt("FirstForceGameStart", 0) != 0)
+			return false;
+
+		return GameData.userinfo.ClearEpisode.get() == 0 && GameData.userinfo.ClearRound.get() == 0
+			&& GameData.userinfo.ClearHardEpisode.get() == 0 && GameData.userinfo.ClearHardRound.get() == 0;
+	}
+}
