@@ -17,6 +17,7 @@ public sealed class Host
 		EngineLoop.Reset();
 		PlayerPrefs.FilePath = prefsPath;
 		EngineLoop.SceneBuilder = Scenes.Build;
+		EngineLoop.PrefabBuilder = Prefabs.Build;
 	}
 
 	public bool Quit { get; private set; }

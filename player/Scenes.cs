@@ -11,8 +11,11 @@ public static partial class Scenes
 		{
 			case 0: Boot(); break;
 			case 1: Preload(); break;
+			case 2: Lobby(); break;
+			case 3: Stage(); break;
 			case 4: Loading(); break;
 			case 5: Cartoon(); break;
+			case 6: Home(); break;
 			default:
 				Debug.Log("scene " + scene + " has no objects in this build yet");
 				break;

@@ -43,8 +43,16 @@ namespace UnityEngine
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
+			if (p != null && p.m_gameObject.m_isAsset) MarkAsset(this);
 			bool isActive = m_gameObject.activeInHierarchy;
 			if (wasActive != isActive) EngineLoop.ActiveChanged(m_gameObject, isActive);
+		}
+
+		// a child put under a prefab template belongs to the template, outside the scene
+		static void MarkAsset(Transform t)
+		{
+			t.m_gameObject.m_isAsset = true;
+			foreach (Transform c in t.m_children) MarkAsset(c);
 		}
 
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
