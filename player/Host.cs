@@ -18,6 +18,7 @@ public sealed class Host
 		PlayerPrefs.FilePath = prefsPath;
 		EngineLoop.SceneBuilder = Scenes.Build;
 		EngineLoop.PrefabBuilder = Prefabs.Build;
+		Resources.PrefabsInFolder = Prefabs.Folder;
 	}
 
 	public bool Quit { get; private set; }

@@ -10,6 +10,8 @@ public static partial class Scenes
 		mngServer.serverType = Mng_Server.ServerType.Test;
 		mngServer.osType = OSType.Android;
 		mngServer.LimitTimeOut = 5f;
+		// the game signs in with Facebook (login buttons, friends' ranking)
+		mngServer.IsUsedFacebook = true;
 		// the blocking "loading" button the server shows while it waits for an answer
 		GameObject block = Child(server, "Block", typeof(UIButton));
 		GameObject anim = Child(block, "Anim", typeof(PackedSprite));
@@ -32,7 +34,12 @@ public static partial class Scenes
 		Root("Mng_GCAchievement", typeof(Mng_GCAchievement));
 		Root("Mng_UIMoving", typeof(Mng_UIMoving));
 		Root("Mng_CharacterSetting", typeof(Mng_CharacterSetting));
-		Root("Mng_CreateTutorialItem", typeof(Mng_CreateTutorialItem));
+		// the tutorials' finger (its click button and the screen blocker) and talk balloon (a tap goes on)
+		Mng_CreateTutorialItem tutorial = Root("Mng_CreateTutorialItem", typeof(Mng_CreateTutorialItem)).GetComponent<Mng_CreateTutorialItem>();
+		tutorial.Finger = Child(tutorial.gameObject, "Finger", typeof(SkeletonAnimation), typeof(TutoItem_Finger));
+		tutorial.TalkBalloon = Child(tutorial.gameObject, "TalkBalloon");
+		Child(tutorial.TalkBalloon, "Btn_TalkBalloon", typeof(UIButton));
+		tutorial.TalkBalloon.AddComponent<TutoItem_TalkBalloon>();
 		Root("Mng_MainJuice", typeof(Mng_MainJuice));
 		Root("PluginIDManager", typeof(PluginIDManager));
 		Root("SpineRefs", typeof(SpineRefs));
@@ -46,10 +53,18 @@ public static partial class Scenes
 	static void Loading()
 	{
 		Root("Mng_Loading", typeof(Mng_Loading));
+		// the dimming layer: the Ready box that started the load closes its dimming here
+		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));
 	}
 
 	static void Cartoon()
 	{
-		Root("Mng_Cartoon", typeof(Mng_Cartoon));
+		// the cartoon's picture shows while a cartoon plays
+		Mng_Cartoon cartoon = Root("Mng_Cartoon", typeof(Mng_Cartoon)).GetComponent<Mng_Cartoon>();
+		cartoon.Ps_Cartoon = Child(cartoon.gameObject, "Ps_Cartoon", typeof(PackedSprite)).GetComponent<PackedSprite>();
+		cartoon.Ps_Cartoon.gameObject.SetActive(false);
+		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));
+		// the back key skips the cartoon
+		Root("BackButtonManager", typeof(BackButtonManager));
 	}
 }

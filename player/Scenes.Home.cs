@@ -3,15 +3,79 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+	// The pieces of the house (CV.furniture 0..10), one each; the cat (2) is a cat of its own.
+	static readonly CV.furniture[] HomePieces = { CV.furniture.AUDIO, CV.furniture.CARPET, CV.furniture.CENTER_EMBLEM,
+		CV.furniture.COMPUTER, CV.furniture.FLOOR, CV.furniture.INSTRUMENT, CV.furniture.REFRIGERATOR, CV.furniture.TV,
+		CV.furniture.WALL, CV.furniture.WALL_DECO };
+
 	static void Home()
 	{
-		Root("Mng_BtnFunction", typeof(Mng_BtnFunction));
-		Root("Mng_Home", typeof(Mng_Home));
-		Root("Mng_EditHome", typeof(Mng_EditHome));
-		Root("Mng_FarmingHome", typeof(Mng_FarmingHome));
+		Mng_BtnFunction btn = Root("Mng_BtnFunction", typeof(Mng_BtnFunction)).GetComponent<Mng_BtnFunction>();
+
+		// the house, moved aside in edit mode: day and night backdrops, each piece showing the variant
+		// chosen for its kind, and the cats
+		GameObject house = Root("House");
+		Mng_Home home = Root("Mng_Home", typeof(Mng_Home)).GetComponent<Mng_Home>();
+		home.Day = Child(house, "Day");
+		home.Night = Child(house, "Night");
+		foreach (CV.furniture kind in HomePieces)
+		{
+			GameObject piece = Child(house, kind.ToString(), typeof(UIFurnitureState));
+			piece.GetComponent<UIFurnitureState>().whatKind = kind;
+			Child(piece, "Ps_" + kind, typeof(PackedSprite));
+			if (kind == CV.furniture.TV) home.Go_TV = piece;
+		}
+		// the cat (its spine plays the chosen cat; a tap opens the cat choice) and its two other pictures
+		GameObject cat = Child(house, "Btn_Cat", typeof(SkeletonAnimation), typeof(UIFurnitureState));
+		cat.GetComponent<UIFurnitureState>().whatKind = CV.furniture.CAT;
+		HomeButton(cat, btn, "ChangeCat");
+		home.Go_Cats = new GameObject[] { cat, Child(house, "Go_Cat1"), Child(house, "Go_Cat2") };
+
+		// the screen: back to the lobby, the edit button and the edit mode's buttons (one per kind it
+		// changes, its "new" badge first; the list of production buildings)
+		GameObject ui = Root("UI");
+		HomeButton(Child(ui, "Btn_HomeFromStage"), btn, "HomeFromStage");
+		Mng_EditHome edit = Root("Mng_EditHome", typeof(Mng_EditHome)).GetComponent<Mng_EditHome>();
+		edit.Go_SetOffObject = house;
+		edit.Btn_Furniture = HomeButton(Child(ui, "Btn_Furniture"), null, "");
+		edit.Go_IconBtnParent = Child(ui, "Go_IconBtns");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeCat", CV.furniture.CAT, btn, "ChangeCat");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeTV", CV.furniture.TV, btn, "ChangeTV");
+		HomeButton(Child(edit.Go_IconBtnParent, "Btn_FurnitureList"), btn, "GoFurnitureList");
+
+		// the farming icons over the pieces: a tap collects the gold a piece made
+		Mng_FarmingHome farming = Root("Mng_FarmingHome", typeof(Mng_FarmingHome)).GetComponent<Mng_FarmingHome>();
+		farming.Parent = Child(ui, "Go_FarmIcons");
+		farming.FarmIcons = new UIFarmingFurnitureState[HomePieces.Length];
+		for (int i = 0; i < HomePieces.Length; i++)
+		{
+			GameObject icon = Child(farming.Parent, "Farm_" + HomePieces[i], typeof(UIButton), typeof(UIFarmingFurnitureState));
+			farming.FarmIcons[i] = icon.GetComponent<UIFarmingFurnitureState>();
+			farming.FarmIcons[i].whatKind = HomePieces[i];
+		}
+
 		Root("Mng_Cat", typeof(Mng_Cat));
 		Root("Mng_CheckNotification", typeof(Mng_CheckNotification));
 		Root("Mng_MainTutorial", typeof(Mng_MainTutorial));
+		// the dimming layer behind the boxes
+		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));
 		Root("BackButtonManager", typeof(BackButtonManager));
+	}
+
+	static UIButton HomeButton(GameObject go, MonoBehaviour script, string method)
+	{
+		UIButton b = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
+		b.scriptWithMethodToInvoke = script;
+		b.methodToInvoke = method;
+		return b;
+	}
+
+	// An edit-mode button for a furniture kind: its first child is the kind's "new" badge.
+	static void HomeKindButton(GameObject parent, string name, CV.furniture kind, MonoBehaviour script, string method)
+	{
+		GameObject go = Child(parent, name);
+		Child(go, "NewIcon");
+		go.AddComponent<UIFurnitureBtnState>().whatKind = kind;
+		HomeButton(go, script, method);
 	}
 }

@@ -53,6 +53,12 @@ public class Android_Facebook : MonoBehaviour
 			Mng_Server.Instance.ImageURL = string.Empty;
 			Mng_Server.Instance.Login();
 		}
+
+		// 로그인 결과를 화면에 반영한다 (로그인 보상, 버튼)
+		if (Mng_Main.Instance != null)
+		{
+			Mng_Main.Instance.RenewFacebookUI();
+		}
 	}
 
 	public void FB_LogOut(bool showMessage)

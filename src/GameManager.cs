@@ -475,7 +475,7 @@ public class GameManager : MonoBehaviour
 		dialogue.IsThereDialogue(stageInfo, MissionLevel.get(), EpisodeIndex.get(), StageIndex.get());
 	}
 
-	public bool IsTutorialStage()
+	private bool IsTutorialStage()
 	{
 		if (Setting.TUTORIAL_OFF_FLAG)
 			return false;
@@ -746,6 +746,12 @@ public class GameManager : MonoBehaviour
 		}
 
 		Mng_HiddenMissions.instance.FinishMissions(IsClear);
+
+		// 진 판: 사티가 물러나고 깃발이 남는다
+		if (!IsClear && SATIController.instance != null)
+		{
+			SATIController.instance.DisappearSATI();
+		}
 
 		StartCoroutine(ShowResultInCoroutine(IsClear));
 	}

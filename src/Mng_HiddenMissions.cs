@@ -191,11 +191,6 @@ public class Mng_HiddenMissions : MonoBehaviour
 		StageManager.SetStageRecord(record);
 	}
 
-	public bool HasMission()
-	{
-		return listMission.Count > 0;
-	}
-
 	// 목표값에 도달하면 되는 미션 (나머지는 목표값 이하로 버티는 미션)
 	private bool IsReachingMission(HiddenMissionType missionType)
 	{

@@ -27,6 +27,9 @@ public class Mng_Preloading : MonoBehaviour
 		{
 			Setting.poolFlag0 = true;
 
+			// 세션 시작 (콜드 스타트나 리셋): 저장된 진행을 다시 읽는다 (리셋은 저장을 지운 뒤 씬 0으로 온다)
+			GameData.LoadGameData(GameData.GetSaveData());
+
 			// stayFlag is cleared before the pooling starts, because a pool with nothing to load
 			// sets it at once.
 			stayFlag = false;
@@ -37,10 +40,11 @@ public class Mng_Preloading : MonoBehaviour
 				yield return null;
 			}
 
-			// 결제 초기화 (세션 당 한 번)
+			// 결제 초기화와 업적 서비스 로그인 (세션 당 한 번)
 			if (Mng_Server.Instance != null && FindObjectOfType(typeof(ResolutionController)) != null)
 			{
 				StoreKitXFruitAttacks.Initialize();
+				GameCenterManager.AuthenticateLocalPlayer();
 			}
 		}
 

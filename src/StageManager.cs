@@ -161,7 +161,8 @@ public static class StageManager
 	}
 
 	/// <summary>
-	/// Stores the record, replacing the one of the same stage.
+	/// Stores the record, replacing the one of the same stage. A new best score goes to the
+	/// server's stage ranking (Mng_Server.SendNewRecord, queued until it is sent).
 	/// </summary>
 	public static void SetStageRecord(StageRecord record)
 	{
@@ -170,10 +171,12 @@ public static class StageManager
 
 		List<StageRecord> list = LoadRecords();
 		bool replaced = false;
+		int previousBest = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			if (list[i].MissionLevel == record.MissionLevel && list[i].EpisodeIndex == record.EpisodeIndex && list[i].StageIndex == record.StageIndex)
 			{
+				previousBest = list[i].BestScore;
 				list[i] = record;
 				replaced = true;
 				break;
@@ -186,6 +189,11 @@ public static class StageManager
 		}
 
 		SaveRecords(list);
+
+		if (record.BestScore > previousBest && Mng_Server.Instance != null)
+		{
+			Mng_Server.Instance.SendNewRecord(record.MissionLevel, record.EpisodeIndex, record.StageIndex, record.BestScore);
+		}
 	}
 
 	/// <summary>

@@ -37,6 +37,8 @@ public sealed class GameSession : IDisposable
 		context = new FreshContext(dir);
 		Assembly player = context.LoadFromAssemblyName(new AssemblyName("Player"));
 		Game = context.LoadFromAssemblyName(new AssemblyName("Game"));
+		// the same random numbers in every run, so a test does not hang on luck
+		Game.GetType("UnityEngine.Random", true).GetProperty("seed").SetValue(null, 12345);
 		Type hostType = player.GetType("Host");
 		TextWriter old = Console.Out;
 		StringWriter start = new StringWriter();

@@ -97,6 +97,9 @@ namespace GameServer
 		/// <summary>stress_level1: the client waits 20 + 20·level s between cloud saves.</summary>
 		public int StressLevelForSaveData { get; set; }
 
+		/// <summary>How far the server's clock (cur_time) is ahead of this machine's.</summary>
+		public TimeSpan ClockOffset { get; set; }
+
 		/// <summary>Makes a coupon code that /backup/use_coupon/ accepts once per user.</summary>
 		public void AddCoupon(string code, int itemType, int itemValue)
 		{
@@ -121,6 +124,19 @@ namespace GameServer
 			{
 				User user;
 				return store.Users.TryGetValue(userId ?? "", out user) ? user.SaveData : null;
+			}
+		}
+
+		/// <summary>The best score the server holds for a user's stage (hard episodes +1000), or null.</summary>
+		public long? GetBestScore(string userId, int episode, int stage)
+		{
+			lock (sync)
+			{
+				User user;
+				if (!store.Users.TryGetValue(userId ?? "", out user))
+					return null;
+				StageScore record = user.Records.FirstOrDefault(r => r.Episode == episode && r.Stage == stage);
+				return record == null ? (long?)null : record.Score;
 			}
 		}
 
@@ -188,7 +204,7 @@ namespace GameServer
 		JsonObject ServerStatus(JsonObject request)
 		{
 			string version = Text(request, "c_version") ?? Text(request, "client_version") ?? ClientVersion ?? string.Empty;
-			DateTime now = DateTime.Now;
+			DateTime now = DateTime.Now + ClockOffset;
 
 			JsonObject answer = Result("success");
 			answer["c_version"] = version;

@@ -61,6 +61,15 @@ namespace UnityEngine
 				blank.name = last;
 				return blank;
 			}
+			if (type == typeof(Object))
+			{
+				// an untyped load of art: the folder tells what it is (Textures/..., Sounds/...), the innermost first
+				foreach (string segment in path.Replace('\\', '/').Split('/').Reverse())
+				{
+					if (segment.StartsWith("Texture")) return LoadUncached(path, typeof(Texture2D));
+					if (segment.StartsWith("Sounds")) return LoadUncached(path, typeof(AudioClip));
+				}
+			}
 			if (type == typeof(Object) || type == typeof(GameObject))
 			{
 				Type own = EngineLoop.FindType(last);
@@ -92,6 +101,9 @@ namespace UnityEngine
 			return null;
 		}
 
+		// The host's list of the prefabs a folder holds (the assets are not here); null lists none.
+		public static Func<string, string[]> PrefabsInFolder;
+
 		public static Object[] LoadAll(string path)
 		{
 			return LoadAll(path, typeof(Object));
@@ -107,6 +119,13 @@ namespace UnityEngine
 				{
 					list.Add(Load(path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f), typeof(TextAsset)));
 				}
+			}
+			// the prefabs of the folder, as the host's prefab table lists them
+			string[] prefabs = PrefabsInFolder != null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject))
+				? PrefabsInFolder(path.TrimEnd('/')) : null;
+			if (prefabs != null)
+			{
+				foreach (string prefab in prefabs) list.Add(Load(path.TrimEnd('/') + "/" + prefab, typeof(GameObject)));
 			}
 			return list.Where(o => o != null).ToArray();
 		}

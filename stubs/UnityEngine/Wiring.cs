@@ -43,7 +43,14 @@ namespace UnityEngine
 					Component c = go.AddComponent(component);
 					Wire(c, 0);
 				}
-				if (EngineLoop.PrefabBuilder != null) EngineLoop.PrefabBuilder(path ?? name, go);
+				if (EngineLoop.PrefabBuilder != null)
+				{
+					List<Component> before = new List<Component>(go.GetComponentsInChildren(typeof(Component), true));
+					EngineLoop.PrefabBuilder(path ?? name, go);
+					// the components the prefab table adds are filled as the serializer fills the rest of the prefab
+					foreach (Component added in go.GetComponentsInChildren(typeof(Component), true))
+						if (!before.Contains(added)) Wire(added, 0);
+				}
 				return go;
 			}
 			finally

@@ -1,0 +1,198 @@
+// The prefab table, the play scene's prefabs (scene 3): the enemies' bodies (collider, rigidbody, tag, kind),
+// the shots, items and paths, with the children and inspector values the code relies on.
+using System;
+using UnityEngine;
+
+public static partial class Prefabs
+{
+	static void PlayPrefab(string path, GameObject template)
+	{
+		if (!path.StartsWith("Prefabs/40_Play/")) return;
+		string name = path.Substring(path.LastIndexOf('/') + 1);
+
+		// an enemy: AI_<EnemiesType>; the apples of the two classes are AI_Apple0 (apple) and AI_Apple1 (big apple)
+		EnemiesBaseAI enemy = template.GetComponent<EnemiesBaseAI>();
+		if (enemy != null && name.StartsWith("AI_"))
+		{
+			string kind = name.Substring(3);
+			if (kind == "Apple0") kind = "Apple";
+			else if (kind == "Apple1") kind = "AppleHard";
+			EnemiesType type;
+			if (Enum.TryParse(kind, out type)) enemy.enemyType = type;
+			// a solid body: shots, the earth and items are triggers that pass through it, the revive shield pushes it
+			Body(template, "Enemies", enemy is BossBaseAI ? 120f : 40f, false);
+			// a strawberry flies its own curve: its start, the turns (a sheet gives up to 8) and its end
+			Enemies_Strawberry strawberry = enemy as Enemies_Strawberry;
+			if (strawberry != null) Points(strawberry.Path, 10);
+			return;
+		}
+
+		switch (name)
+		{
+			case "SoundWave":
+			{
+				// the hero's shot: it flies along its own curve (start, bend, end) and hits what it touches
+				SoundWaveController wave = template.GetComponent<SoundWaveController>();
+				Points(wave.Path, 3);
+				Body(template, "Untagged", 50f, true);
+				break;
+			}
+			case "Popup_Dialogue":
+			{
+				// the speaker's name and the line (a touch turns the page), the blinking arrow
+				Popup_Dialogue popup = template.GetComponent<Popup_Dialogue>();
+				popup.Lbl_Name = new[] { Child(popup.GO_Contents, "Lbl_Name", typeof(SpriteText)).GetComponent<SpriteText>() };
+				popup.Lbl_Message = new[] { Child(popup.GO_Contents, "Lbl_Message", typeof(SpriteText)).GetComponent<SpriteText>() };
+				popup.PS_Arrow = new[] { Child(popup.GO_Contents, "PS_Arrow", typeof(PackedSprite)).GetComponent<PackedSprite>() };
+				break;
+			}
+			case "Item_Shield":
+			{
+				// the revive shield round the earth: a solid sphere reaching past the earth's surface
+				SphereCollider sphere = template.GetComponent<Item_Shield>().shieldCollider.gameObject.AddComponent<SphereCollider>();
+				sphere.radius = 700f;
+				break;
+			}
+			case "Item_Bomb":
+			{
+				// the bomb item: it arcs over the screen along its curve and blows up
+				Item_Bomb bomb = template.GetComponent<Item_Bomb>();
+				Points(bomb.Path, 3);
+				bomb.MovingSpeed = 600f;
+				bomb.Accelerate = 600f;
+				break;
+			}
+			case "0":
+			case "4":
+				if (path.StartsWith("Prefabs/40_Play/PowerShot/"))
+				{
+					// the power shot of the first hero (stun) and of the fifth (ice): a band as wide as the
+					// screen that sweeps up from below
+					PowerShot_SATI0 stun = template.GetComponent<PowerShot_SATI0>();
+					PowerShot_SATI4 ice = template.GetComponent<PowerShot_SATI4>();
+					if (stun != null) { stun.MovingSpeed = 1200f; stun.EnlargeSpeed = 2f; }
+					if (ice != null) { ice.MovingSpeed = 1200f; ice.EnlargeSpeed = 2f; }
+					BoxCollider band = template.AddComponent<BoxCollider>();
+					band.size = new Vector3(Screen.width * 1.2f, 200f, 200f);
+					band.isTrigger = true;
+					template.AddComponent<Rigidbody>().useGravity = false;
+				}
+				break;
+			case "1":
+				// the second hero's power shot: a missile that bursts on the first enemy it meets
+				if (path == "Prefabs/40_Play/PowerShot/1") Body(template, "Untagged", 40f, true);
+				break;
+			case "PetSkill_Rock":
+				// the rock pet's rock, falling on what is below the shot's end
+				Body(template, "Untagged", 60f, true);
+				break;
+			case "HeartMissile":
+			case "FestivalMissile":
+			{
+				// the heart and festival passives' missiles: they fly to their mark and burst there
+				Component plain = template.GetComponent<PetMissileParent>();
+				if (plain != null && plain.GetType() == typeof(PetMissileParent)) UnityEngine.Object.DestroyImmediate(plain);
+				template.AddComponent<PetMissilePassive>().passiveType = name == "HeartMissile" ? PetPassiveType.Heart : PetPassiveType.Festival;
+				Body(template, "Untagged", 30f, true);
+				break;
+			}
+			case "Popup_Result":
+			{
+				// the stage's title, score, exp and gold (with the bonus); the buttons: next stage, main, retry
+				Popup_Result popup = template.GetComponent<Popup_Result>();
+				GameObject board = popup.GO_ResultDefault;
+				popup.Lbl_StageInfo = new[] { Label(board, "Lbl_StageInfo") };
+				popup.Lbl_Score = new[] { Label(board, "Lbl_Score") };
+				popup.Lbl_Exp = new[] { Label(board, "Lbl_Exp") };
+				popup.Lbl_Gold = new[] { Label(board, "Lbl_Gold") };
+				popup.Lbl_BonusGold = new[] { Label(board, "Lbl_BonusGold") };
+				popup.PS_Lights = new[] { Child(popup.GO_Lights, "PS_Light", typeof(PackedSprite)).GetComponent<PackedSprite>() };
+				SetButton(popup.Btn_GoToNextStage, popup, "Click_GoToNextStage");
+				PlayButton(board, "Btn_GoToMain", popup, "Click_GoToMain");
+				PlayButton(board, "Btn_ReGame", popup, "Click_ReGame");
+				PlayButton(popup.GO_LevelUp, "Btn_LevelUpOk", popup, "ConfirmHideLevelUpPopup");
+				break;
+			}
+			case "Popup_Pause":
+			{
+				Popup_Pause popup = template.GetComponent<Popup_Pause>();
+				PlayButton(template, "Btn_PauseOff", popup, "Click_PauseOff");
+				PlayButton(template, "Btn_GoToMain", popup, "Click_GoToMain");
+				SetButton(popup.TBtn_Effect.gameObject, popup, "Click_TBtnEffect");
+				SetButton(popup.TBtn_BGM.gameObject, popup, "Click_TBtnBGM");
+				break;
+			}
+			case "Popup_YesNo":
+			{
+				Popup_YesNo popup = template.GetComponent<Popup_YesNo>();
+				PlayButton(template, "Btn_Yes", popup, "Click_BtnYes");
+				PlayButton(template, "Btn_No", popup, "Click_BtnNo");
+				break;
+			}
+			case "Popup_RevivalItem":
+			{
+				// use the revive item, or hurry the countdown on (the back key does the same)
+				Popup_RevivalItem popup = template.GetComponent<Popup_RevivalItem>();
+				PlayButton(template, "Btn_Revival", popup, "Click_BtnRevival");
+				PlayButton(template, "Btn_AddTime", popup, "Click_AddTime");
+				break;
+			}
+			case "Popup_Revival":
+			{
+				// the free revive (a video), or give up
+				Popup_Revival popup = template.GetComponent<Popup_Revival>();
+				PlayButton(popup.GO_FreeRevive, "Btn_FreeRevive", popup, "Click_BtnFreeRevive");
+				PlayButton(popup.GO_DefaultRevive, "Btn_Close", popup, "FinishGame");
+				break;
+			}
+			case "Popup_3StarReward":
+				PlayButton(template, "Btn_Close", template.GetComponent<Popup_3StarReward>(), "Click_BtnClose");
+				break;
+			case "OrangePath":
+				// the zigzag a line of oranges follows: its start, up to 7 turns (or a sheet's 8) and its end
+				Points(template.GetComponent<OrangePath>().Path, 10);
+				break;
+			case "EatingItem":
+				// a dropped seed or item: it falls to the earth and is picked up there
+				Body(template, "EatingItems", 30f, true);
+				break;
+		}
+	}
+
+	static SpriteText Label(GameObject parent, string name)
+	{
+		return Child(parent, name, typeof(SpriteText)).GetComponent<SpriteText>();
+	}
+
+	// A button on its own child object that calls the method of the script when tapped.
+	static EZControl PlayButton(GameObject parent, string name, MonoBehaviour script, string method)
+	{
+		return SetButton(Child(parent, name), script, method);
+	}
+
+	// The control on the object (a plain button when it has none) calls the method of the script.
+	static EZControl SetButton(GameObject go, MonoBehaviour script, string method)
+	{
+		EZControl b = go.GetComponent<EZControl>() ?? go.AddComponent<UIButton>();
+		b.scriptWithMethodToInvoke = script;
+		b.methodToInvoke = method;
+		return b;
+	}
+
+	// A curve with that many control points (the code sets where they are).
+	static void Points(BezierSplineComponent path, int count)
+	{
+		while (path.Spline.m_points.Count < count) path.Spline.m_points.Add(new BezierSpline.ControlPoint());
+	}
+
+	// The body the physics sees: a sphere collider of that radius, a rigidbody (no gravity), the tag.
+	static void Body(GameObject go, string tag, float radius, bool trigger)
+	{
+		go.tag = tag;
+		SphereCollider sphere = go.GetComponent<SphereCollider>() ?? go.AddComponent<SphereCollider>();
+		sphere.radius = radius;
+		sphere.isTrigger = trigger;
+		Rigidbody body = go.GetComponent<Rigidbody>() ?? go.AddComponent<Rigidbody>();
+		body.useGravity = false;
+	}
+}

@@ -1,0 +1,398 @@
+// The service jobs with their stand-ins: store purchase, rewarded video, Facebook login, achievements, push registration.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GameServer;
+using Xunit;
+
+public class ServiceTests : IDisposable
+{
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("http_proxy", null);
+	}
+
+	// The game server stand-in on a free loopback port; WWW sends the game's server names there.
+	static GameServerHost Server()
+	{
+		GameServerHost server = new GameServerHost(0);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+		return server;
+	}
+
+	// A player who has played the first stage (so the start goes to the lobby) and taken today's daily gift,
+	// with more saved values if given.
+	static GameSession Player(string prefs = "")
+	{
+		string path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+		string gift = "DailyGift\tstring\t{\"DailyGift\":\"" + DateTime.Now.ToString("yyyyMMdd") + "\"}\n";
+		File.WriteAllText(path, "FirstForceGameStart\tint\t1\n" + gift + prefs);
+		return new GameSession(path);
+	}
+
+	// Runs frames until the condition holds: the server answers in real time, the frames run in game time.
+	static void Until(GameSession game, Func<bool> condition)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!condition() && watch.ElapsedMilliseconds < 5000)
+		{
+			Thread.Sleep(5);
+			game.Run("frames 1");
+		}
+		Assert.True(condition());
+	}
+
+	static bool Flag(GameSession game, string type, string field)
+	{
+		object o = game.Find(type);
+		return o != null && (bool)GameSession.Field(o, field);
+	}
+
+	// The start to the lobby, with the server's status in.
+	static void ToLobby(GameSession game)
+	{
+		game.Run("key Space");
+		Until(game, () => game.Find("Mng_Main") != null && Flag(game, "Mng_Server", "OnServerStatus"));
+		game.Run("frames 5");
+	}
+
+	static void Set(GameSession game, string type, string field, string enumValue)
+	{
+		object o = game.Find(type);
+		System.Reflection.FieldInfo f = o.GetType().GetField(field);
+		f.SetValue(o, Enum.Parse(f.FieldType, enumValue));
+	}
+
+	static int Cash(GameSession game)
+	{
+		return (int)GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), "Cash"), "get");
+	}
+
+	// A saved game changed through the game's own GameData, as the player would have reached it by playing.
+	static void Saved(GameSession game, params object[] counterValues)
+	{
+		object info = game.Static("GameData", "userinfo");
+		for (int i = 0; i < counterValues.Length; i += 2)
+			GameSession.Call(GameSession.Field(info, (string)counterValues[i]), "set", counterValues[i + 1]);
+		game.Game.GetType("GameData", true).GetMethod("SaveGameData").Invoke(null, null);
+	}
+
+	// Every juice of the refrigerator full at the top bottle level (kills of each fruit), with 1-6 cleared.
+	static void JuicesFull(GameSession game)
+	{
+		Type juice = game.Game.GetType("JuiceType", true);
+		foreach (string fruit in new[] { "Apple", "Orange", "Pineapple", "Strawberry", "Watermelon", "Banana", "BigApple", "Pear" })
+		{
+			int full = (int)game.Game.GetType("CV", true).GetMethod("GetJuiceMaxCountForLevel").Invoke(null, new[] { Enum.Parse(juice, fruit), 6 });
+			Saved(game, "BottleLevel_" + fruit, 6, "Kill" + fruit + "Count", full);
+		}
+		Saved(game, "ClearRound", 6);
+	}
+
+	static void PlayServices(GameSession game)
+	{
+		game.Game.GetType("UnionAssets.FLE.GooglePlayConnection", true).GetField("PlayServicesAvailable").SetValue(null, true);
+	}
+
+	static object GooglePlay(GameSession game, string list)
+	{
+		return GameSession.Field(game.Find("UnionAssets.FLE.GooglePlayManager"), list);
+	}
+
+	static string AchievementId(GameSession game, string name)
+	{
+		object id = Enum.Parse(game.Game.GetType("GameCenterProductID", true), name);
+		return (string)GameSession.Call(game.Find("PluginIDManager"), "GetGameCenterProductID", id);
+	}
+
+	// A value of the achievements kept in PlayerPrefs SaveAchievement, decrypted with the game's Encryptor.
+	static int SavedAchievement(GameSession game, string key)
+	{
+		string saved = (string)game.Game.GetType("UnityEngine.PlayerPrefs", true).GetMethod("GetString", new[] { typeof(string) }).Invoke(null, new object[] { "SaveAchievement" });
+		string json = (string)game.Game.GetType("Encryptor", true).GetMethod("GetDecryptString", new[] { typeof(string), typeof(bool) }).Invoke(null, new object[] { saved, false });
+		return System.Text.Json.JsonDocument.Parse(json).RootElement.GetProperty(key).GetInt32();
+	}
+
+	static float EarthHealth(GameSession game)
+	{
+		object earth = game.Find("Mng_Earth");
+		return earth == null ? 1f : (float)GameSession.Field(earth, "CurrentHealth");
+	}
+
+	// The map's stage 1-2 (1-1 is cleared), from its button through Ready and Start into the stage.
+	static void StartStage(GameSession game)
+	{
+		game.Run("click Btn_Play", "frames 30", "click Stage1-2", "frames 30", "click Btn_Next", "frames 30", "click Btn_Start", "frames 200");
+	}
+
+	// Game time runs on (the stage plays itself out) until the condition holds.
+	static void FramesUntil(GameSession game, Func<bool> condition)
+	{
+		for (int i = 0; i < 100 && !condition(); i++) game.Run("frames 30");
+		Assert.True(condition());
+		game.Run("frames 30");
+	}
+
+	static int Counter(GameSession game, string type, string field)
+	{
+		return (int)GameSession.Call(GameSession.Field(game.Find(type), field), "get");
+	}
+
+	static void Video(GameSession game, string zone)
+	{
+		game.Game.GetType("ADCAdManager", true).GetMethod("SetVideoAvailable").Invoke(null, new object[] { zone, true });
+	}
+
+	// The gem page of the seed box, as the sale store's gem button opens it.
+	static void GemPage(GameSession game)
+	{
+		game.Run("send Mng_BtnFunction GoSaleStore", "send MessageBox_SaleStore(Clone) OpenCashChargingPage", "frames 30");
+	}
+
+	// Google Play's answer to a purchase: the signed receipt (jsn) and its signature (sig).
+	static string Receipt(GameSession game, string signature)
+	{
+		object id = Enum.Parse(game.Game.GetType("StoreItemID", true), "TestGem10");
+		string product = (string)GameSession.Call(game.Find("PluginIDManager"), "GetProductId", id);
+		string jsn = "{\"orderId\":\"GPA.1234\",\"purchaseToken\":\"token\",\"productId\":\"" + product + "\",\"purchaseTime\":1,"
+			+ "\"developerPayload\":\"\",\"packageName\":\"game\",\"purchaseState\":0}";
+		return "{\"jsn\":\"" + jsn.Replace("\"", "\\\"") + "\",\"sig\":\"" + signature + "\"}";
+	}
+
+	[Fact]
+	public void GemPackPurchaseStaysUnpaidAndAForgedReceiptIsRefused()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			ToLobby(game);
+			GemPage(game);
+			game.Run("click Btn_Action");
+			Assert.Contains("ServerMsg: SpriteText \"UIConnectServer", game.Run("dump Mng_Server"));
+			game.Run("frames 60");
+			Assert.Equal(0, Cash(game));
+
+			// the store's success answer, played by the test: the signature is not the game key's
+			game.Run("send Manager_Android OnPurchaseSuccess " + Receipt(game, Convert.ToBase64String(new byte[256])), "frames 30");
+			string screen = game.Run("dump");
+			Assert.DoesNotContain("UIConnectServer", screen);
+			Assert.Contains("\"UIFakePurchase\"", screen);
+			Assert.Equal(0, Cash(game));
+		}
+	}
+
+	[Fact]
+	public void AFailedOrEmptyStoreAnswerEndsTheWaitAndGrantsNothing()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			ToLobby(game);
+			GemPage(game);
+			game.Run("click Btn_Action", "send Manager_Android OnPurchaseFailed USER_CANCELED", "frames 30");
+			Assert.DoesNotContain("UIConnectServer", game.Run("dump Mng_Server"));
+
+			game.Run("click Btn_Action", "send Manager_Android OnPurchaseSuccess", "frames 30");
+			string screen = game.Run("dump");
+			Assert.DoesNotContain("UIConnectServer", screen);
+			Assert.Contains("\"UIFakePurchase\"", screen);
+			Assert.Equal(0, Cash(game));
+		}
+	}
+
+	[Fact]
+	public void FreeGemVideoPaysOnceThenWaitsItsCoolDown()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			ToLobby(game);
+			GemPage(game);
+			Assert.Contains("\"UINotUseAd\"", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
+			Assert.Equal(0, Cash(game));
+			game.Run("click Btn_Ok", "frames 30");
+
+			Video(game, "FreeGem");
+			Assert.Contains("\"GetFreeGemMsg\"", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
+			Assert.Equal(1, Cash(game));
+			Assert.Contains("AdcolonyOpenTime = ", game.Run("prefs"));
+			game.Run("click Btn_Ok", "frames 30");
+
+			Video(game, "FreeGem");
+			Assert.Contains("MessageBox_Timer", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
+			Assert.Equal(1, Cash(game));
+		}
+	}
+
+	[Fact]
+	public void FreeBatteryVideoChargesOneOnceThenWaitsItsCoolDown()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			Saved(game, "ClearRound", 1, "Fatigability", 0);
+			ToLobby(game);
+			StartStage(game);
+			Assert.Contains("MessageBox_BuyBattery", game.Run("dump Mng_MessageBox"));
+			Assert.Contains("\"UINotUseAd\"", game.Run("click Btn_FreeCharge", "frames 30", "dump Mng_MessageBox"));
+			game.Run("click Btn_Ok", "frames 30");
+
+			Video(game, "FreeBattery");
+			string box = game.Run("click Btn_FreeCharge", "frames 30", "dump Mng_MessageBox");
+			Assert.Contains("\"GetFreeBatteryMsg\"", box);
+			Assert.Contains("Fnt_Count: SpriteText \"1/5\"", box);
+			Assert.Contains("AdcolonyOpenTime1 = ", game.Run("prefs"));
+			game.Run("click Btn_Ok", "frames 30");
+
+			Video(game, "FreeBattery");
+			Assert.Contains("MessageBox_Timer", game.Run("click Btn_FreeCharge", "frames 30", "dump Mng_MessageBox"));
+			Assert.Contains("Fnt_Count: SpriteText \"1/5\"", game.Run("dump MessageBox_BuyBattery(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void FreeReviveIsOfferedOnlyWithAVideoAndOnceAStage()
+	{
+		using (Server())
+		{
+			using (GameSession game = Player())
+			{
+				Saved(game, "ClearRound", 1);
+				ToLobby(game);
+				StartStage(game);
+				FramesUntil(game, () => game.Find("Popup_Result") != null);
+				Assert.Null(game.Find("Popup_Revival"));
+			}
+			using (GameSession game = Player())
+			{
+				Saved(game, "ClearRound", 1);
+				Video(game, "FreeRevival");
+				ToLobby(game);
+				StartStage(game);
+				FramesUntil(game, () => game.Find("Popup_Revival") != null);
+				game.Run("click Btn_FreeRevive", "frames 30");
+				Assert.True(EarthHealth(game) > 0f);
+				Assert.Null(game.Find("Popup_Revival"));
+
+				Video(game, "FreeRevival");
+				FramesUntil(game, () => game.Find("Popup_Result") != null);
+				Assert.Null(game.Find("Popup_Revival"));
+			}
+		}
+	}
+
+	[Fact]
+	public void AchievementsCountAPlayKeepItAndReportACompletedOneToGooglePlay()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			PlayServices(game);
+			JuicesFull(game);
+			ToLobby(game);
+			game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
+			Assert.Contains(AchievementId(game, "Juice_Box_Hero"), (List<string>)GooglePlay(game, "UnlockedAchievements"));
+			Assert.Equal(1, SavedAchievement(game, "IsAllJuice"));
+
+			// a stage played with shots across the screen until the earth falls: the result counts it
+			game.Run("send MessageBox_Refrigerator(Clone) Die", "frames 30");
+			StartStage(game);
+			for (int i = 1; i <= 20; i++) game.Run("touch " + (i * 97 % 600 + 20) + " 700", "frames 10", "release", "frames 10");
+			FramesUntil(game, () => game.Find("Popup_Result") != null);
+			int kills = Counter(game, "Mng_Score", "CountKillEnemies");
+			Assert.True(kills > 0);
+			Assert.Equal(kills, SavedAchievement(game, "CountKillEnemies"));
+			Assert.Equal(Counter(game, "Mng_Score", "BestCombo"), SavedAchievement(game, "MaxCombo"));
+			IDictionary steps = (IDictionary)GooglePlay(game, "AchievementSteps");
+			Assert.Equal(kills, steps[AchievementId(game, "Medal_of_Service")]);
+		}
+	}
+
+	[Fact]
+	public void ACompletedAchievementIsReportedOnlyWhenSignedInAndOnlyOnce()
+	{
+		using (Server())
+		{
+			string prefs;
+			using (GameSession game = Player())
+			{
+				JuicesFull(game);
+				ToLobby(game);
+				game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
+				Assert.Empty((List<string>)GooglePlay(game, "UnlockedAchievements"));
+				prefs = game.PrefsPath;
+			}
+			for (int session = 0; session < 2; session++)
+			{
+				using (GameSession game = new GameSession(prefs))
+				{
+					PlayServices(game);
+					ToLobby(game);
+					game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
+					Assert.Equal(session == 0 ? 1 : 0, ((List<string>)GooglePlay(game, "UnlockedAchievements")).Count);
+					Assert.Equal(1, SavedAchievement(game, "IsAllJuice"));
+				}
+			}
+		}
+	}
+
+	[Fact]
+	public void FacebookButtonLogsInGivesTheRewardOnceAndHides()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			ToLobby(game);
+			Assert.Contains("Btn_Facebook", game.Run("dump Mng_Main"));
+
+			game.Run("click Btn_Facebook");
+			Until(game, () => Flag(game, "Mng_Server", "OnLogin"));
+			Assert.DoesNotContain("Btn_Facebook", game.Run("dump Mng_Main"));
+			Assert.Equal(10, Cash(game));
+
+			// the options' Facebook button logs out: the lobby's button is back; a new login pays nothing more
+			game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "click Btn_LogOut");
+			Assert.Contains("\"MsgFacebookLogOut\"", game.Run("dump Mng_MessageBox"));
+			Assert.Contains("Btn_Facebook", game.Run("dump Mng_Main"));
+			game.Run("click Btn_Facebook");
+			Until(game, () => Flag(game, "Mng_Server", "OnLogin"));
+			Assert.Equal(10, Cash(game));
+		}
+	}
+
+	[Fact]
+	public void GoogleBuildRegistersForPushAndTheServerTakesTheId()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			// the build for Google's store (the scene's osType): Manager_Android starts the push service
+			Set(game, "Mng_Server", "osType", "Google");
+			game.Run("key Space");
+			Until(game, () => game.Run("prefs").Contains("registrationId = "));
+			Assert.Contains("registrationId = local-PUSH_SENDER_ID\n", game.Run("prefs"));
+		}
+	}
+
+	[Fact]
+	public void PushRegistersOnlyOnTheGoogleBuildAndSendsOnlyANewId()
+	{
+		using (Server())
+		{
+			using (GameSession game = Player())
+			{
+				Assert.DoesNotContain("GoogleCloudMessageService", game.Run("key Space", "frames 300"));
+			}
+			using (GameSession game = Player("registrationId\tstring\tlocal-PUSH_SENDER_ID\n"))
+			{
+				Set(game, "Mng_Server", "osType", "Google");
+				string log = game.Run("key Space", "frames 300");
+				Assert.Contains("registered local-PUSH_SENDER_ID", log);
+				Assert.DoesNotContain("AddRID", log);
+			}
+		}
+	}
+}
