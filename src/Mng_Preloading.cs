@@ -29,6 +29,9 @@ public class Mng_Preloading : MonoBehaviour
 
 			// 세션 시작 (콜드 스타트나 리셋): 저장된 진행을 다시 읽는다 (리셋은 저장을 지운 뒤 씬 0으로 온다)
 			GameData.LoadGameData(GameData.GetSaveData());
+			// 옵션의 배경음/효과음 (저장값 1 이 꺼짐)
+			Setting.isBGM = PlayerPrefs.GetInt("IsBGM", 0) == 0;
+			Setting.isSound = PlayerPrefs.GetInt("IsSound", 0) == 0;
 
 			// stayFlag is cleared before the pooling starts, because a pool with nothing to load
 			// sets it at once.

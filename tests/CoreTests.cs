@@ -213,6 +213,19 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void SoundSettingsComeBackAtTheNextStart()
+	{
+		string prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt");
+		System.IO.File.WriteAllText(prefs, "FirstForceGameStart\tint\t1\nIsBGM\tint\t1\nIsSound\tint\t0\n");
+		using (GameSession game = new GameSession(prefs))
+		{
+			game.Run("key Space", "frames 200");
+			Assert.False((bool)game.Static("Setting", "isBGM"));
+			Assert.True((bool)game.Static("Setting", "isSound"));
+		}
+	}
+
+	[Fact]
 	public void ScreenScalingFollowsTheScreenAgainstTheBase()
 	{
 		using (GameSession game = new GameSession())
