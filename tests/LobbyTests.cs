@@ -290,12 +290,16 @@ public class LobbyTests
 	{
 		using (GameServerHost server = new GameServerHost(0))
 		{
-			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
 			try
 			{
 				using (GameSession game = Returning("ClearEpisode", 1, "ClearRound", 5, "Level", 5))
 				{
+					// the server's status comes once the home screen shows (as a slow answer to the loading
+					// screen's request would)
+					Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 					ToLobby(game);
+					Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+					GameSession.Call(game.Find("Mng_Server"), "GetServerStatus");
 					// a mission of the day done, its reward not taken
 					object daily = game.Find("Mng_DailyMission");
 					object mission = ((System.Collections.IList)GameSession.Call(daily, "GetMission"))[0];
