@@ -266,7 +266,7 @@ public class LobbyTests
 		{
 			ToLobby(game);
 			// home: the back key asks the device to exit (its own dialog); the home screen stays
-			Back(game, "key Escape");
+			Assert.Contains("Java Click_BtnBackButton", Back(game, "key Escape"));
 			Assert.Equal(2, Level(game));
 			Assert.Contains("Btn_Play: UIButton", Screen(game, "_Main"));
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable); there is no device, so calls do nothing
+// Stand-in for the Unity engine: the Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable); there is no device, so calls are only logged
 namespace UnityEngine
 {
 	public delegate void AndroidJavaRunnable();
@@ -9,8 +9,15 @@ namespace UnityEngine
 		{
 		}
 
+		// No device answers: the activity runs what it is handed for its UI thread, and a plugin call is only logged (by name).
 		public void Call(string methodName, params object[] args)
 		{
+			if (methodName == "runOnUiThread" && args.Length == 1 && args[0] is AndroidJavaRunnable)
+			{
+				((AndroidJavaRunnable)args[0])();
+				return;
+			}
+			Debug.Log("Java " + methodName);
 		}
 
 		public T GetStatic<T>(string fieldName)
