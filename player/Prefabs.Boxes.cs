@@ -2,6 +2,7 @@
 // daily mission, daily gift, dictionary, refrigerator (with its juice bottles), heroes and passive skills:
 // their buttons and the children the code finds by name, through a parent or in a list.
 using UnityEngine;
+using static Parts;
 
 public static partial class Prefabs
 {
@@ -22,7 +23,7 @@ public static partial class Prefabs
 				// a hero of the list: its button (SelectSATI<type>), its picture, blueprint count, check, level
 				template.AddComponent<UIListItemContainer>();
 				Child(template, "Btn_SelectSATI", typeof(UIButton));
-				MenuText(template.GetComponent<LIC_SATI>().Ps_Blueprint.gameObject, "Fnt_Count");
+				Text(template.GetComponent<LIC_SATI>().Ps_Blueprint.gameObject, "Fnt_Count");
 				return true;
 			}
 			case "Prefabs/ListItem/LIC_Passive":
@@ -37,13 +38,13 @@ public static partial class Prefabs
 			case "MiniBox_Cupon":
 			{
 				MiniBox_Cupon box = template.GetComponent<MiniBox_Cupon>();
-				MenuButton(template, "Btn_OK", box, "Click_BtnOK");
-				MenuButton(template, "Btn_CuponExit", box, "Die");
+				Button(template, "Btn_OK", box, "Click_BtnOK");
+				Button(template, "Btn_CuponExit", box, "Die");
 				return true;
 			}
 			case "MessageBox_DailyMission": DailyMissionBox(template.GetComponent<MessageBox_DailyMission>()); return true;
 			case "MessageBox_DailyMissionReward":
-				MenuButton(template, "Btn_Ok", template.GetComponent<MessageBox_DailyMissionReward>(), "Die");
+				Button(template, "Btn_Ok", template.GetComponent<MessageBox_DailyMissionReward>(), "Die");
 				return true;
 			case "MessageBox_DailyGift": DailyGiftBox(template.GetComponent<MessageBox_DailyGift>()); return true;
 			case "MiniBox_DailyGift":
@@ -54,9 +55,9 @@ public static partial class Prefabs
 				for (int i = 0; i < 7; i++)
 				{
 					GameObject gift = Child(box.Items, i.ToString(), typeof(PackedSprite));
-					if (i == 4 || i == 5) MenuText(gift, "Fnt_Name");
+					if (i == 4 || i == 5) Text(gift, "Fnt_Name");
 				}
-				MenuButton(template, "Btn_Ok", box, "Die");
+				Button(template, "Btn_Ok", box, "Die");
 				return true;
 			}
 			case "MessageBox_Dictionary": DictionaryBox(template.GetComponent<MessageBox_Dictionary>()); return true;
@@ -68,11 +69,11 @@ public static partial class Prefabs
 				box._MiniSATI.AddComponent<MiniDictionary_MiniSATI>();
 				box._Fruit.AddComponent<MiniDictionary_Fruit>();
 				box.Btn_AtLevelChange.scriptWithMethodToInvoke = box;
-				MenuButton(template, "Btn_CardExit", box, "Die");
+				Button(template, "Btn_CardExit", box, "Die");
 				return true;
 			}
 			case "MessageBox_Refrigerator":
-				MenuButton(template, "Btn_RefrigeratorExit", template.GetComponent<MessageBox_Refrigerator>(), "Die");
+				Button(template, "Btn_RefrigeratorExit", template.GetComponent<MessageBox_Refrigerator>(), "Die");
 				return true;
 			case "MessageBox_SATI_MINISATI": HeroBox(template.GetComponent<MessageBox_SATI_MINISATI>()); return true;
 			case "MessageBox_PassiveInfo":
@@ -81,19 +82,19 @@ public static partial class Prefabs
 				MessageBox_PassiveInfo box = template.GetComponent<MessageBox_PassiveInfo>();
 				PetSkill(box.PET0, 0);
 				PetSkill(box.PET1, 1);
-				MenuButton(template, "Btn_PassiveInfoExit", box, "Die");
+				Button(template, "Btn_PassiveInfoExit", box, "Die");
 				return true;
 			}
 			case "MessageBox_PassiveChange":
 			{
 				MessageBox_PassiveChange box = template.GetComponent<MessageBox_PassiveChange>();
-				MenuButton(template, "Btn_Change", box, "Change");
-				MenuButton(template, "Btn_PassiveList", box, "OpenPassiveList");
-				MenuButton(template, "Btn_PassiveChangeExit", box, "Die");
+				Button(template, "Btn_Change", box, "Change");
+				Button(template, "Btn_PassiveList", box, "OpenPassiveList");
+				Button(template, "Btn_PassiveChangeExit", box, "Die");
 				return true;
 			}
 			case "MessageBox_PassiveList":
-				MenuButton(template, "Btn_PassiveListExit", template.GetComponent<MessageBox_PassiveList>(), "Die");
+				Button(template, "Btn_PassiveListExit", template.GetComponent<MessageBox_PassiveList>(), "Die");
 				return true;
 		}
 		return false;
@@ -109,22 +110,22 @@ public static partial class Prefabs
 			c.transform.SetParent(main, false);
 		foreach (GameObject go in new[] { box.Go_FbLoginBtn, box.Go_FacebookReward, box.Go_CuponBtn, box.Go_CreditBtn })
 			go.transform.SetParent(main, false);
-		MenuText(box.Go_FacebookReward, "Fnt_Reward");
-		SetMenuButton(box.TBtn_BGM, box, "BGMOnOff");
-		SetMenuButton(box.TBtn_Sound, box, "SoundOnOff");
+		Text(box.Go_FacebookReward, "Fnt_Reward");
+		Wired(box.TBtn_BGM, box, "BGMOnOff");
+		Wired(box.TBtn_Sound, box, "SoundOnOff");
 		box.Btn_LogOut.transform.SetParent(box.Go_FbLoginBtn.transform, false);
 		box.Btn_LogOut.scriptWithMethodToInvoke = box;
-		SetMenuButton(box.Go_CuponBtn.AddComponent<UIButton>(), box, "SetCoupon");
-		SetMenuButton(box.Go_CreditBtn.AddComponent<UIButton>(), box, "Credit");
-		MenuButton(box.Main, "Btn_EveryPlay", box, "SetEveryPlay");
-		MenuButton(box.Main, "Btn_Reset", box, "Reset");
-		MenuButton(box.Main, "Btn_Cheat", box, "ClickCheat");
-		MenuButton(box.gameObject, "Btn_OptionExit", box, "Die");
+		Wired(box.Go_CuponBtn.AddComponent<UIButton>(), box, "SetCoupon");
+		Wired(box.Go_CreditBtn.AddComponent<UIButton>(), box, "Credit");
+		Button(box.Main, "Btn_EveryPlay", box, "SetEveryPlay");
+		Button(box.Main, "Btn_Reset", box, "Reset");
+		Button(box.Main, "Btn_Cheat", box, "ClickCheat");
+		Button(box.gameObject, "Btn_OptionExit", box, "Die");
 
 		MB_Option_Cheats cheats = box.Cheat.AddComponent<MB_Option_Cheats>();
 		foreach (string method in new[] { "OpenAllSATI", "OpenAllMiniSATI", "OpenAllFurniture", "OpenAllCat", "OpenAllRound",
 			"OpenAllRound_Hard", "Reset", "Back" })
-			MenuButton(box.Cheat, "Btn_" + method, cheats, method);
+			Button(box.Cheat, "Btn_" + method, cheats, method);
 	}
 
 	// The credits roll up from their first line to the last, then close; the back button closes them at once.
@@ -132,7 +133,7 @@ public static partial class Prefabs
 	{
 		credit.Go_BottomItem.transform.SetParent(credit.CreditItem.transform, false);
 		credit.Go_BottomItem.transform.localPosition = new Vector3(0f, -1200f, 0f);
-		SetMenuButton(credit.Btn_Back.AddComponent<UIButton>(), credit, "Click_BtnDie");
+		Wired(credit.Btn_Back.AddComponent<UIButton>(), credit, "Click_BtnDie");
 	}
 
 	// Three mission rows (text, progress, reward, claim button, done mark) and the all-clear box.
@@ -142,17 +143,17 @@ public static partial class Prefabs
 		{
 			GameObject go = Child(box.gameObject, "Mission" + i, typeof(MB_DailyMission));
 			MB_DailyMission row = go.GetComponent<MB_DailyMission>();
-			row.Fnt_MissionString = MenuText(go, "Fnt_MissionString");
+			row.Fnt_MissionString = Text(go, "Fnt_MissionString");
 			row.PgBar = Child(go, "PgBar", typeof(UIProgressBar)).GetComponent<UIProgressBar>();
 			row.Ps_Reward = Child(go, "Ps_Reward", typeof(PackedSprite)).GetComponent<PackedSprite>();
-			MenuText(row.Ps_Reward.gameObject, "Fnt_RewardCount");
+			Text(row.Ps_Reward.gameObject, "Fnt_RewardCount");
 			row.Go_Complete = Child(go, "Go_Complete");
-			MenuText(row.Go_Complete, "Fnt_Complete");
-			row.Btn_GetReward = MenuButton(go, "Btn_GetReward", row, "GetReward");
+			Text(row.Go_Complete, "Fnt_Complete");
+			row.Btn_GetReward = Button(go, "Btn_GetReward", row, "GetReward");
 			box.MB_Dm.Add(row);
 		}
-		SetMenuButton(box.Btn_GetAllClearReward, box, "GetReward");
-		MenuButton(box.gameObject, "Btn_MissionExit", box, "Die");
+		Wired(box.Btn_GetAllClearReward, box, "GetReward");
+		Button(box.gameObject, "Btn_MissionExit", box, "Die");
 	}
 
 	// The stamp card: seven days (each its stamp), the furniture-or-cube day, the item of the day, the
@@ -167,7 +168,7 @@ public static partial class Prefabs
 			box.Go_Stamps[i] = Child(day, "Stamp");
 		}
 		box.Go_Furniture_Cube = new[] { Child(box.gameObject, "Go_Furniture"), Child(box.gameObject, "Go_Cube") };
-		SetMenuButton(box.Go_ExitBtn.AddComponent<UIButton>(), box, "Die");
+		Wired(box.Go_ExitBtn.AddComponent<UIButton>(), box, "Die");
 	}
 
 	// The book: the hero/pet/fruit tabs, a page of nine frames (name, picture; a tap opens the card), the
@@ -179,7 +180,7 @@ public static partial class Prefabs
 		for (int i = 0; i < 3; i++)
 		{
 			box.Rbtns[i] = Child(box.gameObject, "RBtn_" + tabs[i].Substring(9), typeof(UIRadioBtn)).GetComponent<UIRadioBtn>();
-			SetMenuButton(box.Rbtns[i], box, tabs[i]);
+			Wired(box.Rbtns[i], box, tabs[i]);
 		}
 		MB_Dictionary page = box.DictionaryFrame;
 		string[] frames = { "LeftUpper", "MiddleUpper", "RightUpper", "LeftCenter", "MiddleCenter", "RightCenter",
@@ -188,14 +189,14 @@ public static partial class Prefabs
 		for (int i = 0; i < 9; i++)
 		{
 			GameObject frame = Child(page.gameObject, "Frame" + i);
-			MenuText(frame, "Fnt_Name");
+			Text(frame, "Fnt_Name");
 			foreach (string kind in new[] { "Satis", "Pets", "Aliens" }) Child(frame, kind, typeof(PackedSprite));
-			SetMenuButton(frame.AddComponent<UIButton>(), page, frames[i] + "Btn");
+			Wired(frame.AddComponent<UIButton>(), page, frames[i] + "Btn");
 			page.Go_Frames[i] = frame;
 		}
-		MenuButton(page.gameObject, "Btn_Left", page, "ClickLeft");
-		MenuButton(page.gameObject, "Btn_Right", page, "ClickRight");
-		MenuButton(box.gameObject, "Btn_DictionaryExit", box, "Die");
+		Button(page.gameObject, "Btn_Left", page, "ClickLeft");
+		Button(page.gameObject, "Btn_Right", page, "ClickRight");
+		Button(box.gameObject, "Btn_DictionaryExit", box, "Die");
 	}
 
 	// Heroes and helpers: the hero view (list, skills, the owned hero's upgrade, the buy panel with the
@@ -206,23 +207,23 @@ public static partial class Prefabs
 		MB_Select_SATI select = view.AddComponent<MB_Select_SATI>();
 		select.SatiScrollList = Child(view, "SatiScrollList", typeof(UI_SATIScrollList)).GetComponent<UI_SATIScrollList>();
 		select.SATISkill = Child(view, "SATISkill", typeof(UI_SATISkill)).GetComponent<UI_SATISkill>();
-		MenuButton(view, "Btn_Information", select, "Information");
+		Button(view, "Btn_Information", select, "Information");
 
 		GameObject owned = Child(view, "IsPurchaseSATI", typeof(UI_IsPurchaseSATI));
 		UI_IsPurchaseSATI upgrade = owned.GetComponent<UI_IsPurchaseSATI>();
 		select.mIsPurchaseSATI = upgrade;
-		upgrade.Btn_Upgrade = MenuButton(owned, "Btn_Upgrade", upgrade, "Upgrade");
+		upgrade.Btn_Upgrade = Button(owned, "Btn_Upgrade", upgrade, "Upgrade");
 		upgrade.Go_LevelItem = Child(owned, "Go_LevelItem");
-		MenuText(upgrade.Go_LevelItem, "Fnt_Level");
+		Text(upgrade.Go_LevelItem, "Fnt_Level");
 		// the two helpers of the hero's set: a tap shows the helper's card
-		MenuButton(owned, "Btn_Pet0Dictionary", upgrade, "Pet0Dictionary");
-		MenuButton(owned, "Btn_Pet1Dictionary", upgrade, "Pet1Dictionary");
+		Button(owned, "Btn_Pet0Dictionary", upgrade, "Pet0Dictionary");
+		Button(owned, "Btn_Pet1Dictionary", upgrade, "Pet1Dictionary");
 
 		GameObject notOwned = Child(view, "IsNotPurchaseSATI", typeof(UI_IsNotPurchaseSATI));
 		UI_IsNotPurchaseSATI buy = notOwned.GetComponent<UI_IsNotPurchaseSATI>();
 		select.mIsNotPurchaseSATI = buy;
-		buy.Btn_BuyCash = MenuButton(notOwned, "Btn_BuyCash", buy, "BuyCash");
-		buy.Btn_BuyGold = MenuButton(notOwned, "Btn_BuyGold", buy, "BuyGold");
+		buy.Btn_BuyCash = Button(notOwned, "Btn_BuyCash", buy, "BuyCash");
+		buy.Btn_BuyGold = Button(notOwned, "Btn_BuyGold", buy, "BuyGold");
 		buy.GetEpisode = Child(notOwned, "GetEpisode", typeof(PackedSprite), typeof(UI_Blueprint_EpisodeSetting)).GetComponent<UI_Blueprint_EpisodeSetting>();
 		buy.SATIBlueprint = Child(notOwned, "SATIBlueprint", typeof(UI_SATIBlueprint)).GetComponent<UI_SATIBlueprint>();
 		UI_Blueprint_ImageSetting[] blueprints = new UI_Blueprint_ImageSetting[5];
@@ -244,32 +245,14 @@ public static partial class Prefabs
 
 		// (the rest of the helper view: Prefabs.Home.cs)
 		MB_Select_MiniSATI helpers = box.View_MiniSATI.GetComponent<MB_Select_MiniSATI>() ?? box.View_MiniSATI.AddComponent<MB_Select_MiniSATI>();
-		MenuButton(box.View_MiniSATI, "Btn_Book", helpers, "GoMiniSATIBook");
-		MenuButton(box.gameObject, "Btn_HeroExit", box, "Die");
+		Button(box.View_MiniSATI, "Btn_Book", helpers, "GoMiniSATIBook");
+		Button(box.gameObject, "Btn_HeroExit", box, "Die");
 	}
 
 	// A helper's passive skill in the passive box, with the button that rerolls it.
 	static void PetSkill(UI_PetSkill skill, int slot)
 	{
 		// the button goes with the rest when the slot is empty
-		skill.OtherObjects = new[] { MenuButton(skill.gameObject, "Btn_ChangePassive" + slot, skill, "ChangePassive").gameObject };
-	}
-
-	static UIButton MenuButton(GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		UIButton b = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		SetMenuButton(b, script, method);
-		return b;
-	}
-
-	static void SetMenuButton(EZControl b, MonoBehaviour script, string method)
-	{
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-	}
-
-	static SpriteText MenuText(GameObject parent, string name)
-	{
-		return Child(parent, name, typeof(SpriteText)).GetComponent<SpriteText>();
+		skill.OtherObjects = new[] { Button(skill.gameObject, "Btn_ChangePassive" + slot, skill, "ChangePassive").gameObject };
 	}
 }

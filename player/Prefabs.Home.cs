@@ -3,6 +3,7 @@
 // choice and slot purchase: their buttons and the children the code finds by name or through a parent.
 // Also the prefabs of the folder the loading scene pools for the home.
 using UnityEngine;
+using static Parts;
 
 public static partial class Prefabs
 {
@@ -28,21 +29,21 @@ public static partial class Prefabs
 				MessageBox_CatReward box = template.GetComponent<MessageBox_CatReward>();
 				Child(box.Reward_Gold, "Fnt_Count", typeof(SpriteText));
 				Child(box.Reward_Cash, "Fnt_Count", typeof(SpriteText));
-				HomeBoxButton(template, "Btn_Ok", box, "Click_BtnDie");
+				Button(template, "Btn_Ok", box, "Click_BtnDie");
 				return true;
 			}
 			case "MessageBox_SATI_MINISATI": PetMenu(template.GetComponent<MessageBox_SATI_MINISATI>()); return true;
 			case "MessageBox_Inventory":
-				HomeBoxButton(template, "Btn_Exit", template.GetComponent<MessageBox_Inventory>(), "Die");
+				Button(template, "Btn_Exit", template.GetComponent<MessageBox_Inventory>(), "Die");
 				return true;
 			case "MessageBox_MiniSATIInfo":
-				HomeBoxButton(template, "Btn_Exit", template.GetComponent<MessageBox_MiniSATIInfo>(), "Die");
+				Button(template, "Btn_Exit", template.GetComponent<MessageBox_MiniSATIInfo>(), "Die");
 				return true;
 			case "MessageBox_MinisatiState":
-				HomeBoxButton(template, "Btn_Cancel", template.GetComponent<MessageBox_MinisatiState>(), "Die");
+				Button(template, "Btn_Cancel", template.GetComponent<MessageBox_MinisatiState>(), "Die");
 				return true;
 			case "MessageBox_FusionLab":
-				HomeBoxButton(template, "Btn_Exit", template.GetComponent<MessageBox_FusionLab>(), "Click_Die");
+				Button(template, "Btn_Exit", template.GetComponent<MessageBox_FusionLab>(), "Click_Die");
 				return true;
 			case "Effect_Fusion":
 			{
@@ -55,12 +56,12 @@ public static partial class Prefabs
 			case "MessageBox_MiniSATIPickUp":
 			{
 				MessageBox_MiniSATIPickUp box = template.GetComponent<MessageBox_MiniSATIPickUp>();
-				HomeBoxButton(template, "Btn_PickupNormal", box, "PickupNormal");
-				HomeBoxButton(template, "Btn_PickupRare", box, "PickupRare");
-				HomeBoxButton(template, "Btn_PickupContinueNormal", box, "PickupContinueNormal");
-				HomeBoxButton(template, "Btn_PickupContinueRare", box, "PickupContinueRare");
-				HomeBoxButton(box.PickupEvent.gameObject, "Btn_PickupEventPet", box, "PickupEventPet");
-				HomeBoxButton(template, "Btn_Exit", box, "Die");
+				Button(template, "Btn_PickupNormal", box, "PickupNormal");
+				Button(template, "Btn_PickupRare", box, "PickupRare");
+				Button(template, "Btn_PickupContinueNormal", box, "PickupContinueNormal");
+				Button(template, "Btn_PickupContinueRare", box, "PickupContinueRare");
+				Button(box.PickupEvent.gameObject, "Btn_PickupEventPet", box, "PickupEventPet");
+				Button(template, "Btn_Exit", box, "Die");
 				return true;
 			}
 			case "MessageBox_PickupContinueResult":
@@ -71,21 +72,21 @@ public static partial class Prefabs
 				for (int i = 0; i < 6; i++)
 					box.Items.Add(Child(items, "Item" + i, typeof(Inventory_MiniSATISetting)).GetComponent<Inventory_MiniSATISetting>());
 				box.Btn_Retry.scriptWithMethodToInvoke = box;
-				HomeBoxButton(template, "Btn_Exit", box, "Die");
+				Button(template, "Btn_Exit", box, "Die");
 				return true;
 			}
 			case "MessageBox_CheckSlot":
 			{
 				MessageBox_CheckSlot box = template.GetComponent<MessageBox_CheckSlot>();
-				HomeBoxButton(template, "Btn_Slot0", box, "Slot0");
-				HomeBoxButton(template, "Btn_Slot1", box, "Slot1");
+				Button(template, "Btn_Slot0", box, "Slot0");
+				Button(template, "Btn_Slot1", box, "Slot1");
 				return true;
 			}
 			case "MessageBox_BuySlot":
 			{
 				MessageBox_BuySlot box = template.GetComponent<MessageBox_BuySlot>();
-				HomeBoxButton(template, "Btn_BuyNow", box, "BuyNow");
-				HomeBoxButton(template, "Btn_Exit", box, "Die");
+				Button(template, "Btn_BuyNow", box, "BuyNow");
+				Button(template, "Btn_Exit", box, "Die");
 				return true;
 			}
 		}
@@ -115,7 +116,7 @@ public static partial class Prefabs
 			}
 			setting.ScList_Obj.sceneItems = items;
 		}
-		HomeBoxButton(box.gameObject, "Btn_Exit", box, "Die");
+		Button(box.gameObject, "Btn_Exit", box, "Die");
 	}
 
 	// The pet menu's view (MB_Select_MiniSATI): the two team slots (a slot's box is three levels up), the
@@ -127,10 +128,10 @@ public static partial class Prefabs
 		GameObject team = Child(view, "Go_Team");
 		menu.Info0 = PetSlot(team, 0);
 		menu.Info1 = PetSlot(team, 1);
-		HomeBoxButton(view, "Btn_Fusion", menu, "Fusion");
-		HomeBoxButton(view, "Btn_Inventory", menu, "Inventory_AdminBox");
-		HomeBoxButton(view, "Btn_InventoryUpgrade", menu, "Inventory_Upgrade");
-		menu.Btn_CapsuleMachine = HomeBoxButton(view, "Btn_CapsuleMachine", menu, "PickUp");
+		Button(view, "Btn_Fusion", menu, "Fusion");
+		Button(view, "Btn_Inventory", menu, "Inventory_AdminBox");
+		Button(view, "Btn_InventoryUpgrade", menu, "Inventory_Upgrade");
+		menu.Btn_CapsuleMachine = Button(view, "Btn_CapsuleMachine", menu, "PickUp");
 	}
 
 	static UI_MiniSATIInfo_Short PetSlot(GameObject team, int n)
@@ -138,17 +139,9 @@ public static partial class Prefabs
 		GameObject go = Child(team, "Info" + n, typeof(UI_MiniSATIInfo_Short));
 		UI_MiniSATIInfo_Short slot = go.GetComponent<UI_MiniSATIInfo_Short>();
 		slot.IsSecondSlot = n == 1;
-		HomeBoxButton(go, "Btn_PetChange" + n, slot, "PetChange");
-		slot.Btn_Upgarde = HomeBoxButton(go, "Btn_SlotUpgrade" + n, slot, "Upgrade");
-		slot.Btn_Information = HomeBoxButton(go, "Btn_SlotInformation" + n, slot, "Information");
+		Button(go, "Btn_PetChange" + n, slot, "PetChange");
+		slot.Btn_Upgarde = Button(go, "Btn_SlotUpgrade" + n, slot, "Upgrade");
+		slot.Btn_Information = Button(go, "Btn_SlotInformation" + n, slot, "Information");
 		return slot;
-	}
-
-	static UIButton HomeBoxButton(GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		UIButton b = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
 	}
 }

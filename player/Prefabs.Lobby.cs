@@ -2,6 +2,7 @@
 // the yes/no and OK boxes, the hard-stage warning with its stage chooser and the buy-energy box: their buttons and the
 // children the code finds by name or through a parent.
 using UnityEngine;
+using static Parts;
 
 public static partial class Prefabs
 {
@@ -15,38 +16,38 @@ public static partial class Prefabs
 			case "MessageBox_YesNo":
 			{
 				MessageBox_YesNo box = template.GetComponent<MessageBox_YesNo>();
-				SetBoxButton(box.Btn_Ok, box, "Yes");
-				BoxButton(template, "Btn_No", box, "No");
+				Wired(box.Btn_Ok, box, "Yes");
+				Button(template, "Btn_No", box, "No");
 				return true;
 			}
 			case "MessageBox_Yes":
 			{
 				MessageBox_Yes box = template.GetComponent<MessageBox_Yes>();
-				BoxButton(template, "Btn_Ok", box, "Die");
+				Button(template, "Btn_Ok", box, "Die");
 				return true;
 			}
 			case "MessageBox_IsHardLevel":
 			{
 				MessageBox_IsHardLevel box = template.GetComponent<MessageBox_IsHardLevel>();
-				BoxButton(template, "Btn_GoStage", box, "GoStage");
-				BoxButton(template, "Btn_SelectLevel", box, "GoSelectLevel");
-				BoxButton(template, "Btn_Exit", box, "Die");
+				Button(template, "Btn_GoStage", box, "GoStage");
+				Button(template, "Btn_SelectLevel", box, "GoSelectLevel");
+				Button(template, "Btn_Exit", box, "Die");
 				return true;
 			}
 			case "MessageBox_SelfSelectLevel":
 			{
 				MessageBox_SelfSelectLevel box = template.GetComponent<MessageBox_SelfSelectLevel>();
-				BoxButton(template, "Btn_Normal", box, "SelectNormal");
-				BoxButton(template, "Btn_Hard", box, "SelectHard");
-				BoxButton(template, "Btn_Exit", box, "Die");
+				Button(template, "Btn_Normal", box, "SelectNormal");
+				Button(template, "Btn_Hard", box, "SelectHard");
+				Button(template, "Btn_Exit", box, "Die");
 				return true;
 			}
 			case "MessageBox_BuyBattery":
 			{
 				MessageBox_BuyBattery box = template.GetComponent<MessageBox_BuyBattery>();
-				BoxButton(template, "Btn_FullCharge", box, "FullCharged");
-				BoxButton(template, "Btn_FreeCharge", box, "FreeCharged");
-				BoxButton(template, "Btn_Exit", box, "Die");
+				Button(template, "Btn_FullCharge", box, "FullCharged");
+				Button(template, "Btn_FreeCharge", box, "FreeCharged");
+				Button(template, "Btn_Exit", box, "Die");
 				return true;
 			}
 		}
@@ -57,17 +58,17 @@ public static partial class Prefabs
 	// the start view (_Start: team, helper and earth tabs, the item slots, the start button).
 	static void ReadyBox(MessageBox_Ready box)
 	{
-		SetBoxButton(box.Btn_Exit, box, "Die");
+		Wired(box.Btn_Exit, box, "Die");
 
 		MB_Ready_Ready ready = box._Ready.AddComponent<MB_Ready_Ready>();
 		ready.Go_Score = Child(box._Ready, "Go_Score");
 		ready.fnt_Score = Child(ready.Go_Score, "fnt_Score", typeof(SpriteText)).GetComponent<SpriteText>();
 		ready.Go_Stars = Child(box._Ready, "Go_Stars");
 		for (int i = 0; i < 3; i++) Child(ready.Go_Stars, i.ToString(), typeof(PackedSprite));
-		BoxButton(box._Ready, "Btn_Next", box, "GameState");
+		Button(box._Ready, "Btn_Next", box, "GameState");
 
 		MB_Ready_Start start = box._Start.AddComponent<MB_Ready_Start>();
-		BoxButton(box._Start, "Btn_Start", start, "GameStart");
+		Button(box._Start, "Btn_Start", start, "GameStart");
 		start.Btn_TeamSetting = BoxRadio(box._Start, "Btn_TeamSetting", start, "BtnTeamSetting");
 		start.Btn_SATI = BoxRadio(box._Start, "Btn_SATI", start, "BtnSATISetting");
 		start.Btn_Pet = BoxRadio(box._Start, "Btn_Pet", start, "BtnPetSetting");
@@ -77,7 +78,7 @@ public static partial class Prefabs
 		start.RBtn_Team02 = BoxRadio(start.Go_Team, "RBtn_Team02", start, "ClickTeam02");
 		start.RBtn_Team03 = BoxRadio(start.Go_Team, "RBtn_Team03", start, "ClickTeam03");
 		GameObject earthUpgrade = Child(box._Start, "EarthUpgrade");
-		BoxButton(earthUpgrade, "Btn_EarthUpgrade", start, "EarthUpgrade");
+		Button(earthUpgrade, "Btn_EarthUpgrade", start, "EarthUpgrade");
 		start.Fnt_EarthUpgradePrice = Child(earthUpgrade, "Fnt_EarthUpgradePrice", typeof(SpriteText)).GetComponent<SpriteText>();
 		start.Fnt_EarthUpgradeMessage = Child(earthUpgrade, "Fnt_EarthUpgradeMessage", typeof(SpriteText)).GetComponent<SpriteText>();
 		start.EarthUpgrade_Seed = Child(earthUpgrade, "EarthUpgrade_Seed");
@@ -93,19 +94,19 @@ public static partial class Prefabs
 		team.Ps_MiniSATILevel = BoxLabel(start.Go_SATI_Pet, "Ps_MiniSATILevel");
 		team.Ps_MiniSATILevel2 = BoxLabel(start.Go_SATI_Pet, "Ps_MiniSATILevel2");
 		// the team's skills (hero and helpers' passives): the passive box
-		BoxButton(start.Go_SATI_Pet, "Btn_Passive", team, "OpenPassive");
+		Button(start.Go_SATI_Pet, "Btn_Passive", team, "OpenPassive");
 		GameObject up = Child(start.Go_SATI_Pet, "SATIUpgrade");
-		BoxButton(up, "Btn_SATIUpgrade", team, "SATIUpgrade");
+		Button(up, "Btn_SATIUpgrade", team, "SATIUpgrade");
 		team.Fnt_SATIUpgradePrice = Child(up, "Fnt_SATIUpgradePrice", typeof(SpriteText)).GetComponent<SpriteText>();
 		team.Fnt_SATIUpgradeMessage = Child(up, "Fnt_SATIUpgradeMessage", typeof(SpriteText)).GetComponent<SpriteText>();
 		team.SATIUpgrade_Seed = Child(up, "SATIUpgrade_Seed");
 		up = Child(start.Go_SATI_Pet, "MiniSATIUpgrade");
-		BoxButton(up, "Btn_MiniSATIUpgrade", team, "MiniSATIUpgrade");
+		Button(up, "Btn_MiniSATIUpgrade", team, "MiniSATIUpgrade");
 		team.Fnt_MiniSATIUpgradePrice = Child(up, "Fnt_MiniSATIUpgradePrice", typeof(SpriteText)).GetComponent<SpriteText>();
 		team.Fnt_MiniSATIUpgradeMessage = Child(up, "Fnt_MiniSATIUpgradeMessage", typeof(SpriteText)).GetComponent<SpriteText>();
 		team.MiniSATIUpgrade_Seed = Child(up, "MiniSATIUpgrade_Seed");
 		up = Child(start.Go_SATI_Pet, "MiniSATI2Upgrade");
-		BoxButton(up, "Btn_MiniSATI2Upgrade", team, "MiniSATI2Upgrade");
+		Button(up, "Btn_MiniSATI2Upgrade", team, "MiniSATI2Upgrade");
 		team.Fnt_MiniSATIUpgradePrice2 = Child(up, "Fnt_MiniSATIUpgradePrice2", typeof(SpriteText)).GetComponent<SpriteText>();
 		team.Fnt_MiniSATIUpgradeMessage2 = Child(up, "Fnt_MiniSATIUpgradeMessage2", typeof(SpriteText)).GetComponent<SpriteText>();
 		team.MiniSATI2Upgrade_Seed = Child(up, "MiniSATI2Upgrade_Seed");
@@ -115,33 +116,20 @@ public static partial class Prefabs
 		UI_SetItem setItem = items.AddComponent<UI_SetItem>();
 		setItem.Go_ShowItemsIcon = Child(items, "Go_ShowItemsIcon");
 		setItem.Go_HideItemsIcon = Child(items, "Go_HideItemsIcon");
-		setItem.Go_RandomCapsule = BoxButton(setItem.Go_ShowItemsIcon, "Go_RandomCapsule", setItem, "BtnClickRandomItem").gameObject;
-		setItem.Go_BoomItem = BoxButton(setItem.Go_ShowItemsIcon, "Go_BoomItem", setItem, "BtnClickBombItem").gameObject;
-		setItem.Go_RevivalItem = BoxButton(setItem.Go_ShowItemsIcon, "Go_RevivalItem", setItem, "BtnClickRevivalItem").gameObject;
+		setItem.Go_RandomCapsule = Button(setItem.Go_ShowItemsIcon, "Go_RandomCapsule", setItem, "BtnClickRandomItem").gameObject;
+		setItem.Go_BoomItem = Button(setItem.Go_ShowItemsIcon, "Go_BoomItem", setItem, "BtnClickBombItem").gameObject;
+		setItem.Go_RevivalItem = Button(setItem.Go_ShowItemsIcon, "Go_RevivalItem", setItem, "BtnClickRevivalItem").gameObject;
 		setItem.Ps_RandomItemCount = BoxLabel(setItem.Go_RandomCapsule, "Ps_RandomItemCount").GetComponent<PackedSprite>();
 		setItem.Ps_BoomItemCount = BoxLabel(setItem.Go_BoomItem, "Ps_BoomItemCount").GetComponent<PackedSprite>();
 		setItem.Ps_RevivalItemCount = BoxLabel(setItem.Go_RevivalItem, "Ps_RevivalItemCount").GetComponent<PackedSprite>();
 		setItem.Ps_RandomItemEffect = BoxLabel(items, "Ps_RandomItemEffect").GetComponent<PackedSprite>();
-		setItem.Btn_Buy = BoxButton(items, "Btn_Buy", setItem, "Buy");
-	}
-
-	static UIButton BoxButton(GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		UIButton b = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		SetBoxButton(b, script, method);
-		return b;
-	}
-
-	static void SetBoxButton(EZControl b, MonoBehaviour script, string method)
-	{
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
+		setItem.Btn_Buy = Button(items, "Btn_Buy", setItem, "Buy");
 	}
 
 	static UIRadioBtn BoxRadio(GameObject parent, string name, MonoBehaviour script, string method)
 	{
 		UIRadioBtn b = Child(parent, name, typeof(UIRadioBtn)).GetComponent<UIRadioBtn>();
-		SetBoxButton(b, script, method);
+		Wired(b, script, method);
 		return b;
 	}
 

@@ -2,6 +2,7 @@
 // the shots, items and paths, with the children and inspector values the code relies on.
 using System;
 using UnityEngine;
+using static Parts;
 
 public static partial class Prefabs
 {
@@ -101,52 +102,52 @@ public static partial class Prefabs
 				// the stage's title, score, exp and gold (with the bonus); the buttons: next stage, main, retry
 				Popup_Result popup = template.GetComponent<Popup_Result>();
 				GameObject board = popup.GO_ResultDefault;
-				popup.Lbl_StageInfo = new[] { Label(board, "Lbl_StageInfo") };
-				popup.Lbl_Score = new[] { Label(board, "Lbl_Score") };
-				popup.Lbl_Exp = new[] { Label(board, "Lbl_Exp") };
-				popup.Lbl_Gold = new[] { Label(board, "Lbl_Gold") };
-				popup.Lbl_BonusGold = new[] { Label(board, "Lbl_BonusGold") };
+				popup.Lbl_StageInfo = new[] { Text(board, "Lbl_StageInfo") };
+				popup.Lbl_Score = new[] { Text(board, "Lbl_Score") };
+				popup.Lbl_Exp = new[] { Text(board, "Lbl_Exp") };
+				popup.Lbl_Gold = new[] { Text(board, "Lbl_Gold") };
+				popup.Lbl_BonusGold = new[] { Text(board, "Lbl_BonusGold") };
 				popup.PS_Lights = new[] { Child(popup.GO_Lights, "PS_Light", typeof(PackedSprite)).GetComponent<PackedSprite>() };
-				SetButton(popup.Btn_GoToNextStage, popup, "Click_GoToNextStage");
-				PlayButton(board, "Btn_GoToMain", popup, "Click_GoToMain");
-				PlayButton(board, "Btn_ReGame", popup, "Click_ReGame");
-				PlayButton(popup.GO_LevelUp, "Btn_LevelUpOk", popup, "ConfirmHideLevelUpPopup");
+				ButtonOn(popup.Btn_GoToNextStage, popup, "Click_GoToNextStage");
+				Button(board, "Btn_GoToMain", popup, "Click_GoToMain");
+				Button(board, "Btn_ReGame", popup, "Click_ReGame");
+				Button(popup.GO_LevelUp, "Btn_LevelUpOk", popup, "ConfirmHideLevelUpPopup");
 				break;
 			}
 			case "Popup_Pause":
 			{
 				Popup_Pause popup = template.GetComponent<Popup_Pause>();
-				PlayButton(template, "Btn_PauseOff", popup, "Click_PauseOff");
-				PlayButton(template, "Btn_GoToMain", popup, "Click_GoToMain");
-				SetButton(popup.TBtn_Effect.gameObject, popup, "Click_TBtnEffect");
-				SetButton(popup.TBtn_BGM.gameObject, popup, "Click_TBtnBGM");
+				Button(template, "Btn_PauseOff", popup, "Click_PauseOff");
+				Button(template, "Btn_GoToMain", popup, "Click_GoToMain");
+				ButtonOn(popup.TBtn_Effect.gameObject, popup, "Click_TBtnEffect");
+				ButtonOn(popup.TBtn_BGM.gameObject, popup, "Click_TBtnBGM");
 				break;
 			}
 			case "Popup_YesNo":
 			{
 				Popup_YesNo popup = template.GetComponent<Popup_YesNo>();
-				PlayButton(template, "Btn_Yes", popup, "Click_BtnYes");
-				PlayButton(template, "Btn_No", popup, "Click_BtnNo");
+				Button(template, "Btn_Yes", popup, "Click_BtnYes");
+				Button(template, "Btn_No", popup, "Click_BtnNo");
 				break;
 			}
 			case "Popup_RevivalItem":
 			{
 				// use the revive item, or hurry the countdown on (the back key does the same)
 				Popup_RevivalItem popup = template.GetComponent<Popup_RevivalItem>();
-				PlayButton(template, "Btn_Revival", popup, "Click_BtnRevival");
-				PlayButton(template, "Btn_AddTime", popup, "Click_AddTime");
+				Button(template, "Btn_Revival", popup, "Click_BtnRevival");
+				Button(template, "Btn_AddTime", popup, "Click_AddTime");
 				break;
 			}
 			case "Popup_Revival":
 			{
 				// the free revive (a video), or give up
 				Popup_Revival popup = template.GetComponent<Popup_Revival>();
-				PlayButton(popup.GO_FreeRevive, "Btn_FreeRevive", popup, "Click_BtnFreeRevive");
-				PlayButton(popup.GO_DefaultRevive, "Btn_Close", popup, "FinishGame");
+				Button(popup.GO_FreeRevive, "Btn_FreeRevive", popup, "Click_BtnFreeRevive");
+				Button(popup.GO_DefaultRevive, "Btn_Close", popup, "FinishGame");
 				break;
 			}
 			case "Popup_3StarReward":
-				PlayButton(template, "Btn_Close", template.GetComponent<Popup_3StarReward>(), "Click_BtnClose");
+				Button(template, "Btn_Close", template.GetComponent<Popup_3StarReward>(), "Click_BtnClose");
 				break;
 			case "OrangePath":
 				// the zigzag a line of oranges follows: its start, up to 7 turns (or a sheet's 8) and its end
@@ -157,26 +158,6 @@ public static partial class Prefabs
 				Body(template, "EatingItems", 30f, true);
 				break;
 		}
-	}
-
-	static SpriteText Label(GameObject parent, string name)
-	{
-		return Child(parent, name, typeof(SpriteText)).GetComponent<SpriteText>();
-	}
-
-	// A button on its own child object that calls the method of the script when tapped.
-	static EZControl PlayButton(GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		return SetButton(Child(parent, name), script, method);
-	}
-
-	// The control on the object (a plain button when it has none) calls the method of the script.
-	static EZControl SetButton(GameObject go, MonoBehaviour script, string method)
-	{
-		EZControl b = go.GetComponent<EZControl>() ?? go.AddComponent<UIButton>();
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
 	}
 
 	// A curve with that many control points (the code sets where they are).

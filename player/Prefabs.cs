@@ -1,6 +1,7 @@
 // The prefab table: what a prefab asset carries beside the component the code asks Resources for
 // (colliders, children, inspector values), completed on the template Resources makes for a path.
 using UnityEngine;
+using static Parts;
 
 public static partial class Prefabs
 {
@@ -19,13 +20,6 @@ public static partial class Prefabs
 		PlayPrefab(path, template);
 		// the home's and the helpers' (pets') boxes: Prefabs.Home.cs
 		HomeBox(path, template);
-	}
-
-	static GameObject Child(GameObject parent, string name, params System.Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 
 	// The lobby's store, reward and record boxes: seeds, sale store and packages, cubes, ranks, ads, rating.
@@ -137,14 +131,6 @@ public static partial class Prefabs
 			}
 		}
 
-		static UIButton Button(GameObject parent, string name, MonoBehaviour script, string method)
-		{
-			UIButton b = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-			b.scriptWithMethodToInvoke = script;
-			b.methodToInvoke = method;
-			return b;
-		}
-
 		static void Tab(GameObject parent, string name, string label, MonoBehaviour script, string method)
 		{
 			UIRadioBtn tab = Child(parent, name, typeof(UIRadioBtn)).GetComponent<UIRadioBtn>();
@@ -152,11 +138,6 @@ public static partial class Prefabs
 			tab.methodToInvoke = method;
 			tab.spriteText = Text(tab.gameObject, "Fnt_Label");
 			tab.spriteText.Text = label;
-		}
-
-		static SpriteText Text(GameObject parent, string name)
-		{
-			return Child(parent, name, typeof(SpriteText)).GetComponent<SpriteText>();
 		}
 	}
 }

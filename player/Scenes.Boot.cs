@@ -1,5 +1,6 @@
 // The scene table: scene 0 (boot and login, with the managers kept across scenes), 1 (preload), 4 (loading), 5 (cartoon).
 using UnityEngine;
+using static Parts;
 
 public static partial class Scenes
 {

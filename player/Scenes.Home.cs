@@ -1,5 +1,6 @@
 // The scene table: scene 6, the home map (house, furniture, farming, cats).
 using UnityEngine;
+using static Parts;
 
 public static partial class Scenes
 {
@@ -28,20 +29,20 @@ public static partial class Scenes
 		// the cat (its spine plays the chosen cat; a tap opens the cat choice) and its two other pictures
 		GameObject cat = Child(house, "Btn_Cat", typeof(SkeletonAnimation), typeof(UIFurnitureState));
 		cat.GetComponent<UIFurnitureState>().whatKind = CV.furniture.CAT;
-		HomeButton(cat, btn, "ChangeCat");
+		ButtonOn(cat, btn, "ChangeCat");
 		home.Go_Cats = new GameObject[] { cat, Child(house, "Go_Cat1"), Child(house, "Go_Cat2") };
 
 		// the screen: back to the lobby, the edit button and the edit mode's buttons (one per kind it
 		// changes, its "new" badge first; the list of production buildings)
 		GameObject ui = Root("UI");
-		HomeButton(Child(ui, "Btn_HomeFromStage"), btn, "HomeFromStage");
+		ButtonOn(Child(ui, "Btn_HomeFromStage"), btn, "HomeFromStage");
 		Mng_EditHome edit = Root("Mng_EditHome", typeof(Mng_EditHome)).GetComponent<Mng_EditHome>();
 		edit.Go_SetOffObject = house;
-		edit.Btn_Furniture = HomeButton(Child(ui, "Btn_Furniture"), null, "");
+		edit.Btn_Furniture = Button(ui, "Btn_Furniture", null, "");
 		edit.Go_IconBtnParent = Child(ui, "Go_IconBtns");
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeCat", CV.furniture.CAT, btn, "ChangeCat");
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeTV", CV.furniture.TV, btn, "ChangeTV");
-		HomeButton(Child(edit.Go_IconBtnParent, "Btn_FurnitureList"), btn, "GoFurnitureList");
+		ButtonOn(Child(edit.Go_IconBtnParent, "Btn_FurnitureList"), btn, "GoFurnitureList");
 
 		// the farming icons over the pieces: a tap collects the gold a piece made
 		Mng_FarmingHome farming = Root("Mng_FarmingHome", typeof(Mng_FarmingHome)).GetComponent<Mng_FarmingHome>();
@@ -62,20 +63,12 @@ public static partial class Scenes
 		Root("BackButtonManager", typeof(BackButtonManager));
 	}
 
-	static UIButton HomeButton(GameObject go, MonoBehaviour script, string method)
-	{
-		UIButton b = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
-	}
-
 	// An edit-mode button for a furniture kind: its first child is the kind's "new" badge.
 	static void HomeKindButton(GameObject parent, string name, CV.furniture kind, MonoBehaviour script, string method)
 	{
 		GameObject go = Child(parent, name);
 		Child(go, "NewIcon");
 		go.AddComponent<UIFurnitureBtnState>().whatKind = kind;
-		HomeButton(go, script, method);
+		ButtonOn(go, script, method);
 	}
 }

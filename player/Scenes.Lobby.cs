@@ -1,6 +1,7 @@
 // The scene table: scene 2, the lobby (home panel and stage map).
 using System.Collections.Generic;
 using UnityEngine;
+using static Parts;
 
 public static partial class Scenes
 {
@@ -18,37 +19,37 @@ public static partial class Scenes
 		main._Stage = Child(mainRoot, "_Stage");
 
 		// home panel: play (to the map), the option menu and its entries
-		LobbyButton(main._Main, "Btn_Play", btn, "MainFromStage");
-		LobbyButton(main._Main, "Btn_OptionMenu", main, "OptionOpenClose");
+		Button(main._Main, "Btn_Play", btn, "MainFromStage");
+		Button(main._Main, "Btn_OptionMenu", main, "OptionOpenClose");
 		main.Go_OptionMenu = Child(main._Main, "Go_OptionMenu");
-		LobbyButton(main.Go_OptionMenu, "Btn_Option", btn, "GoOption");
-		LobbyButton(main.Go_OptionMenu, "Btn_State", btn, "GoState");
-		main.Go_FacebookBtn = LobbyButton(main._Main, "Btn_Facebook", main, "FacebookLogin").gameObject;
+		Button(main.Go_OptionMenu, "Btn_Option", btn, "GoOption");
+		Button(main.Go_OptionMenu, "Btn_State", btn, "GoState");
+		main.Go_FacebookBtn = Button(main._Main, "Btn_Facebook", main, "FacebookLogin").gameObject;
 		// the option menu opens on its button
 		main.Go_OptionMenu.SetActive(false);
 
 		// stage map panel: back home, normal/hard, the map's menu buttons, the home menu
 		GameObject map = main._Stage;
-		LobbyButton(map, "Btn_Home", btn, "StageFromMain");
+		Button(map, "Btn_Home", btn, "StageFromMain");
 		GameObject stageRoot = Root("Mng_Stage", typeof(Mng_Stage));
 		Mng_Stage stage = stageRoot.GetComponent<Mng_Stage>();
-		stage.Btn_SATI = LobbyButton(map, "Btn_SATI", btn, "GoSATIStore").gameObject;
-		stage.Btn_MiniSATI = LobbyButton(map, "Btn_MiniSATI", btn, "GoMiniSATIStore").gameObject;
-		stage.Btn_Mission = LobbyButton(map, "Btn_Mission", btn, "GoDailyMission").gameObject;
+		stage.Btn_SATI = Button(map, "Btn_SATI", btn, "GoSATIStore").gameObject;
+		stage.Btn_MiniSATI = Button(map, "Btn_MiniSATI", btn, "GoMiniSATIStore").gameObject;
+		stage.Btn_Mission = Button(map, "Btn_Mission", btn, "GoDailyMission").gameObject;
 
 		GameObject modeRoot = Root("Mng_ModeUI", typeof(Mng_ModeUI));
 		Mng_ModeUI mode = modeRoot.GetComponent<Mng_ModeUI>();
-		mode.Go_BtnHardMode = LobbyButton(map, "Btn_HardMode", btn, "GoHardMode").gameObject;
-		mode.Go_BtnNormalMode = LobbyButton(map, "Btn_NormalMode", btn, "GoNormalMode").gameObject;
+		mode.Go_BtnHardMode = Button(map, "Btn_HardMode", btn, "GoHardMode").gameObject;
+		mode.Go_BtnNormalMode = Button(map, "Btn_NormalMode", btn, "GoNormalMode").gameObject;
 
 		GameObject infoRoot = Root("Mng_LoaduserInfo", typeof(Mng_LoaduserInfo));
 		Mng_LoaduserInfo info = infoRoot.GetComponent<Mng_LoaduserInfo>();
-		info.Go_HomeBtn = LobbyButton(map, "Btn_HomeMenu", btn, "Open_Close_Home").gameObject;
+		info.Go_HomeBtn = Button(map, "Btn_HomeMenu", btn, "Open_Close_Home").gameObject;
 		info.Go_HomeLock = Child(info.Go_HomeBtn, "Go_HomeLock", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
 		info.Go_HomeMenu = Child(map, "Go_HomeMenu");
-		LobbyButton(info.Go_HomeMenu, "Btn_GoHome", btn, "StageFromHome");
-		LobbyButton(info.Go_HomeMenu, "Btn_Cat", btn, "GoCat");
-		LobbyButton(info.Go_HomeMenu, "Btn_Refrigerator", btn, "GoRefrigerator");
+		Button(info.Go_HomeMenu, "Btn_GoHome", btn, "StageFromHome");
+		Button(info.Go_HomeMenu, "Btn_Cat", btn, "GoCat");
+		Button(info.Go_HomeMenu, "Btn_Refrigerator", btn, "GoRefrigerator");
 		// the special offer's button shows its countdown
 		info.Go_BtnSpecialPurchase = Child(map, "Btn_SpecialPurchase", typeof(UIButton));
 		info.Go_MiniSATILock = Child(stage.Btn_MiniSATI, "Go_MiniSATILock", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
@@ -83,14 +84,6 @@ public static partial class Scenes
 		// the dimming layer behind the boxes: a screen-size button (a tap closes the top box)
 		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));
 		Root("BackButtonManager", typeof(BackButtonManager));
-	}
-
-	static UIButton LobbyButton(GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		UIButton b = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		b.scriptWithMethodToInvoke = script;
-		b.methodToInvoke = method;
-		return b;
 	}
 
 	// A map stage "Stage1-1" (episode 1, stage 1; "Stage1-S" the survival banner): the button with

@@ -1,5 +1,6 @@
 // The scene table: scene 3, playing a stage.
 using UnityEngine;
+using static Parts;
 
 public static partial class Scenes
 {
@@ -14,7 +15,7 @@ public static partial class Scenes
 
 		GameObject gameManager = Root("GameManager", typeof(GameManager));
 		// the pause button on the top bar
-		StageButton(gameManager, "Btn_Pause", gameManager.GetComponent<GameManager>(), "CreatePopopPause");
+		Button(gameManager, "Btn_Pause", gameManager.GetComponent<GameManager>(), "CreatePopopPause");
 		// the wave sheet's reader, which Mng_Wave reads the stage's sheet through
 		NormalWaveData sheet = Root("NormalWaveData", typeof(NormalWaveData)).GetComponent<NormalWaveData>();
 		Root("Mng_Wave", typeof(Mng_Wave)).GetComponent<Mng_Wave>().waveData = sheet;
@@ -70,9 +71,9 @@ public static partial class Scenes
 		controller.UI_PowerShot = Child(controllerRoot, "UI_PowerShot");
 		controller.Prg_PowerShot = new UIProgressBar[3];
 		for (int i = 0; i < 3; i++) controller.Prg_PowerShot[i] = Child(controller.UI_PowerShot, "Prg_PowerShot" + i, typeof(UIProgressBar)).GetComponent<UIProgressBar>();
-		StageButton(controller.UI_PowerShot, "Btn_PowerShot", controller, "Click_BtnPowerShot");
+		Button(controller.UI_PowerShot, "Btn_PowerShot", controller, "Click_BtnPowerShot");
 		// the bomb item button with its count
-		GameObject bomb = StageButton(controllerRoot, "Btn_ItemBomb", controller, "Click_BtnItemBomb");
+		GameObject bomb = Button(controllerRoot, "Btn_ItemBomb", controller, "Click_BtnItemBomb").gameObject;
 		controller.Lbl_ItemCountBomb = Child(bomb, "Lbl_ItemCountBomb", typeof(SpriteText)).GetComponent<SpriteText>();
 
 		GameObject scoreRoot = Root("Mng_Score", typeof(Mng_Score));
@@ -112,13 +113,5 @@ public static partial class Scenes
 		Root("BackButtonManager", typeof(BackButtonManager));
 		// the dimming layer behind the popups and message boxes
 		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));
-	}
-
-	static GameObject StageButton(GameObject parent, string name, MonoBehaviour script, string method)
-	{
-		UIButton button = Child(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		button.scriptWithMethodToInvoke = script;
-		button.methodToInvoke = method;
-		return button.gameObject;
 	}
 }

@@ -2,6 +2,7 @@
 // with the few inspector values a scene must set. Scene graph: shared/gaps/jobs.md.
 using System;
 using UnityEngine;
+using static Parts;
 
 public static partial class Scenes
 {
@@ -25,12 +26,5 @@ public static partial class Scenes
 	static GameObject Root(string name, params Type[] components)
 	{
 		return new GameObject(name, components);
-	}
-
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 }
