@@ -24,11 +24,6 @@ public class WaveBase
 	{
 	}
 
-	public WaveBase(WaveBase wave)
-	{
-		CopyBase(wave);
-	}
-
 	protected void CopyBase(WaveBase wave)
 	{
 		WaveName = wave.WaveName;

@@ -58,19 +58,6 @@ public abstract class EZControl : MonoBehaviour
 		}
 	}
 
-	// A press on the control dragged off it and released there: only a control that invokes on RELEASE_OFF calls its method.
-	public void ReleaseOff()
-	{
-		if (!TakesInput())
-		{
-			return;
-		}
-		if (whenToInvoke == POINTER_INFO.INPUT_EVENT.RELEASE_OFF)
-		{
-			InvokeMethod();
-		}
-	}
-
 	protected virtual void OnTapped()
 	{
 	}

@@ -13,14 +13,9 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 
 		public static int loadedLevel { get { return s_loadedLevel; } }
-		public static string loadedLevelName { get { return "Scene" + s_loadedLevel; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isLoadingLevel { get { return EngineLoop.s_pendingLevel >= 0; } }
-		public static int levelCount { get { return 7; } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string persistentDataPath { get { return Path.Combine(Path.GetTempPath(), "game-persistent"); } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		public static string version { get { return "1.0"; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 

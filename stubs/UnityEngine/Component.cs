@@ -84,7 +84,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -93,8 +92,6 @@ namespace UnityEngine
 		internal bool m_started;
 		internal bool m_enabledCalled;
 		internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
-
-		public bool useGUILayout = true;
 
 		internal void EnsureAwake()
 		{
@@ -114,8 +111,6 @@ namespace UnityEngine
 			m_enabledCalled = false;
 			Messages.Invoke(this, "OnDisable", null);
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -138,8 +133,6 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
 		public void StopCoroutine(string methodName)
 		{
@@ -164,12 +157,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			EngineLoop.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			EngineLoop.AddInvoke(this, methodName, time, repeatRate);
+			EngineLoop.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }

@@ -26,8 +26,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_done;
-		public bool allowSceneActivation = true;
-		public int priority;
 
 		public bool isDone { get { return m_done; } }
 		public float progress { get { return m_done ? 1f : 0.5f; } }

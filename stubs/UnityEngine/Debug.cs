@@ -15,11 +15,6 @@ namespace UnityEngine
 			Log(message);
 		}
 
-		public static void LogWarning(object message)
-		{
-			Log(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Log(message);

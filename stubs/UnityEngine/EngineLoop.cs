@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
 		internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-		internal static readonly List<string> s_errors = new List<string>();
 		static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
@@ -29,15 +28,12 @@ namespace UnityEngine
 
 		public static bool QuitRequested { get { return s_quitRequested; } }
 
-		// Exceptions thrown by game code during messages, in order ("Type.Method: Exception: message").
-		public static IList<string> Errors { get { return s_errors; } }
 
 		class InvokeEntry
 		{
 			public MonoBehaviour owner;
 			public string method;
 			public float time;
-			public float repeat;
 		}
 
 		internal static int Register(GameObject go)
@@ -135,7 +131,6 @@ namespace UnityEngine
 				if (!root.m_dontDestroy && !root.m_destroyed) DestroyNow(root);
 			s_pendingLevel = -1;
 			Application.s_loadedLevel = n;
-			Time.s_levelLoadTime = Time.s_time;
 			Debug.Log("Loaded scene " + n);
 			Build(delegate
 			{
@@ -228,9 +223,9 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			s_invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
+			s_invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
@@ -253,8 +248,7 @@ namespace UnityEngine
 					continue;
 				}
 				if (e.time > Time.time + 0.00001f || !s_invokes.Contains(e)) continue;
-				if (e.repeat >= 0f) e.time += Math.Max(e.repeat, Time.Step);
-				else s_invokes.Remove(e);
+				s_invokes.Remove(e);
 				Messages.Invoke(e.owner, e.method, null);
 			}
 		}
@@ -365,14 +359,12 @@ namespace UnityEngine
 			s_coroutines.Clear();
 			s_invokes.Clear();
 			s_destroyQueue.Clear();
-			s_errors.Clear();
 			s_pendingLevel = -1;
 			s_pendingOp = null;
 			s_quitRequested = false;
 			Time.s_time = 0f;
 			Time.s_realtime = 0f;
 			Time.s_frameCount = 0;
-			Time.s_levelLoadTime = 0f;
 			Time.timeScale = 1f;
 			Application.s_loadedLevel = 0;
 			Resources.ClearCache();

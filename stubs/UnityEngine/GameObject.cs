@@ -286,8 +286,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return FindGameObjectsWithTag(tag).FirstOrDefault();
@@ -296,12 +294,6 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return EngineLoop.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-		}
-
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			GameObject go = new GameObject(type.ToString());
-			return go;
 		}
 
 		// Unity 4 shortcuts
@@ -314,16 +306,6 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public ConstantForce constantForce { get { return GetComponent<ConstantForce>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-	}
-
-	public enum PrimitiveType
-	{
-		Sphere,
-		Capsule,
-		Cylinder,
-		Cube,
-		Plane,
-		Quad
 	}
 
 	public enum SendMessageOptions

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input (keys, touches, mouse, acceleration as the host sets them), KeyCode, Touch, TouchPhase
+// Stand-in for the Unity engine: Input (keys, touches, acceleration as the host sets them), KeyCode, Touch, TouchPhase
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,12 +25,10 @@ namespace UnityEngine
 	{
 		internal int m_FingerId;
 		internal Vector2 m_Position;
-		internal Vector2 m_PositionDelta;
 		internal TouchPhase m_Phase;
 
 		public int fingerId { get { return m_FingerId; } }
 		public Vector2 position { get { return m_Position; } }
-		public Vector2 deltaPosition { get { return m_PositionDelta; } }
 		public TouchPhase phase { get { return m_Phase; } }
 	}
 
@@ -38,9 +36,7 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		static readonly List<Touch> activeTouches = new List<Touch>();
-		static Vector3 lastPointer;
 		// A device lying flat on its back.
 		static Vector3 currentAcceleration = new Vector3(0f, 0f, -1f);
 
@@ -48,12 +44,11 @@ namespace UnityEngine
 
 		// ---- host side ----
 
-		// The key is down during the next frame and released the frame after.
+		// The key is down during the next frame.
 		public static void PressKey(KeyCode key)
 		{
 			keysDown.Add(key);
 			keysHeld.Add(key);
-			keysUp.Remove(key);
 		}
 
 		// Puts finger 0 at (x, y) in screen pixels (origin bottom left): Began if it was up, else Moved.
@@ -74,13 +69,11 @@ namespace UnityEngine
 			else
 			{
 				Touch t = activeTouches[i];
-				t.m_PositionDelta = p - t.m_Position;
 				t.m_Position = p;
 				if (t.m_Phase != TouchPhase.Began)
 					t.m_Phase = TouchPhase.Moved;
 				activeTouches[i] = t;
 			}
-			lastPointer = p;
 		}
 
 		// Lifts finger 0: Ended for one frame, then gone.
@@ -91,7 +84,6 @@ namespace UnityEngine
 				return;
 			Touch t = activeTouches[i];
 			t.m_Phase = TouchPhase.Ended;
-			t.m_PositionDelta = Vector2.zero;
 			activeTouches[i] = t;
 		}
 
@@ -103,9 +95,6 @@ namespace UnityEngine
 		// Called by the frame loop after each frame.
 		internal static void EndFrame()
 		{
-			keysUp.Clear();
-			foreach (KeyCode k in keysHeld)
-				keysUp.Add(k);
 			keysHeld.Clear();
 			keysDown.Clear();
 			for (int i = activeTouches.Count - 1; i >= 0; i--)
@@ -117,7 +106,6 @@ namespace UnityEngine
 					continue;
 				}
 				t.m_Phase = TouchPhase.Stationary;
-				t.m_PositionDelta = Vector2.zero;
 				activeTouches[i] = t;
 			}
 		}
@@ -134,7 +122,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
 		public static int touchCount { get { return activeTouches.Count; } }
 
@@ -144,25 +131,5 @@ namespace UnityEngine
 		}
 
 		public static Vector3 acceleration { get { return currentAcceleration; } }
-
-		public static Vector3 mousePosition { get { return lastPointer; } }
-
-		public static bool GetMouseButton(int button)
-		{
-			int i = FindFinger(0);
-			return button == 0 && i >= 0 && activeTouches[i].m_Phase != TouchPhase.Ended;
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			int i = FindFinger(0);
-			return button == 0 && i >= 0 && activeTouches[i].m_Phase == TouchPhase.Began;
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			int i = FindFinger(0);
-			return button == 0 && i >= 0 && activeTouches[i].m_Phase == TouchPhase.Ended;
-		}
 	}
 }

@@ -101,7 +101,6 @@ namespace UnityEngine
 			s_errorCounts.TryGetValue(key, out n);
 			s_errorCounts[key] = n + 1;
 			if (n < 3) Debug.Log("Exception in " + where + ": " + e);
-			EngineLoop.s_errors.Add(where + ": " + e.GetType().Name + ": " + e.Message);
 		}
 	}
 }

@@ -18,10 +18,6 @@ namespace UnityEngine
 			set { m_name = value; }
 		}
 
-		public HideFlags hideFlags;
-
-		public int GetInstanceID() { return m_id; }
-
 		static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.m_destroyed;
@@ -123,16 +119,5 @@ namespace UnityEngine
 		{
 			return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
 		}
-	}
-
-	[Flags]
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
-		HideAndDontSave = 13
 	}
 }

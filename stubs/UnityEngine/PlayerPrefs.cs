@@ -32,12 +32,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Forgets every value in memory (the file is rewritten on the next change).
-		public static void ResetAll()
-		{
-			entries.Clear();
-		}
-
 		public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "string", value ?? ""); }
@@ -89,12 +83,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key)
 		{
 			entries.Remove(key);
-			Write();
-		}
-
-		public static void DeleteAll()
-		{
-			entries.Clear();
 			Write();
 		}
 

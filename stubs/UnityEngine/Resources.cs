@@ -135,10 +135,6 @@ namespace UnityEngine
 			return LoadAll(path, typeof(T)).Cast<T>().ToArray();
 		}
 
-		public static void UnloadUnusedAssets() { }
-
-		public static void UnloadAsset(Object assetToUnload) { }
-
 		internal static void ClearCache() { s_cache.Clear(); }
 	}
 }

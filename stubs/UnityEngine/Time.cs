@@ -8,22 +8,16 @@ namespace UnityEngine
 		internal static float s_time;
 		internal static float s_deltaTime = Step;
 		internal static float s_realtime;
-		internal static float s_levelLoadTime;
 		internal static int s_frameCount;
 		internal static bool s_inFixed;
 
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = Step;
-		public static float maximumDeltaTime = 0.3333333f;
 
 		public static float time { get { return s_time; } }
 		public static float deltaTime { get { return s_inFixed ? fixedDeltaTime * timeScale : s_deltaTime; } }
 		public static float smoothDeltaTime { get { return s_deltaTime; } }
-		public static float unscaledDeltaTime { get { return Step; } }
-		public static float unscaledTime { get { return s_realtime; } }
-		public static float fixedTime { get { return s_time; } }
 		public static float realtimeSinceStartup { get { return s_realtime; } }
-		public static float timeSinceLevelLoad { get { return s_time - s_levelLoadTime; } }
 		public static int frameCount { get { return s_frameCount; } }
 	}
 }
