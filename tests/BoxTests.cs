@@ -39,11 +39,11 @@ public class BoxTests : IDisposable
 			Set(GameSession.Field(owner, name.Last()), user[i + 1]);
 		}
 		if (setup != null) setup(game);
-		Call(game, "GameData", "SaveGameData");
+		game.StaticCall("GameData", "SaveGameData");
 		game.Run("key Space");
 		// with the server up, its status (and time) comes in while the loading screen shows, as on a device
 		object mng = game.Find("Mng_Server");
-		if (Environment.GetEnvironmentVariable("http_proxy") != null) Until(game, () => (bool)GameSession.Field(mng, "OnServerStatus"));
+		if (Environment.GetEnvironmentVariable("http_proxy") != null) game.Until(() => (bool)GameSession.Field(mng, "OnServerStatus"));
 		game.Run("frames 60");
 		Assert.Equal(2, (int)game.Static("UnityEngine.Application", "loadedLevel"));
 		return game;
@@ -71,31 +71,9 @@ public class BoxTests : IDisposable
 		return server;
 	}
 
-	// Runs frames until the condition holds: the server answers in real time, the frames run in game time.
-	static void Until(GameSession game, Func<bool> condition)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(5);
-			game.Run("frames 1");
-		}
-		Assert.True(condition());
-	}
-
-	static object Call(GameSession game, string type, string method, params object[] args)
-	{
-		return game.Game.GetType(type, true).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
-	}
-
 	static void Set(object sint, object value)
 	{
 		GameSession.Call(sint, "set", value);
-	}
-
-	static int User(GameSession game, string field)
-	{
-		return (int)GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), field), "get");
 	}
 
 	static int Count(GameSession game, string list)
@@ -181,7 +159,7 @@ public class BoxTests : IDisposable
 			Assert.Equal(3, Count(game, "satis"));
 			// the 44 pets, and the one the round cheat adds
 			Assert.Equal(45, Count(game, "pets"));
-			Assert.Equal(3, User(game, "ClearEpisode"));
+			Assert.Equal(3, game.User("ClearEpisode"));
 
 			// a second time: the panel says it is done already
 			game.Run("click Btn_OpenAllRound", "frames 30");
@@ -192,7 +170,7 @@ public class BoxTests : IDisposable
 		{
 			Assert.Equal(3, Count(game, "satis"));
 			Assert.Equal(45, Count(game, "pets"));
-			Assert.Equal(3, User(game, "ClearEpisode"));
+			Assert.Equal(3, game.User("ClearEpisode"));
 		}
 	}
 
@@ -215,28 +193,28 @@ public class BoxTests : IDisposable
 
 			// a third game played: the mission is done and its reward waits
 			GameSession.Call(daily, "AddValue", play, 1);
-			int battery = User(game, "Fatigability") + (int)GameSession.Call(GameSession.Field(missions[0], "RewardCount"), "get");
+			int battery = game.User("Fatigability") + (int)GameSession.Call(GameSession.Field(missions[0], "RewardCount"), "get");
 			game.Run("click Btn_Mission", "frames 30");
 			screen = Screen(game, "Mission0");
 			Assert.Contains("Btn_GetReward: UIButton", screen);
 			game.Run("click Btn_GetReward", "frames 30");
-			Assert.Equal(battery, User(game, "Fatigability"));
+			Assert.Equal(battery, game.User("Fatigability"));
 			Assert.Contains("Go_Complete:", Screen(game, "Mission0"));
 			Assert.Contains("MessageBox_DailyMissionReward(Clone)", Screen(game, "Mng_MessageBox"));
 			// claimed once only
 			GameSession.Call(daily, "GetReward", 0);
-			Assert.Equal(battery, User(game, "Fatigability"));
+			Assert.Equal(battery, game.User("Fatigability"));
 			Close(game, "click Btn_Ok");
 			Close(game, "click Btn_MissionExit");
 
 			// the other two done too: the all-clear box pays its gold
 			for (int i = 1; i < 3; i++)
 				GameSession.Call(daily, "AddValue", GameSession.Field(missions[i], "mKind"), GameSession.Call(GameSession.Field(missions[i], "GoalCount"), "get"));
-			int gold = User(game, "Gold");
+			int gold = game.User("Gold");
 			game.Run("click Btn_Mission", "frames 30");
 			Assert.Contains("Btn_GetAllClearReward: UIButton", Screen(game, "MessageBox_DailyMission(Clone)"));
 			game.Run("click Btn_GetAllClearReward", "frames 30");
-			Assert.Equal(gold + 500, User(game, "Gold"));
+			Assert.Equal(gold + 500, game.User("Gold"));
 			Assert.Contains("UIMissionComplete", Screen(game, "MessageBox_DailyMission(Clone)"));
 			Assert.False((bool)GameSession.Call(daily, "IsValidAllClearGetReward"));
 		}
@@ -255,10 +233,10 @@ public class BoxTests : IDisposable
 				string screen = Screen(game, "MessageBox_DailyGift(Clone)");
 				Assert.Contains("Fnt_Day1_Cash: SpriteText \"x5\"", screen);
 				Assert.DoesNotContain("Stamp", screen);
-				int cash = User(game, "Cash");
+				int cash = game.User("Cash");
 				game.Run("click Btn_Action", "frames 60");
-				Assert.Equal(cash + 5, User(game, "Cash"));
-				Assert.Equal(1, User(game, "DailyGiftCount"));
+				Assert.Equal(cash + 5, game.User("Cash"));
+				Assert.Equal(1, game.User("DailyGiftCount"));
 				Assert.Contains("Fnt_Count: SpriteText \"5\"", Screen(game, "MiniBox_DailyGift(Clone)"));
 				Assert.Contains("Stamp:", Screen(game, "Day1"));
 				Close(game, "click Btn_Ok");
@@ -270,7 +248,7 @@ public class BoxTests : IDisposable
 				Assert.DoesNotContain("MessageBox_DailyGift", Screen(game, "Mng_MessageBox"));
 				game.Run("click Btn_Play", "frames 60");
 				Assert.DoesNotContain("MessageBox_DailyGift", Screen(game, "Mng_MessageBox"));
-				Assert.Equal(1, User(game, "DailyGiftCount"));
+				Assert.Equal(1, game.User("DailyGiftCount"));
 			}
 			// the next server day: the second stamp, a bronze cube
 			server.Service.ClockOffset = TimeSpan.FromDays(1);
@@ -278,7 +256,7 @@ public class BoxTests : IDisposable
 			{
 				Assert.Contains("Stamp:", Screen(game, "Day1"));
 				game.Run("click Btn_Action", "frames 60");
-				Assert.Equal(2, User(game, "DailyGiftCount"));
+				Assert.Equal(2, game.User("DailyGiftCount"));
 				Assert.Contains("Stamp:", Screen(game, "Day2"));
 				Close(game, "click Btn_Ok");
 				Assert.Contains("Effect_Cube", game.Run("frames 30", "dump"));
@@ -310,17 +288,17 @@ public class BoxTests : IDisposable
 				Assert.Equal("", Property(GameSession.Field(game.Find("MiniBox_Cupon"), "Txt_Coupon"), "Text"));
 				Close(game, "click Btn_Ok");
 
-				int gold = User(game, "Gold");
+				int gold = game.User("Gold");
 				Thread.Sleep(550);
 				Coupon(game, "SEEDS100");
-				Until(game, () => User(game, "Gold") == gold + 100);
+				game.Until(() => game.User("Gold") == gold + 100);
 				Assert.Contains("\"CuponRewardMsg_Seed\"", Screen(game, "MessageBox_Yes(Clone)"));
 				Assert.Null(game.Find("MiniBox_Cupon"));
 				Thread.Sleep(550);
 				game.Run("click Go_CuponBtn", "frames 30");
 				Coupon(game, "SEEDS100");
-				Until(game, () => Screen(game, "Mng_MessageBox").Contains("\"UsedCouponID\""));
-				Assert.Equal(gold + 100, User(game, "Gold"));
+				game.Until(() => Screen(game, "Mng_MessageBox").Contains("\"UsedCouponID\""));
+				Assert.Equal(gold + 100, game.User("Gold"));
 			}
 		}
 	}
@@ -341,8 +319,8 @@ public class BoxTests : IDisposable
 			Assert.Contains("BigApple: UIListItemContainer", screen);
 			Assert.Contains("Fnt_Count: SpriteText \"100/100\"", screen);
 			game.Run("click Btn_Gold", "frames 30");
-			Assert.Equal(0, User(game, "KillAppleCount"));
-			Assert.Equal(1, User(game, "BottleLevel_Apple"));
+			Assert.Equal(0, game.User("KillAppleCount"));
+			Assert.Equal(1, game.User("BottleLevel_Apple"));
 			Assert.Contains("Fnt_Count: SpriteText \"0/200\"", Screen(game, "MessageBox_Refrigerator(Clone)"));
 			Assert.Contains("Effect_Cube", game.Run("dump"));
 		}
@@ -356,11 +334,11 @@ public class BoxTests : IDisposable
 			Assert.Contains("Fnt_Count: SpriteText \"30/60\"", Refrigerator(game));
 			// half full: no gold cube
 			Assert.DoesNotContain("Effect_Cube", game.Run("click Btn_Gold", "frames 30", "dump"));
-			Assert.Equal(30, User(game, "KillOrangeCount"));
+			Assert.Equal(30, game.User("KillOrangeCount"));
 			// the silver one empties it
 			Assert.Contains("Effect_Cube", game.Run("click Btn_Silver", "frames 30", "dump"));
-			Assert.Equal(0, User(game, "KillOrangeCount"));
-			Assert.Equal(1, User(game, "BottleLevel_Orange"));
+			Assert.Equal(0, game.User("KillOrangeCount"));
+			Assert.Equal(1, game.User("BottleLevel_Orange"));
 		}
 	}
 
@@ -380,14 +358,14 @@ public class BoxTests : IDisposable
 			string screen = Heroes(game);
 			Assert.Contains("Fnt_UpgradePrice: SpriteText \"100\"", screen);
 			game.Run("click Btn_Upgrade", "frames 30");
-			Assert.Equal(900, User(game, "Gold"));
+			Assert.Equal(900, game.User("Gold"));
 			Assert.Equal(1, (int)GameSession.Call(GameSession.Field(((IList)game.Static("GameData", "satis"))[0], "Level"), "get"));
 
 			// the second hero: its eight blueprint pieces bought with gems make it the player's and the selected one
 			screen = game.Run("send View_SATI SelectSATI1", "dump IsNotPurchaseSATI");
 			Assert.Contains("Btn_BuyCash: UIButton \"48\"", screen);
 			game.Run("click Btn_BuyCash", "frames 60");
-			Assert.Equal(52, User(game, "Cash"));
+			Assert.Equal(52, game.User("Cash"));
 			Assert.Equal(2, Count(game, "satis"));
 			Assert.Contains("Fnt_SATIName: SpriteText \"SATI1Name\"", Screen(game, "View_SATI"));
 			Assert.Contains("Selected_SATI = 1", game.Run("prefs"));
@@ -407,19 +385,19 @@ public class BoxTests : IDisposable
 			Heroes(game);
 			game.Run("send View_SATI SelectSATI1", "click Btn_BuyCash", "frames 30");
 			Assert.Contains("\"noCash\"", Screen(game, "MessageBox_YesNo(Clone)"));
-			Assert.Equal(47, User(game, "Cash"));
+			Assert.Equal(47, game.User("Cash"));
 			Assert.Equal(1, Count(game, "satis"));
 			Close(game, "click Btn_No");
 
 			// the last upgrade costs 19980 gold: one short, refused
 			game.Run("send View_SATI SelectSATI0", "click Btn_Upgrade", "frames 30");
 			Assert.Contains("\"noGold\"", Screen(game, "MessageBox_YesNo(Clone)"));
-			Assert.Equal(19979, User(game, "Gold"));
+			Assert.Equal(19979, game.User("Gold"));
 			Close(game, "click Btn_No");
 			// with one more gold: level 29, the maximum
 			GameSession.Call(game.Find("Mng_Wallet"), "GetGold", 1, 0, true);
 			game.Run("click Btn_Upgrade", "frames 30");
-			Assert.Equal(0, User(game, "Gold"));
+			Assert.Equal(0, game.User("Gold"));
 			Assert.Equal(29, (int)GameSession.Call(GameSession.Field(((IList)game.Static("GameData", "satis"))[0], "Level"), "get"));
 			Assert.Contains("Btn_Upgrade: UIButton \"BtnMaxLevel\"", Screen(game, "View_SATI"));
 			game.Run("click Btn_Upgrade", "frames 30");
@@ -449,7 +427,7 @@ public class BoxTests : IDisposable
 		using (GameSession game = Lobby())
 		{
 			// apples met in play
-			Call(game, "BookManager", "AddObjectToCollection", "Enemies", 10);
+			game.StaticCall("BookManager", "AddObjectToCollection", "Enemies", 10);
 			game.Run("click Btn_Play", "frames 30", "click Btn_MiniSATI", "frames 30");
 			// the helpers' page opens first
 			string screen = game.Run("click Btn_Book", "frames 30", "dump DictionaryFrame");
@@ -482,7 +460,7 @@ public class BoxTests : IDisposable
 	static void WithPet(GameSession game)
 	{
 		((IList)game.Static("GameData", "pets")).Add(Activator.CreateInstance(game.Game.GetType("Pet"), 3));
-		Call(game, "UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
+		game.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
 	}
 
 	static int PetValue(GameSession game, string field)
@@ -502,12 +480,12 @@ public class BoxTests : IDisposable
 			screen = game.Run("click Btn_ChangePassive0", "frames 30", "dump MessageBox_PassiveChange(Clone)");
 			Assert.Contains("Fnt_Price: SpriteText \"5\"", screen);
 			screen = game.Run("click Btn_Change", "frames 10", "dump MessageBox_PassiveChange(Clone)");
-			Assert.Equal(9, User(game, "Cash"));
+			Assert.Equal(9, game.User("Cash"));
 			Assert.Equal(1, PetValue(game, "PassiveChangeCount"));
 			Assert.Contains("Fnt_Price: SpriteText \"10\"", screen);
 			game.Run("click Btn_Change", "frames 10");
 			Assert.Contains("\"noCash\"", Screen(game, "MessageBox_YesNo(Clone)"));
-			Assert.Equal(9, User(game, "Cash"));
+			Assert.Equal(9, game.User("Cash"));
 			Assert.Equal(1, PetValue(game, "PassiveChangeCount"));
 			Close(game, "click Btn_No");
 
@@ -526,10 +504,10 @@ public class BoxTests : IDisposable
 			using (GameSession game = LobbyAt(Prefs(GiftTakenOn(DateTime.Now.AddDays(-1))), null, "DailyGiftCount", 7, "DailyGiftDayChecker", 7))
 			{
 				Assert.DoesNotContain("Stamp", Screen(game, "MessageBox_DailyGift(Clone)"));
-				int cash = User(game, "Cash");
+				int cash = game.User("Cash");
 				game.Run("click Btn_Action", "frames 60");
-				Assert.Equal(cash + 5, User(game, "Cash"));
-				Assert.Equal(1, User(game, "DailyGiftCount"));
+				Assert.Equal(cash + 5, game.User("Cash"));
+				Assert.Equal(1, game.User("DailyGiftCount"));
 			}
 		}
 	}
@@ -551,9 +529,9 @@ public class BoxTests : IDisposable
 				Assert.Contains("PgBar_AllClear: UIProgressBar \"2/3\"", screen);
 				Assert.Equal(2, screen.Split('\n').Count(l => l.Contains("Btn_GetReward: UIButton")));
 				Assert.DoesNotContain("Btn_GetAllClearReward", screen);
-				int gold = User(game, "Gold");
+				int gold = game.User("Gold");
 				GameSession.Call(daily, "AllClearGetReward");
-				Assert.Equal(gold, User(game, "Gold"));
+				Assert.Equal(gold, game.User("Gold"));
 			}
 			server.Service.ClockOffset = TimeSpan.FromDays(1);
 			using (GameSession game = LobbyAt(prefs))

@@ -28,12 +28,6 @@ public class CoreTests
 		return p != null ? p.GetValue(target) : GameSession.Field(target, member);
 	}
 
-	// GameData.userinfo.<field>.get()
-	static int User(GameSession game, string field)
-	{
-		return (int)GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), field), "get");
-	}
-
 	static void SetPref(GameSession game, string key, string value)
 	{
 		Invoke(game, "UnityEngine.PlayerPrefs", "SetString", key, value);
@@ -79,10 +73,10 @@ public class CoreTests
 		{
 			Assert.Contains("started scene 0", game.StartOutput);
 			Assert.True((bool)game.Static("GameData", "OnSuccessLoad"));
-			Assert.Equal(1500, User(game, "Gold"));
-			Assert.Equal(25, User(game, "Cash"));
-			Assert.Equal(4, User(game, "Fatigability"));
-			Assert.Equal(1, User(game, "ClearRound"));
+			Assert.Equal(1500, game.User("Gold"));
+			Assert.Equal(25, game.User("Cash"));
+			Assert.Equal(4, game.User("Fatigability"));
+			Assert.Equal(1, game.User("ClearRound"));
 		}
 	}
 
@@ -99,8 +93,8 @@ public class CoreTests
 		using (GameSession game = new GameSession(prefs))
 		{
 			Assert.False((bool)game.Static("GameData", "OnSuccessLoad"));
-			Assert.Equal(0, User(game, "Gold"));
-			Assert.Equal(5, User(game, "Fatigability"));
+			Assert.Equal(0, game.User("Gold"));
+			Assert.Equal(5, game.User("Fatigability"));
 			Assert.Contains("Mng_Wallet: Mng_Wallet", game.Run("frames 3", "dump"));
 			// readable text whose values are not the save's
 			SetPref(game, "GameData", (string)Invoke(game, "Encryptor", "GetEncryptString", "{\"User\":{\"Level\":7,\"Gold\":\"lots\"}}", true));
@@ -108,7 +102,7 @@ public class CoreTests
 		using (GameSession game = new GameSession(prefs))
 		{
 			Assert.False((bool)game.Static("GameData", "OnSuccessLoad"));
-			Assert.Equal(0, User(game, "Level"));
+			Assert.Equal(0, game.User("Level"));
 		}
 	}
 
@@ -122,18 +116,18 @@ public class CoreTests
 			Invoke(game, wallet, "GetGold", 1500, 0, true);		// stage reward
 			Invoke(game, wallet, "GetCash", 30, true);			// daily gift
 			Invoke(game, wallet, "GetGold", 1000, 1, false);	// gold bought with a gem
-			Assert.Equal(2500, User(game, "Gold"));
-			Assert.Equal(29, User(game, "Cash"));
+			Assert.Equal(2500, game.User("Gold"));
+			Assert.Equal(29, game.User("Cash"));
 
 			Invoke(game, wallet, "ConsumeGold", 700);
 			Invoke(game, wallet, "ConsumeCash", 12);
-			Assert.Equal(1800, User(game, "Gold"));
-			Assert.Equal(17, User(game, "Cash"));
+			Assert.Equal(1800, game.User("Gold"));
+			Assert.Equal(17, game.User("Cash"));
 
 			Invoke(game, wallet, "ConsumeGold", 1801);
 			Invoke(game, wallet, "ConsumeCash", 18);
-			Assert.Equal(1800, User(game, "Gold"));
-			Assert.Equal(17, User(game, "Cash"));
+			Assert.Equal(1800, game.User("Gold"));
+			Assert.Equal(17, game.User("Cash"));
 		}
 	}
 
@@ -145,19 +139,19 @@ public class CoreTests
 			game.Run("frames 3");
 			object energy = game.Find("Mng_Fatigability");
 			for (int i = 0; i < 3; i++) Invoke(game, energy, "ConsumeFatigability", 1, null);	// three stage starts
-			Assert.Equal(2, User(game, "Fatigability"));
+			Assert.Equal(2, game.User("Fatigability"));
 
 			MoveServerClock(game, 6.5);
 			game.Run("send Mng_Fatigability InformationRefresh", "frames 3");
-			Assert.Equal(3, User(game, "Fatigability"));
+			Assert.Equal(3, game.User("Fatigability"));
 
 			MoveServerClock(game, 9);	// the next unit is due at 10 minutes
 			game.Run("frames 40");
-			Assert.Equal(3, User(game, "Fatigability"));
+			Assert.Equal(3, game.User("Fatigability"));
 
 			MoveServerClock(game, 60);
 			game.Run("frames 40");
-			Assert.Equal(5, User(game, "Fatigability"));
+			Assert.Equal(5, game.User("Fatigability"));
 		}
 	}
 
@@ -171,13 +165,13 @@ public class CoreTests
 			object energy = game.Find("Mng_Fatigability");
 			Invoke(game, energy, "ConsumeFatigability", 1, null);
 			game.Run("send Mng_Fatigability InformationRefresh", "frames 40");
-			Assert.Equal(4, User(game, "Fatigability"));
+			Assert.Equal(4, game.User("Fatigability"));
 
 			for (int i = 0; i < 4; i++) Invoke(game, energy, "ConsumeFatigability", 1, null);
-			Assert.Equal(0, User(game, "Fatigability"));
+			Assert.Equal(0, game.User("Fatigability"));
 			MoveServerClock(game, 66);
 			game.Run("frames 40");
-			Assert.Equal(1, User(game, "Fatigability"));
+			Assert.Equal(1, game.User("Fatigability"));
 		}
 	}
 

@@ -101,6 +101,32 @@ public sealed class GameSession : IDisposable
 		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 	}
 
+	// Runs frames until the condition holds: a server answers in real time, the frames run in game time.
+	public void Until(Func<bool> condition)
+	{
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!condition() && watch.ElapsedMilliseconds < 5000)
+		{
+			System.Threading.Thread.Sleep(5);
+			Run("frames 1");
+		}
+		Assert.True(condition());
+	}
+
+	// GameData.userinfo.<field>.get()
+	public int User(string field)
+	{
+		return (int)Call(Field(Static("GameData", "userinfo"), field), "get");
+	}
+
+	// Calls a static method of a type of this session's game.
+	public object StaticCall(string type, string method, params object[] args)
+	{
+		foreach (MethodInfo m in Game.GetType(type, true).GetMethods())
+			if (m.Name == method && m.GetParameters().Length == args.Length) return m.Invoke(null, args);
+		throw new MissingMethodException(type, method);
+	}
+
 	public void Dispose()
 	{
 		context.Unload();

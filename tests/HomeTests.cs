@@ -56,11 +56,6 @@ public class HomeTests : IDisposable
 		GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), field), "set", value);
 	}
 
-	static object Call(GameSession game, string type, string method, params object[] args)
-	{
-		return game.Game.GetType(type, true).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
-	}
-
 	static IList Pets(GameSession game)
 	{
 		return (IList)game.Static("GameData", "pets");
@@ -81,7 +76,7 @@ public class HomeTests : IDisposable
 	// The frame a sprite (an active object of that name) shows.
 	static int Frame(GameSession game, string name)
 	{
-		object go = Call(game, "UnityEngine.GameObject", "Find", name);
+		object go = game.StaticCall("UnityEngine.GameObject", "Find", name);
 		object sprite = go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Game.GetType("PackedSprite") });
 		return (int)GameSession.Field(sprite, "curAnim");
 	}
@@ -89,7 +84,7 @@ public class HomeTests : IDisposable
 	// A tap on the slot that shows pet <index> (the slots all carry a button named Btn_Action).
 	static void TapPet(GameSession game, int index)
 	{
-		foreach (object slot in (Array)Call(game, "UnityEngine.Object", "FindObjectsOfType", game.Game.GetType("Inventory_MiniSATISetting")))
+		foreach (object slot in (Array)game.StaticCall("UnityEngine.Object", "FindObjectsOfType", game.Game.GetType("Inventory_MiniSATISetting")))
 		{
 			if ((int)GameSession.Field(slot, "myIndex") != index) continue;
 			GameSession.Call(GameSession.Field(slot, "Btn_Action"), "Tap");
@@ -123,8 +118,8 @@ public class HomeTests : IDisposable
 		{
 			// a TV bought earlier and placed; the refrigerator's choice is a colour not owned
 			((IList)game.Static("GameData", "furniture")).Add(Activator.CreateInstance(game.Game.GetType("FURNITURE"), 8, 2, 0));
-			Call(game, "UnityEngine.PlayerPrefs", "SetInt", "TV", 2);
-			Call(game, "UnityEngine.PlayerPrefs", "SetInt", "REFRIGERATOR", 3);
+			game.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "TV", 2);
+			game.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "REFRIGERATOR", 3);
 
 			string log = GoHome(game);
 			Assert.True(log.IndexOf("Loaded scene 4") < log.IndexOf("Loaded scene 6"), log);
@@ -186,7 +181,7 @@ public class HomeTests : IDisposable
 				Assert.Equal(100, Get(game, "Gold"));
 				Assert.DoesNotContain("Farm_TV:", game.Run("frames 90", "click Farm_TV", "dump Go_FarmIcons"));
 				Assert.Equal(100, Get(game, "Gold"));
-				Call(game, "GameData", "SaveGameData");
+				game.StaticCall("GameData", "SaveGameData");
 			}
 
 			// an hour later on the server's clock: 60 minutes at 0.5 gold a minute
@@ -215,7 +210,7 @@ public class HomeTests : IDisposable
 			{
 				// the cat lesson placed the first cat and sent it out
 				((IList)game.Static("GameData", "furniture")).Add(Activator.CreateInstance(game.Game.GetType("FURNITURE"), 2, 0, 0));
-				Call(game, "GameData", "SetCatRuturnTime", 0);
+				game.StaticCall("GameData", "SetCatRuturnTime", 0);
 
 				string box = game.Run("click Btn_HomeMenu", "click Btn_Cat", "frames 60", "dump MessageBox_CatReward(Clone)");
 				Assert.Contains("Fnt_Title: SpriteText \"UICatRewardWait\"", box);
@@ -235,7 +230,7 @@ public class HomeTests : IDisposable
 				Assert.True(shown > 0);
 				Assert.Equal(shown, Get(game, "Gold") + Get(game, "Cash"));
 				// and goes out again for four hours
-				Assert.InRange((int)Call(game, "GameData", "GetRaminTimeOfCat"), -4 * 3600, -4 * 3600 + 60);
+				Assert.InRange((int)game.StaticCall("GameData", "GetRaminTimeOfCat"), -4 * 3600, -4 * 3600 + 60);
 			}
 		}
 	}
@@ -316,7 +311,7 @@ public class HomeTests : IDisposable
 			Assert.Equal(500, Get(game, "Gold"));
 			Assert.Equal(2, Pets(game).Count);
 			int type = PetValue(Pets(game)[1], "Type");
-			Assert.Equal(1, (int)Call(game, "GameData", "GetClassForType", type));
+			Assert.Equal(1, (int)game.StaticCall("GameData", "GetClassForType", type));
 
 			// the reveal, then a tap shows the new pet
 			string name = "MiniSATI" + type + "Name";
@@ -421,7 +416,7 @@ public class HomeTests : IDisposable
 		using (GameSession game = Lobby(gold: 299))
 		{
 			AddPet(game, 3, 0);
-			Call(game, "UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
+			game.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
 			game.Run("click Btn_MiniSATI", "frames 30", "click Btn_Inventory", "frames 30");
 			TapPet(game, 0);
 			Assert.Contains("\"noGold\"", game.Run("click Btn_Upgrade", "frames 30", "dump"));

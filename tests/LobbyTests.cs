@@ -24,7 +24,7 @@ public class LobbyTests
 			object value = GameSession.Field(game.Static("GameData", name.Length > 1 ? name[0] : "userinfo"), name.Last());
 			value.GetType().GetMethod("set").Invoke(value, new object[] { user[i + 1] });
 		}
-		Call(game, "GameData", "SaveGameData");
+		game.StaticCall("GameData", "SaveGameData");
 		return game;
 	}
 
@@ -32,17 +32,6 @@ public class LobbyTests
 	static string ToLobby(GameSession game)
 	{
 		return game.Run("key Space", "frames 60", "dump");
-	}
-
-	static object Call(GameSession game, string type, string method, params object[] args)
-	{
-		return game.Game.GetType(type, true).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
-	}
-
-	static int User(GameSession game, string field)
-	{
-		object value = GameSession.Field(game.Static("GameData", "userinfo"), field);
-		return (int)GameSession.Call(value, "get");
 	}
 
 	static int Level(GameSession game)
@@ -131,7 +120,7 @@ public class LobbyTests
 			Assert.Contains("Ps_Cartoon: PackedSprite", game.Run("key Space", "dump Mng_Cartoon"));
 			screen = game.Run("click Btn_Skip", "frames 30", "dump Mng_Main");
 			Assert.Contains("Fnt_Gold: SpriteText \"0\"", screen);
-			Assert.Equal(0, User(game, "ClearRound"));
+			Assert.Equal(0, game.User("ClearRound"));
 		}
 	}
 
@@ -219,9 +208,9 @@ public class LobbyTests
 	{
 		using (GameSession game = Returning("ClearRound", 7, "Cash", 10, "items.BoomItemCount", 1))
 		{
-			object record = Call(game, "StageManager", "GetStageRecord", 0, 0, 1);
-			GameSession.Call(record, "AddPlayResult", true, 1234, 0, Call(game, "StageManager", "GetStageInfo", 0, 0, 1));
-			Call(game, "StageManager", "SetStageRecord", record);
+			object record = game.StaticCall("StageManager", "GetStageRecord", 0, 0, 1);
+			GameSession.Call(record, "AddPlayResult", true, 1234, 0, game.StaticCall("StageManager", "GetStageInfo", 0, 0, 1));
+			game.StaticCall("StageManager", "SetStageRecord", record);
 			int stars = (int)GameSession.Field(record, "ScoreLevel");
 			Assert.True(stars > 0);
 			ToLobby(game);
@@ -233,13 +222,13 @@ public class LobbyTests
 
 			// the start view: team 2, a bomb bought for 3 gems
 			game.Run("click Btn_Next", "frames 10", "click RBtn_Team02", "click Go_BoomItem", "click Btn_Buy");
-			Assert.Equal(1, (int)Call(game, "GameData", "GetCurrentSelectedTeam"));
-			Assert.Equal(7, User(game, "Cash"));
+			Assert.Equal(1, (int)game.StaticCall("GameData", "GetCurrentSelectedTeam"));
+			Assert.Equal(7, game.User("Cash"));
 			Assert.Equal(2, (int)GameSession.Call(GameSession.Field(game.Static("GameData", "items"), "BoomItemCount"), "get"));
 
 			// start: one energy, the loading scene, the stage scene with stage 1-2
 			game.Run("click Btn_Start", "frames 40");
-			Assert.Equal(4, User(game, "Fatigability"));
+			Assert.Equal(4, game.User("Fatigability"));
 			Assert.Equal(3, Level(game));
 			Assert.Contains("currentStage = 1", game.Run("prefs"));
 		}
@@ -254,7 +243,7 @@ public class LobbyTests
 			game.Run("click Btn_Play", "frames 30", "click Stage1-2", "frames 20", "click Btn_Next", "frames 10", "click Btn_Start", "frames 40");
 			Assert.Equal(2, Level(game));
 			Assert.Contains("MessageBox_BuyBattery(Clone): MessageBox_BuyBattery", Screen(game, "Mng_MessageBox"));
-			Assert.Equal(0, User(game, "Fatigability"));
+			Assert.Equal(0, game.User("Fatigability"));
 			Assert.DoesNotContain("currentStage = 1", game.Run("prefs"));
 		}
 	}
@@ -340,7 +329,7 @@ public class LobbyTests
 		using (GameSession game = Returning("ClearEpisode", 1, "ClearRound", 0))
 		{
 			// as the result of stage 1-30 leaves it: that stage played, the map to open with the new stage
-			Call(game, "UnityEngine.PlayerPrefs", "SetInt", "currentStage", 29);
+			game.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "currentStage", 29);
 			game.Game.GetType("Setting").GetField("MainSceneState").SetValue(null, 3);
 			game.Run("key Space", "frames 60");
 			Assert.Contains("Stage2-1: UIButton \"1\" CheckStage", Screen(game, "Map_3"));

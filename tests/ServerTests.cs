@@ -38,26 +38,9 @@ public class ServerTests : IDisposable
 		return game;
 	}
 
-	// Runs frames until the condition holds: the server answers in real time, the frames run in game time.
-	static void Until(GameSession game, Func<bool> condition)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(5);
-			game.Run("frames 1");
-		}
-		Assert.True(condition());
-	}
-
 	static ICollection Queue(object mng)
 	{
 		return (ICollection)GameSession.Call(mng, "GetListPacket");
-	}
-
-	static object StaticCall(GameSession game, string type, string method, params object[] args)
-	{
-		return game.Game.GetType(type, true).GetMethod(method).Invoke(null, args);
 	}
 
 	// Taps the lobby's Facebook button and waits until the login and the friend list it sends are done.
@@ -65,16 +48,16 @@ public class ServerTests : IDisposable
 	{
 		game.Run("click Btn_Facebook");
 		object mng = game.Find("Mng_Server");
-		Until(game, () => (bool)GameSession.Field(mng, "OnLogin") && Queue(mng).Count == 0 && !(bool)GameSession.Field(mng, "OnReTry"));
+		game.Until(() => (bool)GameSession.Field(mng, "OnLogin") && Queue(mng).Count == 0 && !(bool)GameSession.Field(mng, "OnReTry"));
 		return mng;
 	}
 
 	// A play of stage 1-1 ends as the result popup ends it: added to the stage's record, which is stored.
 	static void Played(GameSession game, int score)
 	{
-		object record = StaticCall(game, "StageManager", "GetStageRecord", 0, 0, 0);
-		GameSession.Call(record, "AddPlayResult", true, score, 0, StaticCall(game, "StageManager", "GetStageInfo", 0, 0, 0));
-		StaticCall(game, "StageManager", "SetStageRecord", record);
+		object record = game.StaticCall("StageManager", "GetStageRecord", 0, 0, 0);
+		GameSession.Call(record, "AddPlayResult", true, score, 0, game.StaticCall("StageManager", "GetStageInfo", 0, 0, 0));
+		game.StaticCall("StageManager", "SetStageRecord", record);
 	}
 
 	static int Gold(GameSession game)
@@ -84,7 +67,7 @@ public class ServerTests : IDisposable
 
 	static TimeSpan ServerClockAhead(GameSession game)
 	{
-		return (DateTime)StaticCall(game, "GameData", "GetCurrentServerTime") - DateTime.Now;
+		return (DateTime)game.StaticCall("GameData", "GetCurrentServerTime") - DateTime.Now;
 	}
 
 	[Fact]
@@ -97,7 +80,7 @@ public class ServerTests : IDisposable
 			using (GameSession game = Returning())
 			{
 				object mng = game.Find("Mng_Server");
-				Until(game, () => (bool)GameSession.Field(mng, "OnServerStatus"));
+				game.Until(() => (bool)GameSession.Field(mng, "OnServerStatus"));
 				// cur_time less the 5 s the game takes off
 				Assert.InRange(ServerClockAhead(game).TotalSeconds, 3 * 3600 - 7, 3 * 3600 - 4);
 
@@ -115,7 +98,7 @@ public class ServerTests : IDisposable
 		using (GameSession game = Returning())
 		{
 			object mng = game.Find("Mng_Server");
-			Until(game, () => !(bool)GameSession.Field(mng, "TryingGetServerStatus"));
+			game.Until(() => !(bool)GameSession.Field(mng, "TryingGetServerStatus"));
 			Assert.False((bool)GameSession.Field(mng, "OnServerStatus"));
 			Assert.InRange(ServerClockAhead(game).TotalSeconds, -1, 1);
 
@@ -136,13 +119,13 @@ public class ServerTests : IDisposable
 			{
 				GameSession.Call(game.Find("Mng_Wallet"), "GetGold", 1234, 0, true);
 				LogIn(game);
-				Until(game, () => server.Service.GetSaveData(UserId) != null);
+				game.Until(() => server.Service.GetSaveData(UserId) != null);
 			}
 			using (GameSession game = Returning())
 			{
 				Assert.Equal(0, Gold(game));
 				game.Run("click Btn_Facebook");
-				Until(game, () => Gold(game) == 1234);
+				game.Until(() => Gold(game) == 1234);
 				// the loaded save takes over: the game says it restarts
 				Assert.Contains("\"YouWillBeDead\"", game.Run("frames 10", "dump"));
 			}
@@ -163,11 +146,11 @@ public class ServerTests : IDisposable
 			{
 				LogIn(game);
 				Played(game, 500);
-				Until(game, () => server.Service.GetBestScore(UserId, 0, 0) == 500);
+				game.Until(() => server.Service.GetBestScore(UserId, 0, 0) == 500);
 
 				game.Run("click Btn_Play", "click Stage1-1");
 				string rows = "";
-				Until(game, () => (rows = game.Run("dump ScList_Rank")).Contains("\"Bob\""));
+				game.Until(() => (rows = game.Run("dump ScList_Rank")).Contains("\"Bob\""));
 				int ann = rows.IndexOf("\"Ann\""), me = rows.IndexOf("\"Local Tester\""), bob = rows.IndexOf("\"Bob\"");
 				Assert.True(ann >= 0 && ann < me && me < bob, rows);
 				Assert.Contains("Fnt_Score: SpriteText \"500\"", rows);
@@ -187,12 +170,12 @@ public class ServerTests : IDisposable
 				object mng = LogIn(game);
 				Proxy(ClosedPort());
 				Played(game, 700);
-				Until(game, () => (int)GameSession.Field(mng, "retryCount") == 1);
+				game.Until(() => (int)GameSession.Field(mng, "retryCount") == 1);
 				Assert.Equal(1, Queue(mng).Count);
 				Assert.Null(server.Service.GetBestScore(UserId, 0, 0));
 
 				Proxy(server.Port);
-				Until(game, () => Queue(mng).Count == 0);
+				game.Until(() => Queue(mng).Count == 0);
 				Assert.Equal(700, server.Service.GetBestScore(UserId, 0, 0));
 			}
 		}
@@ -211,7 +194,7 @@ public class ServerTests : IDisposable
 				object mng = LogIn(game);
 				Proxy(ClosedPort());
 				Played(game, 700);
-				Until(game, () => (int)GameSession.Field(mng, "retryCount") == 3);
+				game.Until(() => (int)GameSession.Field(mng, "retryCount") == 3);
 
 				// back, but this run sends nothing more
 				Proxy(server.Port);
@@ -253,7 +236,7 @@ public class ServerTests : IDisposable
 		{
 			game.Run("click Btn_Facebook");
 			object fb = game.Find("Android_Facebook");
-			Until(game, () => !(bool)GameSession.Call(fb, "FB_IsLogin"));
+			game.Until(() => !(bool)GameSession.Call(fb, "FB_IsLogin"));
 			string screen = game.Run("frames 2", "dump", "prefs");
 			Assert.Contains("\"MsgFailLogin\"", screen);
 			Assert.Contains("LastLogInID = 0", screen);

@@ -33,18 +33,6 @@ public class ServiceTests : IDisposable
 		return new GameSession(path);
 	}
 
-	// Runs frames until the condition holds: the server answers in real time, the frames run in game time.
-	static void Until(GameSession game, Func<bool> condition)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(5);
-			game.Run("frames 1");
-		}
-		Assert.True(condition());
-	}
-
 	static bool Flag(GameSession game, string type, string field)
 	{
 		object o = game.Find(type);
@@ -55,7 +43,7 @@ public class ServiceTests : IDisposable
 	static void ToLobby(GameSession game)
 	{
 		game.Run("key Space");
-		Until(game, () => game.Find("Mng_Main") != null && Flag(game, "Mng_Server", "OnServerStatus"));
+		game.Until(() => game.Find("Mng_Main") != null && Flag(game, "Mng_Server", "OnServerStatus"));
 		game.Run("frames 5");
 	}
 
@@ -349,7 +337,7 @@ public class ServiceTests : IDisposable
 			Assert.Contains("Btn_Facebook", game.Run("dump Mng_Main"));
 
 			game.Run("click Btn_Facebook");
-			Until(game, () => Flag(game, "Mng_Server", "OnLogin"));
+			game.Until(() => Flag(game, "Mng_Server", "OnLogin"));
 			Assert.DoesNotContain("Btn_Facebook", game.Run("dump Mng_Main"));
 			Assert.Equal(10, Cash(game));
 
@@ -358,7 +346,7 @@ public class ServiceTests : IDisposable
 			Assert.Contains("\"MsgFacebookLogOut\"", game.Run("dump Mng_MessageBox"));
 			Assert.Contains("Btn_Facebook", game.Run("dump Mng_Main"));
 			game.Run("click Btn_Facebook");
-			Until(game, () => Flag(game, "Mng_Server", "OnLogin"));
+			game.Until(() => Flag(game, "Mng_Server", "OnLogin"));
 			Assert.Equal(10, Cash(game));
 		}
 	}
@@ -372,7 +360,7 @@ public class ServiceTests : IDisposable
 			// the build for Google's store (the scene's osType): Manager_Android starts the push service
 			Set(game, "Mng_Server", "osType", "Google");
 			game.Run("key Space");
-			Until(game, () => game.Run("prefs").Contains("registrationId = "));
+			game.Until(() => game.Run("prefs").Contains("registrationId = "));
 			Assert.Contains("registrationId = local-PUSH_SENDER_ID\n", game.Run("prefs"));
 		}
 	}

@@ -68,14 +68,9 @@ public class StoreBoxTests : IDisposable
 		Thread.Sleep(600);
 	}
 
-	static object Static(GameSession game, string type, string method, params object[] args)
-	{
-		return game.Game.GetType(type, true).GetMethod(method).Invoke(null, args);
-	}
-
 	static void Save(GameSession game)
 	{
-		Static(game, "GameData", "SaveGameData");
+		game.StaticCall("GameData", "SaveGameData");
 	}
 
 	static void SetUser(GameSession game, string field, int value)
@@ -83,32 +78,15 @@ public class StoreBoxTests : IDisposable
 		GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), field), "set", value);
 	}
 
-	static int User(GameSession game, string field)
-	{
-		return (int)GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), field), "get");
-	}
-
 	static object Record(GameSession game)
 	{
-		return Static(game, "RecordManager", "GetRecord");
-	}
-
-	// The server answers in real time while the frames run in game time.
-	static void Until(GameSession game, Func<bool> condition)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!condition() && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(5);
-			game.Run("frames 1");
-		}
-		Assert.True(condition());
+		return game.StaticCall("RecordManager", "GetRecord");
 	}
 
 	// Today's daily gift was already taken, so the server's new day opens no gift box over the lobby.
 	static void GiftTaken(GameSession game)
 	{
-		Static(game, "UnityEngine.PlayerPrefs", "SetString", "DailyGift", "{\"DailyGift\":\"" + DateTime.Now.ToString("yyyyMMdd") + "\"}");
+		game.StaticCall("UnityEngine.PlayerPrefs", "SetString", "DailyGift", "{\"DailyGift\":\"" + DateTime.Now.ToString("yyyyMMdd") + "\"}");
 	}
 
 	// The Ready box of a stage on the map.
@@ -129,18 +107,18 @@ public class StoreBoxTests : IDisposable
 			Assert.Contains("Fnt_Price: SpriteText \"50\"", screen);
 
 			game.Run("click Btn_Action", "send view_GetSeed Charge1", "send view_GetSeed Charge2", "send view_GetSeed Charge3", "send view_GetSeed Charge4", "frames 60");
-			Assert.Equal(0, User(game, "Cash"));
-			Assert.Equal(1000 + 5500 + 11000 + 24000 + 60000, User(game, "Gold"));
+			Assert.Equal(0, game.User("Cash"));
+			Assert.Equal(1000 + 5500 + 11000 + 24000 + 60000, game.User("Gold"));
 			Assert.Contains("fnt_Gold: SpriteText \"101,500\"", game.Run("dump MessageBox_Select(Clone)"));
 
 			// short of gems: refused, and the offer leads to the gem page
 			screen = game.Run("click Btn_Action", "frames 10", "dump MessageBox_YesNo(Clone)");
 			Assert.Contains("\"noCash\"", screen);
-			Assert.Equal(101500, User(game, "Gold"));
+			Assert.Equal(101500, game.User("Gold"));
 			screen = game.Run("click Btn_Ok", "frames 30", "dump view_GetGemSeed");
 			Assert.Contains("Fnt_Price: SpriteText \"$0.99\"", screen);
 			game.Run("click Btn_Action", "frames 30");
-			Assert.Equal(0, User(game, "Cash"));
+			Assert.Equal(0, game.User("Cash"));
 		}
 	}
 
@@ -150,18 +128,18 @@ public class StoreBoxTests : IDisposable
 		using (Server())
 		using (GameSession game = Lobby(GiftTaken, "Cash", 40))
 		{
-			Until(game, () => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
+			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
 			string screen = game.Run("send Mng_BtnFunction GoSaleStore", "frames 30", "dump MessageBox_SaleStore(Clone)");
 			Assert.Contains("Fnt_ElecCount: SpriteText \"x5\"", screen);
 			Assert.Contains("Fnt_ElecPrice: SpriteText \"30\"", screen);
 			Assert.Contains("Fnt_SATIPrice: SpriteText \"$2.99\"", screen);
 			Assert.Contains("Fnt_SATIPrice: SpriteText \"$9.99\"", screen);
-			int battery = User(game, "Fatigability");
+			int battery = game.User("Fatigability");
 
 			game.Run("click Btn_Action", "frames 10");
-			Assert.Equal(10, User(game, "Cash"));
-			Assert.Equal(1000, User(game, "Gold"));
-			Assert.Equal(battery + 5, User(game, "Fatigability"));
+			Assert.Equal(10, game.User("Cash"));
+			Assert.Equal(1000, game.User("Gold"));
+			Assert.Equal(battery + 5, game.User("Fatigability"));
 
 			// a limited package is bought in the store: its box shows the contents and price, and
 			// the purchase stays unpaid
@@ -169,8 +147,8 @@ public class StoreBoxTests : IDisposable
 			Assert.Contains("Fnt_Gold: SpriteText \"x20000\"", screen);
 			Assert.Contains("Fnt_Price: SpriteText \"$2.99\"", screen);
 			game.Run("click Btn_Buy", "frames 60");
-			Assert.Equal(10, User(game, "Cash"));
-			Assert.Equal(0, User(game, "IsCheckPurchaseLimitedPackage_gold"));
+			Assert.Equal(10, game.User("Cash"));
+			Assert.Equal(0, game.User("IsCheckPurchaseLimitedPackage_gold"));
 		}
 	}
 
@@ -185,12 +163,12 @@ public class StoreBoxTests : IDisposable
 		using (Server())
 		using (GameSession game = Lobby(GiftTaken, "Cash", 20))
 		{
-			Until(game, () => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
+			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
 			// short of gems: the offer of the gem page, or (half the time) of the limited gold package
 			string screen = game.Run("send Mng_BtnFunction GoSaleStore", "frames 30", "click Btn_Action", "frames 10", "dump Mng_MessageBox");
 			Assert.True(screen.Contains("Fnt_Message: SpriteText \"noCash\"") || screen.Contains("Fnt_Title: SpriteText \"NotEnoughGold\""), screen);
-			Assert.Equal(20, User(game, "Cash"));
-			Assert.Equal(0, User(game, "Gold"));
+			Assert.Equal(20, game.User("Cash"));
+			Assert.Equal(0, game.User("Gold"));
 		}
 	}
 
@@ -201,18 +179,18 @@ public class StoreBoxTests : IDisposable
 		using (GameSession game = Lobby(GiftTaken))
 		{
 			// stage 1-1 played once for 700 points
-			object record = Static(game, "StageManager", "GetStageRecord", 0, 0, 0);
-			GameSession.Call(record, "AddPlayResult", true, 700, 0, Static(game, "StageManager", "GetStageInfo", 0, 0, 0));
-			Static(game, "StageManager", "SetStageRecord", record);
+			object record = game.StaticCall("StageManager", "GetStageRecord", 0, 0, 0);
+			GameSession.Call(record, "AddPlayResult", true, 700, 0, game.StaticCall("StageManager", "GetStageInfo", 0, 0, 0));
+			game.StaticCall("StageManager", "SetStageRecord", record);
 
 			// not logged in: the box offers the login instead of a ranking
 			Assert.Contains("FacebookItems:", Ready(game, "Stage1-1"));
 			game.Run("click Btn_Exit", "frames 30", "click Btn_Home", "frames 10");
 
 			game.Run("click Btn_Facebook");
-			Until(game, () => (bool)GameSession.Field(game.Find("Mng_Server"), "OnLogin"));
+			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnLogin"));
 			Ready(game, "Stage1-1");
-			Until(game, () => game.Run("dump ScList_Rank").Contains("UIBot5"));
+			game.Until(() => game.Run("dump ScList_Rank").Contains("UIBot5"));
 			string ranks = game.Run("dump ScList_Rank");
 			string[] rows = ranks.Split(new[] { "LIC_RankBot(Clone)" }, StringSplitOptions.None);
 			Assert.Equal(7, rows.Length);
@@ -259,20 +237,20 @@ public class StoreBoxTests : IDisposable
 
 			// the gold band pays 80 to 120 % of one of the grade's gold amounts
 			GameSession.Call(cubes, "Bronze", 10f);
-			int paid = User(game, "Gold");
+			int paid = game.User("Gold");
 			Assert.Contains(table("BronzeGolds"), g => paid >= (int)(g * 0.8f) && paid < (int)(g * 1.2f));
 
 			// the bronze gem band pays its single gem amount
 			GameSession.Call(cubes, "Bronze", 46.5f);
-			Assert.Equal(table("BronzeCashs")[0], User(game, "Cash"));
+			Assert.Equal(table("BronzeCashs")[0], game.User("Cash"));
 
 			// the top of each roll is the jackpot: gold for bronze and silver, gems for gold
 			GameSession.Call(cubes, "Bronze", 99.95f);
-			Assert.Equal(paid + value("BronzeJackpot"), User(game, "Gold"));
+			Assert.Equal(paid + value("BronzeJackpot"), game.User("Gold"));
 			GameSession.Call(cubes, "Silver", 99.95f);
-			Assert.Equal(paid + value("BronzeJackpot") + value("SilverJackpot"), User(game, "Gold"));
+			Assert.Equal(paid + value("BronzeJackpot") + value("SilverJackpot"), game.User("Gold"));
 			GameSession.Call(cubes, "Gold", 99.95f);
-			Assert.Equal(table("BronzeCashs")[0] + value("GoldJackpot"), User(game, "Cash"));
+			Assert.Equal(table("BronzeCashs")[0] + value("GoldJackpot"), game.User("Cash"));
 
 			// a box still on screen keeps the next one shut
 			Assert.False((bool)GameSession.Call(cubes, "IsAvailableOpenCube"));
@@ -290,7 +268,7 @@ public class StoreBoxTests : IDisposable
 			record.GetType().GetField("BestScore").SetValue(record, 45678);
 			record.GetType().GetField("KillCount_Apple").SetValue(record, 321u);
 			record.GetType().GetField("CountGetCube").SetValue(record, 2u);
-			Static(g, "RecordManager", "SetRecord", record);
+			g.StaticCall("RecordManager", "SetRecord", record);
 		};
 		using (GameSession game = Lobby(earlierPlay))
 		{
@@ -315,7 +293,7 @@ public class StoreBoxTests : IDisposable
 		Action<GameSession> earlierPlay = g =>
 		{
 			GameSession.Call(g.Static("GameData", "pets"), "Add", Activator.CreateInstance(g.Game.GetType("Pet", true), 0));
-			Static(g, "UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
+			g.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
 		};
 		using (GameSession game = Lobby(earlierPlay, "Gold", 1000, "ClearRound", 5))
 		{
@@ -324,22 +302,22 @@ public class StoreBoxTests : IDisposable
 
 			Ready(game, "Stage1-4");
 			game.Run("click Btn_Next", "frames 30");
-			int price = int.Parse((string)Static(game, "Mng_Price", "SATIPrice", 0));
+			int price = int.Parse((string)game.StaticCall("Mng_Price", "SATIPrice", 0));
 			game.Run("click Btn_SATI", "frames 10", "click Btn_SATIUpgrade", "frames 10");
 			Assert.Equal(1, GameSession.Call(GameSession.Field(hero, "Level"), "get"));
 			int gold = 1000 - price;
-			Assert.Equal(gold, User(game, "Gold"));
+			Assert.Equal(gold, game.User("Gold"));
 
-			int earth = int.Parse((string)Static(game, "Mng_Price", "EarthPrice", 0));
+			int earth = int.Parse((string)game.StaticCall("Mng_Price", "EarthPrice", 0));
 			game.Run("click Btn_Earth", "frames 10", "click Btn_EarthUpgrade", "frames 10");
-			Assert.Equal(1, User(game, "EarthLevel"));
+			Assert.Equal(1, game.User("EarthLevel"));
 			gold -= earth;
-			Assert.Equal(gold, User(game, "Gold"));
+			Assert.Equal(gold, game.User("Gold"));
 
-			int petPrice = int.Parse((string)Static(game, "Mng_Price", "MiniSATIPrice", 0, GameSession.Call(pet, "GetClass")));
+			int petPrice = int.Parse((string)game.StaticCall("Mng_Price", "MiniSATIPrice", 0, GameSession.Call(pet, "GetClass")));
 			game.Run("click Btn_Pet", "frames 10", "click Btn_MiniSATIUpgrade", "frames 10");
 			Assert.Equal(1, GameSession.Call(GameSession.Field(pet, "Level"), "get"));
-			Assert.Equal(gold - petPrice, User(game, "Gold"));
+			Assert.Equal(gold - petPrice, game.User("Gold"));
 		}
 	}
 
@@ -351,13 +329,13 @@ public class StoreBoxTests : IDisposable
 			Ready(game, "Stage1-4");
 			game.Run("click Btn_Next", "frames 30");
 			Assert.Contains("\"maxLevel\"", game.Run("click Btn_Earth", "frames 10", "click Btn_EarthUpgrade", "frames 10", "dump MessageBox_Yes(Clone)"));
-			Assert.Equal(29, User(game, "EarthLevel"));
+			Assert.Equal(29, game.User("EarthLevel"));
 			game.Run("click Btn_Ok", "frames 30");
 			Pause();
 
 			string screen = game.Run("click Btn_SATI", "frames 10", "click Btn_SATIUpgrade", "frames 10", "dump MessageBox_YesNo(Clone)");
 			Assert.Contains("\"noGold\"", screen);
-			Assert.Equal(10, User(game, "Gold"));
+			Assert.Equal(10, game.User("Gold"));
 			Assert.Contains("view_GetSeed: MB_Select_GetSeed", game.Run("click Btn_Ok", "frames 30", "dump MessageBox_Select(Clone)"));
 		}
 	}
@@ -375,12 +353,12 @@ public class StoreBoxTests : IDisposable
 			// the practice gold, then the finger on the hero tab, its upgrade, the shield tab, its upgrade
 			game.Run("click Btn_TalkBalloon", "frames 30");
 			Assert.Contains("Btn_Click", game.Run("dump Finger"));
-			int gold = User(game, "Gold");
+			int gold = game.User("Gold");
 			Assert.True(gold > 0);
 			for (int step = 0; step < 4; step++) game.Run("click Btn_Click", "frames 30");
-			Assert.Equal(0, User(game, "Gold"));
+			Assert.Equal(0, game.User("Gold"));
 			Assert.Equal(1, GameSession.Call(GameSession.Field(GameSession.Call(game.Static("GameData", "satis"), "get_Item", 0), "Level"), "get"));
-			Assert.Equal(1, User(game, "EarthLevel"));
+			Assert.Equal(1, game.User("EarthLevel"));
 			Assert.Contains("\"TutorialSATI_Shield_Upgrade3\"", game.Run("frames 30", "dump TalkBalloon"));
 			Assert.Contains("no active object", game.Run("click Btn_TalkBalloon", "frames 30", "dump TalkBalloon"));
 			Assert.Equal(1, GameSession.Field(game.Static("GameData", "tutorial"), "SATI_Shield_Upgrade"));
