@@ -50,9 +50,23 @@ public sealed class Host
 				return Click(rest);
 			case "type":
 			{
-				int n = int.Parse(words[1], CultureInfo.InvariantCulture);
+				int n;
 				string text = words.Length > 2 ? rest.Substring(words[1].Length).TrimStart() : "";
-				GUI.Type(n, text);
+				if (int.TryParse(words[1], NumberStyles.None, CultureInfo.InvariantCulture, out n)) GUI.Type(n, text);
+				else
+				{
+					UITextField field = Active<UITextField>(words[1]);
+					if (field == null) return "no active text field " + words[1] + "\n";
+					field.Text = text;
+				}
+				Frames(InputFrames);
+				return "";
+			}
+			case "slide":
+			{
+				UISlider slider = Active<UISlider>(words[1]);
+				if (slider == null) return "no active slider " + words[1] + "\n";
+				slider.Value = float.Parse(words[2], CultureInfo.InvariantCulture);
 				Frames(InputFrames);
 				return "";
 			}
@@ -82,17 +96,41 @@ public sealed class Host
 				return Dump(rest);
 			case "prefs":
 				return Prefs();
+			case "pause":
+				return SendToAll("OnApplicationPause", true);
+			case "resume":
+			{
+				string took = SendToAll("OnApplicationPause", false);
+				Frames(InputFrames);
+				return took;
+			}
 			case "quit":
 				Quit = true;
-				return "";
+				return SendToAll("OnApplicationQuit", null);
 			default:
 				return "unknown command: " + words[0] + "\n";
 		}
 	}
 
+	// The active object NAME, or with NAME#N the N-th of that name (from 0, in the order dump lists them).
 	static GameObject FindActive(string name)
 	{
-		return EngineLoop.Roots().SelectMany(r => Tree(r)).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		int n = 0;
+		int hash = name.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out n)) name = name.Substring(0, hash);
+		return EngineLoop.Roots().SelectMany(r => Tree(r)).Where(g => g.name == name && g.activeInHierarchy).ElementAtOrDefault(n);
+	}
+
+	static T Active<T>(string name) where T : Component
+	{
+		GameObject go = FindActive(name);
+		return go != null ? go.GetComponent<T>() : null;
+	}
+
+	// An application message to every live behaviour, as the player sends it; says which scripts took it.
+	static string SendToAll(string message, object arg)
+	{
+		return message + "(" + arg + ") taken by " + string.Join(", ", EngineLoop.SendToAll(message, arg)) + "\n";
 	}
 
 	static IEnumerable<GameObject> Tree(GameObject go)
@@ -163,6 +201,8 @@ public sealed class Host
 			string text = ShownText(c);
 			if (text != null) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
 		}
+		Vector3 scale = go.transform.localScale;
+		if (scale != Vector3.one) sb.AppendFormat(CultureInfo.InvariantCulture, " [scale {0:0.####} {1:0.####} {2:0.####}]", scale.x, scale.y, scale.z);
 		sb.Append('\n');
 		foreach (Transform child in go.transform) DumpObject(child.gameObject, depth + 1, sb);
 	}

@@ -1,5 +1,6 @@
 // The start: runs the game in the console host, reading one command a line from standard input.
 using System;
+using System.Globalization;
 using System.IO;
 
 public static class Program
@@ -10,6 +11,12 @@ public static class Program
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--prefs") prefs = args[i + 1];
+			if (args[i] == "--screen")
+			{
+				string[] size = args[i + 1].Split('x');
+				UnityEngine.Screen.width = int.Parse(size[0], CultureInfo.InvariantCulture);
+				UnityEngine.Screen.height = int.Parse(size[1], CultureInfo.InvariantCulture);
+			}
 		}
 		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
 		Host host = new Host(prefs);

@@ -156,6 +156,16 @@ namespace UnityEngine
 			return list;
 		}
 
+		// An application message (OnApplicationPause, OnApplicationQuit) to every live behaviour, as the player sends it
+		// when the app goes to the background, comes back or quits; returns the names of the scripts that have it.
+		public static List<string> SendToAll(string message, object arg)
+		{
+			List<string> took = new List<string>();
+			foreach (MonoBehaviour mb in LiveBehaviours())
+				if (!mb.m_destroyed && Messages.Invoke(mb, message, arg)) took.Add(mb.GetType().Name);
+			return took;
+		}
+
 		static bool Runs(MonoBehaviour mb)
 		{
 			return !mb.m_destroyed && mb.m_enabled && mb.m_gameObject.activeInHierarchy;
