@@ -86,11 +86,6 @@ public class BoxTests : IDisposable
 		return target.GetType().GetProperty(name).GetValue(target);
 	}
 
-	static void SetProperty(object target, string name, object value)
-	{
-		target.GetType().GetProperty(name).SetValue(target, value);
-	}
-
 	// The back manager takes one close each half second (of real time).
 	static string Close(GameSession game, string command)
 	{
@@ -113,8 +108,7 @@ public class BoxTests : IDisposable
 			game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "click TBtn_BGM", "click TBtn_Sound");
 			object box = game.Find("MessageBox_Option");
 			// the player drags the two sliders; closing the box keeps them
-			SetProperty(GameSession.Field(box, "SL_ShakeSensitive"), "Value", 0.8f);
-			SetProperty(GameSession.Field(box, "SL_ControllerSensitive"), "Value", 0.25f);
+			game.Run("slide SL_ShakeSensitive 0.8", "slide SL_ControllerSensitive 0.25");
 			Close(game, "click Btn_OptionExit");
 			string saved = game.Run("prefs");
 			Assert.Contains("IsBGM = 1", saved);
@@ -267,8 +261,7 @@ public class BoxTests : IDisposable
 	// The coupon box: the player types a code into its field and taps OK.
 	static string Coupon(GameSession game, string code)
 	{
-		SetProperty(GameSession.Field(game.Find("MiniBox_Cupon"), "Txt_Coupon"), "Text", code);
-		return game.Run("click Btn_OK", "frames 10");
+		return game.Run("type Txt_Coupon " + code, "click Btn_OK", "frames 10");
 	}
 
 	[Fact]

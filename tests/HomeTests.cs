@@ -81,16 +81,10 @@ public class HomeTests : IDisposable
 		return (int)GameSession.Field(sprite, "curAnim");
 	}
 
-	// A tap on the slot that shows pet <index> (the slots all carry a button named Btn_Action).
-	static void TapPet(GameSession game, int index)
+	// A tap on the N-th slot of the inventory (the slots all carry a button named Btn_Action).
+	static void TapPet(GameSession game, int n)
 	{
-		foreach (object slot in (Array)game.StaticCall("UnityEngine.Object", "FindObjectsOfType", game.Game.GetType("Inventory_MiniSATISetting")))
-		{
-			if ((int)GameSession.Field(slot, "myIndex") != index) continue;
-			GameSession.Call(GameSession.Field(slot, "Btn_Action"), "Tap");
-			break;
-		}
-		game.Run("frames 30");
+		game.Run("click Btn_Action#" + n, "frames 30");
 	}
 
 	static void Proxy(int port)
