@@ -3,7 +3,6 @@ namespace Spine
 {
 	public class BoneData
 	{
-		internal string name;
 		internal float x, y, rotation, scaleX = 1, scaleY = 1;
 	}
 
