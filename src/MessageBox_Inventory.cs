@@ -372,12 +372,6 @@ public class MessageBox_Inventory : MessageBoxParent
 		}
 	}
 
-	void OpenGoldChargingPage()
-	{
-		if (Mng_MessageBox.instance != null)
-			Mng_MessageBox.instance.CreateMessageBox_Select(new Vector3(0f, 0f, transform.position.z - 10f), 2, gameObject);
-	}
-
 	void OpenCashChargingPage()
 	{
 		if (Mng_MessageBox.instance != null)

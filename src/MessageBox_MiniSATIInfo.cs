@@ -272,12 +272,6 @@ public class MessageBox_MiniSATIInfo : MessageBoxParent
 			Mng_MessageBox.instance.CreateMessageBox_Select(new Vector3(0f, 0f, transform.position.z - 10f), 2, gameObject);
 	}
 
-	void OpenCashChargingPage()
-	{
-		if (Mng_MessageBox.instance != null)
-			Mng_MessageBox.instance.CreateMessageBox_Select(new Vector3(0f, 0f, transform.position.z - 10f), 3, gameObject);
-	}
-
 	public override void DieListener()
 	{
 		if (Mng_UIMoving.Instance != null)

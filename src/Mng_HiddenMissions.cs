@@ -19,12 +19,6 @@ public class Mng_HiddenMissions : MonoBehaviour
 			{
 				s_Instance = FindObjectOfType(typeof(Mng_HiddenMissions)) as Mng_HiddenMissions;
 			}
-			// 씬에 없으면 만든다 (Mng_Score, Mng_Controller, Mng_Earth 가 null 검사 없이 부른다)
-			if (s_Instance == null)
-			{
-				GameObject go = new GameObject("Mng_HiddenMissions");
-				s_Instance = go.AddComponent<Mng_HiddenMissions>();
-			}
 			return s_Instance;
 		}
 	}

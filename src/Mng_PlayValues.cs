@@ -19,12 +19,6 @@ public class Mng_PlayValues : MonoBehaviour
 			{
 				s_Instance = FindObjectOfType(typeof(Mng_PlayValues)) as Mng_PlayValues;
 			}
-			// 씬에 없으면 만든다 (읽는 쪽이 null 검사를 하지 않는다)
-			if (s_Instance == null)
-			{
-				GameObject go = new GameObject("Mng_PlayValues");
-				s_Instance = go.AddComponent<Mng_PlayValues>();
-			}
 			return s_Instance;
 		}
 	}

@@ -16,12 +16,6 @@ public class SInt
 		hidden = key;
 	}
 
-	public SInt(int value)
-	{
-		key = NextKey();
-		hidden = value ^ key;
-	}
-
 	static int NextKey()
 	{
 		keySeed = keySeed * 1103515245 + 12345;

@@ -20,6 +20,14 @@ public class WaveBase
 	public float	MaxIntervalTime		= 2f;				// 스폰 간격 최대값
 	public int		Level;									// 몹 레벨 (시트 레벨)
 
+	public float		RateOfEasy			= 1f;			// 난이도 확률 (Hard 는 나머지)
+	public float		RateOfNormal;
+	public float		RateOfHard;
+
+	public SpawnType	spawnType			= SpawnType.Normal;
+	public float		spawnposX			= 0.5f;			// Middle 스폰 위치 (0~1)
+	public float		spawnposY			= 0.5f;
+
 	public WaveBase()
 	{
 	}
@@ -36,5 +44,11 @@ public class WaveBase
 		MinIntervalTime = wave.MinIntervalTime;
 		MaxIntervalTime = wave.MaxIntervalTime;
 		Level = wave.Level;
+		RateOfEasy = wave.RateOfEasy;
+		RateOfNormal = wave.RateOfNormal;
+		RateOfHard = wave.RateOfHard;
+		spawnType = wave.spawnType;
+		spawnposX = wave.spawnposX;
+		spawnposY = wave.spawnposY;
 	}
 }

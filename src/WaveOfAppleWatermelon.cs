@@ -8,14 +8,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfAppleWatermelon : WaveBase
 {
-	public float		RateOfEasy		= 1f;
-	public float		RateOfNormal;
-	public float		RateOfHard;
-
-	public SpawnType	spawnType		= SpawnType.Normal;
-	public float		spawnposX		= 0.5f;		// Middle 스폰 위치 (0~1)
-	public float		spawnposY		= 0.5f;
-
 	public float		RateOfPattern;
 	public float		RateOfSpecial	= 1f;
 	public float		RateOfCrowd;
@@ -31,12 +23,6 @@ public class WaveOfAppleWatermelon : WaveBase
 	public WaveOfAppleWatermelon(WaveOfAppleWatermelon wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		RateOfPattern = wave.RateOfPattern;
 		RateOfSpecial = wave.RateOfSpecial;
 		RateOfCrowd = wave.RateOfCrowd;

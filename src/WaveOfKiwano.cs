@@ -7,14 +7,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfKiwano : WaveBase
 {
-	public float		RateOfEasy		= 1f;
-	public float		RateOfNormal;
-	public float		RateOfHard;
-
-	public SpawnType	spawnType		= SpawnType.Normal;
-	public float		spawnposX		= 0.5f;
-	public float		spawnposY		= 0.5f;
-
 	public bool			IsPattern;
 	public int			Index			= -1;
 	public int			MinCount		= 1;
@@ -28,12 +20,6 @@ public class WaveOfKiwano : WaveBase
 	public WaveOfKiwano(WaveOfKiwano wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		IsPattern = wave.IsPattern;
 		Index = wave.Index;
 		MinCount = wave.MinCount;

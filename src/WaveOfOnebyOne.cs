@@ -10,10 +10,6 @@ public class WaveOfOnebyOne : WaveBase
 {
 	public EnemiesType	enemyType	= EnemiesType.Apple;
 
-	public SpawnType	spawnType	= SpawnType.Middle;
-	public float		spawnposX	= 0.5f;
-	public float		spawnposY	= 0.5f;
-
 	public int			MinCount	= 1;
 	public int			MaxCount	= 2;
 	public float		MinTime		= 0.3f;
@@ -27,15 +23,13 @@ public class WaveOfOnebyOne : WaveBase
 
 	public WaveOfOnebyOne()
 	{
+		spawnType = SpawnType.Middle;
 	}
 
 	public WaveOfOnebyOne(WaveOfOnebyOne wave)
 	{
 		CopyBase(wave);
 		enemyType = wave.enemyType;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		MinCount = wave.MinCount;
 		MaxCount = wave.MaxCount;
 		MinTime = wave.MinTime;

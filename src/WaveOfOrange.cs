@@ -10,14 +10,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfOrange : WaveBase
 {
-	public float			RateOfEasy		= 1f;
-	public float			RateOfNormal;
-	public float			RateOfHard;
-
-	public SpawnType		spawnType		= SpawnType.Normal;
-	public float			spawnposX		= 0.5f;
-	public float			spawnposY		= 0.5f;
-
 	public int				MinCount		= 3;
 	public int				MaxCount		= 4;
 	public SpawnDirection	spawnDirection	= SpawnDirection.Top;
@@ -31,12 +23,6 @@ public class WaveOfOrange : WaveBase
 	public WaveOfOrange(WaveOfOrange wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		MinCount = wave.MinCount;
 		MaxCount = wave.MaxCount;
 		spawnDirection = wave.spawnDirection;

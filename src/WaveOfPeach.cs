@@ -8,14 +8,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfPeach : WaveBase
 {
-	public float			RateOfEasy		= 1f;
-	public float			RateOfNormal;
-	public float			RateOfHard;
-
-	public SpawnType		spawnType		= SpawnType.Normal;
-	public float			spawnposX		= 0.5f;
-	public float			spawnposY		= 0.5f;
-
 	public float			RateOfPattern;
 	public float			RateOfSpecial	= 1f;
 	public float			RateOfCrowd;
@@ -36,12 +28,6 @@ public class WaveOfPeach : WaveBase
 	public WaveOfPeach(WaveOfPeach wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		RateOfPattern = wave.RateOfPattern;
 		RateOfSpecial = wave.RateOfSpecial;
 		RateOfCrowd = wave.RateOfCrowd;

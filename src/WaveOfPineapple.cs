@@ -10,14 +10,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfPineapple : WaveBase
 {
-	public float			RateOfEasy		= 1f;
-	public float			RateOfNormal;
-	public float			RateOfHard;
-
-	public SpawnType		spawnType		= SpawnType.Normal;
-	public float			spawnposX		= 0.5f;
-	public float			spawnposY		= 0.5f;
-
 	public int				MinEnemyCount	= 1;
 	public int				MaxEnemyCount	= 2;
 	public int				MinMovingCount	= 3;
@@ -37,12 +29,6 @@ public class WaveOfPineapple : WaveBase
 	public WaveOfPineapple(WaveOfPineapple wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		MinEnemyCount = wave.MinEnemyCount;
 		MaxEnemyCount = wave.MaxEnemyCount;
 		MinMovingCount = wave.MinMovingCount;

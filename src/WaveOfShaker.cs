@@ -7,14 +7,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfShaker : WaveBase
 {
-	public float			RateOfEasy		= 1f;
-	public float			RateOfNormal;
-	public float			RateOfHard;
-
-	public SpawnType		spawnType		= SpawnType.Normal;
-	public float			spawnposX		= 0.5f;
-	public float			spawnposY		= 0.5f;
-
 	public bool				IsFree;
 	public SpawnDirection	direction		= SpawnDirection.Rnd;
 	public ShakerType		shakerType		= ShakerType.DamageUP;
@@ -23,21 +15,5 @@ public class WaveOfShaker : WaveBase
 
 	public WaveOfShaker()
 	{
-	}
-
-	public WaveOfShaker(WaveOfShaker wave)
-	{
-		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
-		IsFree = wave.IsFree;
-		direction = wave.direction;
-		shakerType = wave.shakerType;
-		MinHeight = wave.MinHeight;
-		MaxHeight = wave.MaxHeight;
 	}
 }

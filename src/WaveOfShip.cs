@@ -7,14 +7,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfShip : WaveBase
 {
-	public float		RateOfEasy		= 1f;
-	public float		RateOfNormal;
-	public float		RateOfHard;
-
-	public SpawnType	spawnType		= SpawnType.Normal;
-	public float		spawnposX		= 0.5f;
-	public float		spawnposY		= 0.5f;
-
 	public bool			IsPattern;
 	public int			PatternIndex;
 	public int			SpawnPos		= -1;
@@ -26,12 +18,6 @@ public class WaveOfShip : WaveBase
 	public WaveOfShip(WaveOfShip wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		IsPattern = wave.IsPattern;
 		PatternIndex = wave.PatternIndex;
 		SpawnPos = wave.SpawnPos;

@@ -7,14 +7,6 @@ using UnityEngine;
 [System.Serializable]
 public class WaveOfStarFruit : WaveBase
 {
-	public float		RateOfEasy		= 1f;
-	public float		RateOfNormal;
-	public float		RateOfHard;
-
-	public SpawnType	spawnType		= SpawnType.Normal;
-	public float		spawnposX		= 0.5f;
-	public float		spawnposY		= 0.5f;
-
 	public int			Count			= 1;
 	public int			WaitingTime;
 
@@ -25,12 +17,6 @@ public class WaveOfStarFruit : WaveBase
 	public WaveOfStarFruit(WaveOfStarFruit wave)
 	{
 		CopyBase(wave);
-		RateOfEasy = wave.RateOfEasy;
-		RateOfNormal = wave.RateOfNormal;
-		RateOfHard = wave.RateOfHard;
-		spawnType = wave.spawnType;
-		spawnposX = wave.spawnposX;
-		spawnposY = wave.spawnposY;
 		Count = wave.Count;
 		WaitingTime = wave.WaitingTime;
 	}
