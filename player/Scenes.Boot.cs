@@ -20,6 +20,8 @@ public static partial class Scenes
 
 		GameObject rc = Root("ResolutionController", typeof(ResolutionController));
 		rc.GetComponent<ResolutionController>().Go_MngServer = server;
+		// the store object that takes the billing plug-in's answers, kept with the ResolutionController
+		Child(rc, "StoreKitXFruitAttacks", typeof(StoreKitXFruitAttacks));
 
 		Root("Login", typeof(CheckLogin));
 

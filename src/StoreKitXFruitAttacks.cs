@@ -56,14 +56,6 @@ public class StoreKitXFruitAttacks : MonoBehaviour
             _H.name = "Manager_Android";
         }
 
-        // 결제 콜백을 받는 스토어 개체 (씬에 없으면 만든다)
-        if (FindObjectOfType(typeof(StoreKitXFruitAttacks)) == null)
-        {
-            GameObject _S = new GameObject();
-            _S.AddComponent<StoreKitXFruitAttacks>();
-            _S.transform.parent = (FindObjectOfType(typeof(ResolutionController)) as ResolutionController).transform;
-        }
-
         // 안드로이드 결제 초기화
         if (Mng_Server.Instance.osType == OSType.Android)
         {

@@ -418,7 +418,8 @@ public class BoxTests : IDisposable
 		object frame = ((Array)GameSession.Field(game.Find("MB_Dictionary"), "Go_Frames")).GetValue(i);
 		object tf = Property(frame, "transform");
 		object child = tf.GetType().GetMethod("Find", new[] { typeof(string) }).Invoke(tf, new object[] { kind });
-		return child.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(child, new object[] { game.Game.GetType("PackedSprite") });
+		object go = Property(child, "gameObject");
+		return go.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(go, new object[] { game.Game.GetType("PackedSprite") });
 	}
 
 	[Fact]
