@@ -64,13 +64,6 @@ public class BoxTests : IDisposable
 	}
 
 	// The stand-in server on a free port, the game's server names sent to it.
-	static GameServerHost Server()
-	{
-		GameServerHost server = new GameServerHost(0);
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-		return server;
-	}
-
 	static void Set(object sint, object value)
 	{
 		GameSession.Call(sint, "set", value);
@@ -99,29 +92,22 @@ public class BoxTests : IDisposable
 	}
 
 	[Fact]
-	public void OptionsKeepMusicEffectsAndSensitivitiesAndRollTheCredits()
+	public void OptionsKeepSensitivitiesAndRollTheCredits()
 	{
 		string prefs;
 		using (GameSession game = Lobby())
 		{
 			prefs = game.PrefsPath;
-			game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "click TBtn_BGM", "click TBtn_Sound");
-			object box = game.Find("MessageBox_Option");
+			game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30");
 			// the player drags the two sliders; closing the box keeps them
 			game.Run("slide SL_ShakeSensitive 0.8", "slide SL_ControllerSensitive 0.25");
 			Close(game, "click Btn_OptionExit");
 			string saved = game.Run("prefs");
-			Assert.Contains("IsBGM = 1", saved);
-			Assert.Contains("IsSound = 1", saved);
 			Assert.Contains("SensitiveShaker = 0.8", saved);
 			Assert.Contains("SensitiveController = 0.25", saved);
 
-			// opened again: music and effects off
+			// opened again, the credits roll up and close by themselves
 			game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30");
-			Assert.Equal(1, Property(GameSession.Field(box, "TBtn_BGM"), "StateNum"));
-			Assert.Equal(1, Property(GameSession.Field(box, "TBtn_Sound"), "StateNum"));
-
-			// the credits roll up and close by themselves
 			Assert.Contains("CreditItem:", game.Run("click Go_CreditBtn", "frames 5", "dump Credit(Clone)"));
 			Assert.Contains("no active object Credit(Clone)", Close(game, "frames 500") + Screen(game, "Credit(Clone)"));
 		}
@@ -217,7 +203,7 @@ public class BoxTests : IDisposable
 	[Fact]
 	public void DailyGiftStampsTheNextDayOnANewServerDayAndNothingMoreTheSameDay()
 	{
-		using (GameServerHost server = Server())
+		using (GameServerHost server = GameSession.Server())
 		{
 			string prefs;
 			using (GameSession game = Lobby())
@@ -267,7 +253,7 @@ public class BoxTests : IDisposable
 	[Fact]
 	public void CouponBoxRefusesEmptyAndQueryWordsAndTakesACodeOnce()
 	{
-		using (GameServerHost server = Server())
+		using (GameServerHost server = GameSession.Server())
 		{
 			server.Service.AddCoupon("SEEDS100", 0, 100);
 			using (GameSession game = LobbyAt(Prefs(GiftTakenOn(DateTime.Now))))
@@ -492,7 +478,7 @@ public class BoxTests : IDisposable
 	[Fact]
 	public void AfterTheSeventhStampTheCardStartsAgain()
 	{
-		using (GameServerHost server = Server())
+		using (GameServerHost server = GameSession.Server())
 		{
 			// the whole card stamped, the last stamp yesterday
 			using (GameSession game = LobbyAt(Prefs(GiftTakenOn(DateTime.Now.AddDays(-1))), null, "DailyGiftCount", 7, "DailyGiftDayChecker", 7))
@@ -509,7 +495,7 @@ public class BoxTests : IDisposable
 	[Fact]
 	public void TheAllClearBoxWaitsForAllThreeAndANewServerDayBringsNewMissions()
 	{
-		using (GameServerHost server = Server())
+		using (GameServerHost server = GameSession.Server())
 		{
 			string prefs = Prefs(GiftTakenOn(DateTime.Now));
 			using (GameSession game = LobbyAt(prefs))

@@ -101,6 +101,14 @@ public sealed class GameSession : IDisposable
 		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 	}
 
+	// The game server stand-in on a free loopback port, the game's server names pointed at it.
+	public static GameServer.GameServerHost Server()
+	{
+		GameServer.GameServerHost server = new GameServer.GameServerHost(0);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+		return server;
+	}
+
 	// Runs frames until the condition holds: a server answers in real time, the frames run in game time.
 	public void Until(Func<bool> condition)
 	{

@@ -96,13 +96,7 @@ public class HomeTests : IDisposable
 	static void ServerStatus(GameSession game)
 	{
 		object mng = game.Find("Mng_Server");
-		Stopwatch watch = Stopwatch.StartNew();
-		while (!(bool)GameSession.Field(mng, "OnServerStatus") && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(5);
-			game.Run("frames 1");
-		}
-		Assert.True((bool)GameSession.Field(mng, "OnServerStatus"));
+		game.Until(() => (bool)GameSession.Field(mng, "OnServerStatus"));
 	}
 
 	[Fact]

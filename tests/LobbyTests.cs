@@ -294,12 +294,7 @@ public class LobbyTests
 					object mission = ((System.Collections.IList)GameSession.Call(daily, "GetMission"))[0];
 					GameSession.Call(daily, "AddValue", GameSession.Field(mission, "mKind"), GameSession.Call(GameSession.Field(mission, "GoalCount"), "get"));
 					// the server's status (its day) has come: it answers in real time, the frames run in game time
-					for (int i = 0; i < 500 && !(bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"); i++)
-					{
-						Thread.Sleep(10);
-						game.Run("frames 1");
-					}
-					Assert.True((bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
+					game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
 
 					// each box and the way the player closes it: the missions, the level alert, the gift
 					// (taken, then its note closed), the offer (passed)

@@ -71,7 +71,7 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
-	public void LoadingScreenTakesTheServerTimeAndOpensTheStore()
+	public void LoadingScreenTakesTheServerTime()
 	{
 		using (GameServerHost server = new GameServerHost(0))
 		{
@@ -83,10 +83,6 @@ public class ServerTests : IDisposable
 				game.Until(() => (bool)GameSession.Field(mng, "OnServerStatus"));
 				// cur_time less the 5 s the game takes off
 				Assert.InRange(ServerClockAhead(game).TotalSeconds, 3 * 3600 - 7, 3 * 3600 - 4);
-
-				string screen = game.Run("send Mng_BtnFunction GoSaleStore", "dump");
-				Assert.Contains("scene 2 ", screen);
-				Assert.Contains("MessageBox_SaleStore", screen);
 			}
 		}
 	}

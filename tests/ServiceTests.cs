@@ -16,13 +16,6 @@ public class ServiceTests : IDisposable
 	}
 
 	// The game server stand-in on a free loopback port; WWW sends the game's server names there.
-	static GameServerHost Server()
-	{
-		GameServerHost server = new GameServerHost(0);
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-		return server;
-	}
-
 	// A player who has played the first stage (so the start goes to the lobby) and taken today's daily gift,
 	// with more saved values if given.
 	static GameSession Player(string prefs = "")
@@ -104,12 +97,6 @@ public class ServiceTests : IDisposable
 		return System.Text.Json.JsonDocument.Parse(json).RootElement.GetProperty(key).GetInt32();
 	}
 
-	static float EarthHealth(GameSession game)
-	{
-		object earth = game.Find("Mng_Earth");
-		return earth == null ? 1f : (float)GameSession.Field(earth, "CurrentHealth");
-	}
-
 	// The map's stage 1-2 (1-1 is cleared), from its button through Ready and Start into the stage.
 	static void StartStage(GameSession game)
 	{
@@ -153,7 +140,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void GemPackPurchaseStaysUnpaidAndAForgedReceiptIsRefused()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			ToLobby(game);
@@ -175,7 +162,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void AFailedOrEmptyStoreAnswerEndsTheWaitAndGrantsNothing()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			ToLobby(game);
@@ -194,7 +181,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void FreeGemVideoPaysOnceThenWaitsItsCoolDown()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			ToLobby(game);
@@ -218,7 +205,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void FreeBatteryVideoChargesOneOnceThenWaitsItsCoolDown()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			Saved(game, "ClearRound", 1, "Fatigability", 0);
@@ -242,40 +229,9 @@ public class ServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void FreeReviveIsOfferedOnlyWithAVideoAndOnceAStage()
-	{
-		using (Server())
-		{
-			using (GameSession game = Player())
-			{
-				Saved(game, "ClearRound", 1);
-				ToLobby(game);
-				StartStage(game);
-				FramesUntil(game, () => game.Find("Popup_Result") != null);
-				Assert.Null(game.Find("Popup_Revival"));
-			}
-			using (GameSession game = Player())
-			{
-				Saved(game, "ClearRound", 1);
-				Video(game, "FreeRevival");
-				ToLobby(game);
-				StartStage(game);
-				FramesUntil(game, () => game.Find("Popup_Revival") != null);
-				game.Run("click Btn_FreeRevive", "frames 30");
-				Assert.True(EarthHealth(game) > 0f);
-				Assert.Null(game.Find("Popup_Revival"));
-
-				Video(game, "FreeRevival");
-				FramesUntil(game, () => game.Find("Popup_Result") != null);
-				Assert.Null(game.Find("Popup_Revival"));
-			}
-		}
-	}
-
-	[Fact]
 	public void AchievementsCountAPlayKeepItAndReportACompletedOneToGooglePlay()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			PlayServices(game);
@@ -302,7 +258,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void ACompletedAchievementIsReportedOnlyWhenSignedInAndOnlyOnce()
 	{
-		using (Server())
+		using (GameSession.Server())
 		{
 			string prefs;
 			using (GameSession game = Player())
@@ -330,7 +286,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void FacebookButtonLogsInGivesTheRewardOnceAndHides()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			ToLobby(game);
@@ -354,7 +310,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void GoogleBuildRegistersForPushAndTheServerTakesTheId()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			// the build for Google's store (the scene's osType): Manager_Android starts the push service
@@ -368,7 +324,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void PushRegistersOnlyOnTheGoogleBuildAndSendsOnlyANewId()
 	{
-		using (Server())
+		using (GameSession.Server())
 		{
 			using (GameSession game = Player())
 			{

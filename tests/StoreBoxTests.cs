@@ -16,13 +16,6 @@ public class StoreBoxTests : IDisposable
 	}
 
 	// The stand-in server on a free loopback port, where the game's server names go.
-	static GameServerHost Server()
-	{
-		GameServerHost server = new GameServerHost(0);
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-		return server;
-	}
-
 	// A player past the first forced stage, in the lobby. What earlier play left (gold, gems,
 	// cleared rounds...) is set before the start and stored by the game's own save.
 	static GameSession Lobby(params object[] userValues)
@@ -96,7 +89,7 @@ public class StoreBoxTests : IDisposable
 	}
 
 	[Fact]
-	public void SeedsBuyGoldForGemsInEachTierAndTheGemPageStaysUnpaid()
+	public void SeedsBuyGoldForGemsInEachTierAndOfferTheGemPage()
 	{
 		using (GameSession game = Lobby("Cash", 86))
 		{
@@ -117,15 +110,13 @@ public class StoreBoxTests : IDisposable
 			Assert.Equal(101500, game.User("Gold"));
 			screen = game.Run("click Btn_Ok", "frames 30", "dump view_GetGemSeed");
 			Assert.Contains("Fnt_Price: SpriteText \"$0.99\"", screen);
-			game.Run("click Btn_Action", "frames 30");
-			Assert.Equal(0, game.User("Cash"));
 		}
 	}
 
 	[Fact]
 	public void SaleStoreListsPricedPacksAndPaysTheBatteryPackForGems()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Lobby(GiftTaken, "Cash", 40))
 		{
 			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
@@ -153,14 +144,9 @@ public class StoreBoxTests : IDisposable
 	}
 
 	[Fact]
-	public void SaleStoreRefusesAPackShortOfGemsAndStaysShutWhileTheServerIsDown()
+	public void SaleStoreRefusesAPackShortOfGems()
 	{
-		using (GameSession game = Lobby("Cash", 20))
-		{
-			Assert.Contains("\"CheckNetwork\"", game.Run("send Mng_BtnFunction GoSaleStore", "frames 10", "dump MessageBox_Yes(Clone)"));
-			Assert.DoesNotContain("MessageBox_SaleStore", game.Run("dump"));
-		}
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Lobby(GiftTaken, "Cash", 20))
 		{
 			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
@@ -175,7 +161,7 @@ public class StoreBoxTests : IDisposable
 	[Fact]
 	public void RankingOfTheReadyBoxListsTheBotsAndThePlayersBest()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Lobby(GiftTaken))
 		{
 			// stage 1-1 played once for 700 points

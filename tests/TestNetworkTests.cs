@@ -6,19 +6,6 @@ using Xunit;
 
 public class TestNetworkTests
 {
-	static object WaitFor(GameSession game, object client, string field, object unset)
-	{
-		Stopwatch watch = Stopwatch.StartNew();
-		object value = GameSession.Field(client, field);
-		while (Equals(value, unset) && watch.ElapsedMilliseconds < 5000)
-		{
-			Thread.Sleep(20);
-			game.Run("frames 1");
-			value = GameSession.Field(client, field);
-		}
-		return value;
-	}
-
 	[Fact]
 	public void ClientLogsInAndSendsAGameLogToTheStandIn()
 	{
@@ -30,10 +17,12 @@ public class TestNetworkTests
 			GameSession.Call(client, "ServerConnect", "127.0.0.1");
 
 			GameSession.Call(client, "FG_CHECK_REQ", "tester", "wrong");
-			Assert.Equal(0, WaitFor(game, client, "mLoginSuccess", -1));
+			game.Until(() => !Equals(GameSession.Field(client, "mLoginSuccess"), -1));
+			Assert.Equal(0, GameSession.Field(client, "mLoginSuccess"));
 
 			GameSession.Call(client, "FG_CHECK_REQ", "tester", "secret");
-			Assert.Equal(1, WaitFor(game, client, "mLoginSuccess", 0));
+			game.Until(() => !Equals(GameSession.Field(client, "mLoginSuccess"), 0));
+			Assert.Equal(1, GameSession.Field(client, "mLoginSuccess"));
 
 			GameSession.Call(client, "FG_GAME_LOG_REQ", "{\"stage\":3,\"score\":1200}");
 			Stopwatch watch = Stopwatch.StartNew();

@@ -1,7 +1,7 @@
 // Stand-in for the EZ GUI asset: what its clickable controls share (a tap invokes methodToInvoke on scriptWithMethodToInvoke, the label, the tint).
 using UnityEngine;
 
-public abstract class EZControl : MonoBehaviour
+public abstract class EZControl : EZLabel
 {
 	// The script whose method a tap calls, by name, whatever its visibility.
 	public MonoBehaviour scriptWithMethodToInvoke;
@@ -10,26 +10,7 @@ public abstract class EZControl : MonoBehaviour
 	// A disabled control ignores taps.
 	public bool controlIsEnabled = true;
 	public Color color = Color.white;
-	// The child SpriteText that shows the control's text.
-	public SpriteText spriteText;
-
 	protected bool hidden;
-
-	protected virtual void Awake()
-	{
-		spriteText = EZLabel.Ensure(this, spriteText);
-	}
-
-	// The control's text, kept by its label.
-	public string Text
-	{
-		get { return spriteText != null ? spriteText.Text : ""; }
-		set
-		{
-			spriteText = EZLabel.Ensure(this, spriteText);
-			spriteText.Text = value;
-		}
-	}
 
 	public Color Color
 	{

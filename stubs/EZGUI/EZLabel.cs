@@ -1,17 +1,36 @@
-// Stand-in for the EZ GUI asset: the text label a control keeps as a child SpriteText, as the asset's controls do.
+// Stand-in for the EZ GUI asset: what its labelled controls share, the text label kept as a child SpriteText, as the asset's controls do.
 using UnityEngine;
 
-internal static class EZLabel
+public abstract class EZLabel : MonoBehaviour
 {
-	// The control's label: the given one if it is alive, else a SpriteText directly under the control, else a new
-	// child object "spriteText" carrying one.
-	internal static SpriteText Ensure(Component owner, SpriteText label)
+	// The child SpriteText that shows the control's text.
+	public SpriteText spriteText;
+
+	protected virtual void Awake()
 	{
-		if (label != null)
+		spriteText = Ensure();
+	}
+
+	// The control's text, kept by its label.
+	public string Text
+	{
+		get { return spriteText != null ? spriteText.Text : ""; }
+		set
 		{
-			return label;
+			spriteText = Ensure();
+			spriteText.Text = value;
 		}
-		foreach (Transform child in owner.transform)
+	}
+
+	// The control's label: the one set if it is alive, else a SpriteText directly under the control, else a new
+	// child object "spriteText" carrying one.
+	SpriteText Ensure()
+	{
+		if (spriteText != null)
+		{
+			return spriteText;
+		}
+		foreach (Transform child in transform)
 		{
 			SpriteText found = child.GetComponent<SpriteText>();
 			if (found != null)
@@ -20,8 +39,8 @@ internal static class EZLabel
 			}
 		}
 		GameObject go = new GameObject("spriteText");
-		go.layer = owner.gameObject.layer;
-		go.transform.parent = owner.transform;
+		go.layer = gameObject.layer;
+		go.transform.parent = transform;
 		go.transform.localPosition = Vector3.zero;
 		return go.AddComponent<SpriteText>();
 	}

@@ -5,11 +5,6 @@ public class UIStateToggleBtn : EZControl
 	// How many states the button has: two, or more once a higher state is shown.
 	private int stateCount = 2;
 
-	public int StateNum
-	{
-		get { return stateNum; }
-	}
-
 	// A tap moves to the next state (back to 0 after the last) before the method is called.
 	protected override void OnTapped()
 	{
