@@ -137,7 +137,7 @@ public static partial class Prefabs
 			tab.scriptWithMethodToInvoke = script;
 			tab.methodToInvoke = method;
 			tab.spriteText = Text(tab.gameObject, "Fnt_Label");
-			tab.spriteText.Text = label;
+			tab.spriteText.gameObject.AddComponent<UILocalize>().key = label;
 		}
 	}
 }

@@ -215,7 +215,7 @@ public class BoxTests : IDisposable
 			Assert.Contains("Btn_GetAllClearReward: UIButton", Screen(game, "MessageBox_DailyMission(Clone)"));
 			game.Run("click Btn_GetAllClearReward", "frames 30");
 			Assert.Equal(gold + 500, game.User("Gold"));
-			Assert.Contains("UIMissionComplete", Screen(game, "MessageBox_DailyMission(Clone)"));
+			Assert.Contains("Complete!", Screen(game, "MessageBox_DailyMission(Clone)"));
 			Assert.False((bool)GameSession.Call(daily, "IsValidAllClearGetReward"));
 		}
 	}
@@ -281,10 +281,10 @@ public class BoxTests : IDisposable
 			{
 				game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "click Go_CuponBtn", "frames 30");
 				Coupon(game, "");
-				Assert.Contains("\"EmptyString\"", Screen(game, "MessageBox_Yes(Clone)"));
+				Assert.Contains("\"Please enter a code.\"", Screen(game, "MessageBox_Yes(Clone)"));
 				Close(game, "click Btn_Ok");
 				Coupon(game, "x' drop table");
-				Assert.Contains("\"XString\"", Screen(game, "MessageBox_Yes(Clone)"));
+				Assert.Contains("\"That code has words that are not allowed.\"", Screen(game, "MessageBox_Yes(Clone)"));
 				Assert.Equal("", Property(GameSession.Field(game.Find("MiniBox_Cupon"), "Txt_Coupon"), "Text"));
 				Close(game, "click Btn_Ok");
 
@@ -292,12 +292,12 @@ public class BoxTests : IDisposable
 				Thread.Sleep(550);
 				Coupon(game, "SEEDS100");
 				game.Until(() => game.User("Gold") == gold + 100);
-				Assert.Contains("\"CuponRewardMsg_Seed\"", Screen(game, "MessageBox_Yes(Clone)"));
+				Assert.Contains("\"You got 100 gold!\"", Screen(game, "MessageBox_Yes(Clone)"));
 				Assert.Null(game.Find("MiniBox_Cupon"));
 				Thread.Sleep(550);
 				game.Run("click Go_CuponBtn", "frames 30");
 				Coupon(game, "SEEDS100");
-				game.Until(() => Screen(game, "Mng_MessageBox").Contains("\"UsedCouponID\""));
+				game.Until(() => Screen(game, "Mng_MessageBox").Contains("\"That coupon was already used.\""));
 				Assert.Equal(gold + 100, game.User("Gold"));
 			}
 		}
@@ -367,7 +367,7 @@ public class BoxTests : IDisposable
 			game.Run("click Btn_BuyCash", "frames 60");
 			Assert.Equal(52, game.User("Cash"));
 			Assert.Equal(2, Count(game, "satis"));
-			Assert.Contains("Fnt_SATIName: SpriteText \"SATI1Name\"", Screen(game, "View_SATI"));
+			Assert.Contains("Fnt_SATIName: SpriteText \"Eagle SATI\"", Screen(game, "View_SATI"));
 			Assert.Contains("Selected_SATI = 1", game.Run("prefs"));
 
 			// back to the first one
@@ -384,14 +384,14 @@ public class BoxTests : IDisposable
 		{
 			Heroes(game);
 			game.Run("send View_SATI SelectSATI1", "click Btn_BuyCash", "frames 30");
-			Assert.Contains("\"noCash\"", Screen(game, "MessageBox_YesNo(Clone)"));
+			Assert.Contains("\"Not enough gems. Buy more?\"", Screen(game, "MessageBox_YesNo(Clone)"));
 			Assert.Equal(47, game.User("Cash"));
 			Assert.Equal(1, Count(game, "satis"));
 			Close(game, "click Btn_No");
 
 			// the last upgrade costs 19980 gold: one short, refused
 			game.Run("send View_SATI SelectSATI0", "click Btn_Upgrade", "frames 30");
-			Assert.Contains("\"noGold\"", Screen(game, "MessageBox_YesNo(Clone)"));
+			Assert.Contains("\"Not enough gold. Buy more?\"", Screen(game, "MessageBox_YesNo(Clone)"));
 			Assert.Equal(19979, game.User("Gold"));
 			Close(game, "click Btn_No");
 			// with one more gold: level 29, the maximum
@@ -399,9 +399,9 @@ public class BoxTests : IDisposable
 			game.Run("click Btn_Upgrade", "frames 30");
 			Assert.Equal(0, game.User("Gold"));
 			Assert.Equal(29, (int)GameSession.Call(GameSession.Field(((IList)game.Static("GameData", "satis"))[0], "Level"), "get"));
-			Assert.Contains("Btn_Upgrade: UIButton \"BtnMaxLevel\"", Screen(game, "View_SATI"));
+			Assert.Contains("Btn_Upgrade: UIButton \"Max Level\"", Screen(game, "View_SATI"));
 			game.Run("click Btn_Upgrade", "frames 30");
-			Assert.Contains("\"maxLevel\"", Screen(game, "MessageBox_Yes(Clone)"));
+			Assert.Contains("\"It is already at the highest level.\"", Screen(game, "MessageBox_Yes(Clone)"));
 		}
 	}
 
@@ -431,27 +431,27 @@ public class BoxTests : IDisposable
 			game.Run("click Btn_Play", "frames 30", "click Btn_MiniSATI", "frames 30");
 			// the helpers' page opens first
 			string screen = game.Run("click Btn_Book", "frames 30", "dump DictionaryFrame");
-			Assert.Contains("Fnt_Name: SpriteText \"MiniSATI8Name\"", screen);
+			Assert.Contains("Fnt_Name: SpriteText \"Rock Frog\"", screen);
 			screen = game.Run("click RBtn_SATIView", "dump DictionaryFrame");
-			Assert.Contains("Fnt_Name: SpriteText \"SATI5Name\"", screen);
+			Assert.Contains("Fnt_Name: SpriteText \"Penguin SATI\"", screen);
 			Assert.DoesNotContain("Frame6", screen);
 
 			// the fruits: the apple in colour, the big apple a silhouette; the next page goes on
 			screen = game.Run("click RBtn_FruitView", "dump DictionaryFrame");
-			Assert.Contains("Fnt_Name: SpriteText \"Fruit10Name\"", screen);
+			Assert.Contains("Fnt_Name: SpriteText \"Apple\"", screen);
 			Assert.Equal(3f, Brightness(FrameSprite(game, 1, "Aliens")));
 			Assert.Equal(0f, Brightness(FrameSprite(game, 2, "Aliens")));
-			Assert.Contains("Fnt_Name: SpriteText \"Fruit41Name\"", game.Run("click Btn_Right", "dump DictionaryFrame"));
+			Assert.Contains("Fnt_Name: SpriteText \"Baseball Orange\"", game.Run("click Btn_Right", "dump DictionaryFrame"));
 			game.Run("click Btn_Left");
 
 			// the apple's card in colour with its stats, the unseen big apple's card a silhouette
 			screen = game.Run("click Frame1", "frames 30", "dump MiniBox_Dictionary(Clone)");
-			Assert.Contains("Fnt_Name: SpriteText \"Fruit10Name\"", screen);
+			Assert.Contains("Fnt_Name: SpriteText \"Apple\"", screen);
 			Assert.Equal(3f, Brightness(GameSession.Field(game.Find("MiniDictionary_Fruit"), "Ps_Fruits")));
 			Close(game, "key Escape");
 			Assert.Null(game.Find("MiniBox_Dictionary"));
 			screen = game.Run("click Frame2", "frames 30", "dump MiniBox_Dictionary(Clone)");
-			Assert.Contains("Fnt_Name: SpriteText \"Fruit11Name\"", screen);
+			Assert.Contains("Fnt_Name: SpriteText \"Office Apple\"", screen);
 			Assert.Equal(0f, Brightness(GameSession.Field(game.Find("MiniDictionary_Fruit"), "Ps_Fruits")));
 		}
 	}
@@ -475,7 +475,7 @@ public class BoxTests : IDisposable
 		{
 			game.Run("click Btn_Play", "frames 30", "click Stage1-1", "frames 30", "click Btn_Next", "frames 30");
 			string screen = game.Run("click Btn_Passive", "frames 30", "dump MessageBox_PassiveInfo(Clone)");
-			Assert.Contains("Fnt_Name: SpriteText \"MiniSATI3Name\"", screen);
+			Assert.Contains("Fnt_Name: SpriteText \"Fire Bunny\"", screen);
 			// the first change costs 5 gems, the next 10: 9 left, refused
 			screen = game.Run("click Btn_ChangePassive0", "frames 30", "dump MessageBox_PassiveChange(Clone)");
 			Assert.Contains("Fnt_Price: SpriteText \"5\"", screen);
@@ -484,7 +484,7 @@ public class BoxTests : IDisposable
 			Assert.Equal(1, PetValue(game, "PassiveChangeCount"));
 			Assert.Contains("Fnt_Price: SpriteText \"10\"", screen);
 			game.Run("click Btn_Change", "frames 10");
-			Assert.Contains("\"noCash\"", Screen(game, "MessageBox_YesNo(Clone)"));
+			Assert.Contains("\"Not enough gems. Buy more?\"", Screen(game, "MessageBox_YesNo(Clone)"));
 			Assert.Equal(9, game.User("Cash"));
 			Assert.Equal(1, PetValue(game, "PassiveChangeCount"));
 			Close(game, "click Btn_No");

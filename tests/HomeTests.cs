@@ -148,11 +148,11 @@ public class HomeTests : IDisposable
 			GoHome(game);
 			Assert.Contains("Btn_ChangeTV", game.Run("click Btn_Furniture", "frames 30", "dump Go_IconBtns"));
 			string box = game.Run("click Btn_ChangeTV", "frames 30", "click 1", "dump MessageBox_Furniture");
-			Assert.Contains("Fnt_FurnitureName: SpriteText \"TV1\"", box);
+			Assert.Contains("Fnt_FurnitureName: SpriteText \"Small TV\"", box);
 			Assert.Contains("Btn_Buy_Cash: UIButton \"15\"", box);
 
 			box = game.Run("click Btn_Buy_Cash", "dump MessageBox_Furniture", "prefs");
-			Assert.Contains("Btn_Buy_Cash: UIButton \"UISelected\"", box);
+			Assert.Contains("Btn_Buy_Cash: UIButton \"Selected\"", box);
 			Assert.Contains("TV = 1", box);
 			Assert.Equal(5, Get(game, "Cash"));
 			Assert.Equal(1, Frame(game, "Ps_TV"));
@@ -213,7 +213,7 @@ public class HomeTests : IDisposable
 				game.StaticCall("GameData", "SetCatRuturnTime", 0);
 
 				string box = game.Run("click Btn_HomeMenu", "click Btn_Cat", "frames 60", "dump MessageBox_CatReward(Clone)");
-				Assert.Contains("Fnt_Title: SpriteText \"UICatRewardWait\"", box);
+				Assert.Contains("Fnt_Title: SpriteText \"Your cat is out\"", box);
 				Assert.Contains("Fnt_Timer: SpriteText \"3:59:", box);
 				Assert.Equal(0, Get(game, "Gold") + Get(game, "Cash"));
 			}
@@ -225,7 +225,7 @@ public class HomeTests : IDisposable
 				game.Run("key Space", "frames 200");
 				ServerStatus(game);
 				string box = game.Run("click Btn_Play", "frames 60", "click Btn_HomeMenu", "click Btn_Cat", "frames 10", "dump MessageBox_CatReward(Clone)");
-				Assert.Contains("Fnt_Title: SpriteText \"UICatReward\"", box);
+				Assert.Contains("Fnt_Title: SpriteText \"Your cat is back!\"", box);
 				int shown = int.Parse(box.Split(new[] { "Fnt_Count: SpriteText \"" }, StringSplitOptions.None)[1].Split('"')[0]);
 				Assert.True(shown > 0);
 				Assert.Equal(shown, Get(game, "Gold") + Get(game, "Cash"));
@@ -247,11 +247,11 @@ public class HomeTests : IDisposable
 
 			// the first team slot: the inventory shows the three pets and the row to buy
 			string box = game.Run("click Btn_PetChange0", "frames 30", "dump MessageBox_Inventory(Clone)");
-			Assert.Equal(3, box.Split(new[] { "Fnt_Level: SpriteText \"ShowLevel\"" }, StringSplitOptions.None).Length - 1);
-			Assert.Contains("Fnt_Level: SpriteText \"BuySlotEnter\"", box);
+			Assert.Equal(3, box.Split(new[] { "Fnt_Level: SpriteText \"Lv." }, StringSplitOptions.None).Length - 1);
+			Assert.Contains("Fnt_Level: SpriteText \"Buy Slot\"", box);
 			TapPet(game, 1);
 			Assert.Contains("Selected_Pet0 = 1", game.Run("prefs"));
-			Assert.Contains("Fnt_Name: SpriteText \"MiniSATI15Name\"", game.Run("dump Info0"));
+			Assert.Contains("Fnt_Name: SpriteText \"Fire Lynx\"", game.Run("dump Info0"));
 
 			// one more row of four for 4 gems
 			box = game.Run("click Btn_Inventory", "frames 30", "send MessageBox_Inventory(Clone) BuySlot", "frames 30", "dump MessageBox_MinisatiState(Clone)");
@@ -274,10 +274,10 @@ public class HomeTests : IDisposable
 
 			// 300 + 600 + 1200 + 2400 gold to level 4, the top
 			string box = game.Run("click Btn_Upgrade", "click Btn_Upgrade", "click Btn_Upgrade", "click Btn_Upgrade", "dump MessageBox_MiniSATIInfo(Clone)");
-			Assert.Contains("Btn_Upgrade: UIButton \"BtnMaxLevel\"", box);
+			Assert.Contains("Btn_Upgrade: UIButton \"Max Level\"", box);
 			Assert.Equal(4, PetValue(Pets(game)[0], "Level"));
 			Assert.Equal(500, Get(game, "Gold"));
-			Assert.Contains("\"maxLevel\"", game.Run("click Btn_Upgrade", "frames 30", "dump"));
+			Assert.Contains("\"It is already at the highest level.\"", game.Run("click Btn_Upgrade", "frames 30", "dump"));
 			Assert.Equal(500, Get(game, "Gold"));
 
 			// sold for 200 a class a level: 1,000
@@ -314,7 +314,7 @@ public class HomeTests : IDisposable
 			Assert.Equal(1, (int)game.StaticCall("GameData", "GetClassForType", type));
 
 			// the reveal, then a tap shows the new pet
-			string name = "MiniSATI" + type + "Name";
+			string name = (string)game.StaticCall("GameData", "SetMiniSATIName", type);
 			Assert.Contains("Fnt_Name: SpriteText \"" + name + "!\"", game.Run("frames 200", "dump Effect_Fusion(Clone)"));
 			Assert.Contains("Fnt_Name: SpriteText \"" + name + "\"", game.Run("click Btn_Tap", "frames 30", "dump MessageBox_MiniSATIInfo(Clone)"));
 		}
@@ -343,7 +343,7 @@ public class HomeTests : IDisposable
 			Assert.Equal(1, Pets(game).Count);
 			int type = PetValue(Pets(game)[0], "Type");
 			Assert.InRange(type, 22, 32);
-			Assert.Contains("Fnt_Name: SpriteText \"MiniSATI" + type + "Name\"", game.Run("dump MessageBox_MiniSATIInfo(Clone)"));
+			Assert.Contains("Fnt_Name: SpriteText \"" + game.StaticCall("GameData", "SetMiniSATIName", type) + "\"", game.Run("dump MessageBox_MiniSATIInfo(Clone)"));
 
 			game.Run("click Btn_PickupRare", "frames 60");
 			Assert.Equal(5, Get(game, "Cash"));
@@ -360,10 +360,10 @@ public class HomeTests : IDisposable
 			for (int i = 0; i < 7; i++) AddPet(game, i, 0);
 			GameSession.Call(GameSession.Field(game.Static("GameData", "items"), "NormalCapsuleCupon"), "set", 1);
 			string box = game.Run("click Btn_MiniSATI", "frames 30", "click Btn_CapsuleMachine", "frames 30", "dump MessageBox_MiniSATIPickUp(Clone)");
-			Assert.Contains("Fnt_NormalPrice: SpriteText \"UIUse\"", box);
+			Assert.Contains("Fnt_NormalPrice: SpriteText \"Use\"", box);
 
 			// six pets do not fit in the five free slots
-			Assert.Contains("\"MiniSATIInventoryFull\"", game.Run("click Btn_PickupContinueNormal", "frames 5", "dump"));
+			Assert.Contains("\"Your pet box is full.\"", game.Run("click Btn_PickupContinueNormal", "frames 5", "dump"));
 			Assert.Equal(7, Pets(game).Count);
 			Assert.Equal(20000, Get(game, "Gold"));
 
@@ -392,18 +392,18 @@ public class HomeTests : IDisposable
 
 			// the next colour needs the one before: nothing to buy yet
 			string box = game.Run("click 2", "dump MessageBox_Furniture");
-			Assert.Contains("Fnt_FurnitureNote: SpriteText \"IsNotOpenFurniture\"", box);
+			Assert.Contains("Fnt_FurnitureNote: SpriteText \"Buy the one before it first:\"", box);
 			Assert.Contains("Btn_Buy_Cash: UIButton \"\"", box);
 
 			// gold waits for level 10 (one level ahead is allowed); gems short
 			box = game.Run("click 1", "dump MessageBox_Furniture");
 			Assert.Contains("Btn_Buy_Gold: UIButton \"Lv.10\"", box);
-			Assert.Contains("\"noCash\"", game.Run("click Btn_Buy_Cash", "frames 30", "dump"));
+			Assert.Contains("\"Not enough gems. Buy more?\"", game.Run("click Btn_Buy_Cash", "frames 30", "dump"));
 
 			// at level 9 the gold button takes 1,500 gold: short
 			Set(game, "Level", 9);
 			Assert.Contains("Btn_Buy_Gold: UIButton \"1500\"", game.Run("click 1", "dump MessageBox_Furniture"));
-			Assert.Contains("\"noGold\"", game.Run("click Btn_Buy_Gold", "frames 30", "dump"));
+			Assert.Contains("\"Not enough gold. Buy more?\"", game.Run("click Btn_Buy_Gold", "frames 30", "dump"));
 			Assert.Equal(1000, Get(game, "Gold"));
 			Assert.Equal(10, Get(game, "Cash"));
 			Assert.DoesNotContain("TV = 1", game.Run("prefs"));
@@ -419,8 +419,8 @@ public class HomeTests : IDisposable
 			game.StaticCall("UnityEngine.PlayerPrefs", "SetInt", "Selected_Pet0", 0);
 			game.Run("click Btn_MiniSATI", "frames 30", "click Btn_Inventory", "frames 30");
 			TapPet(game, 0);
-			Assert.Contains("\"noGold\"", game.Run("click Btn_Upgrade", "frames 30", "dump"));
-			Assert.Contains("\"IsSelectedMiniSATI\"", game.Run("click Btn_Sell", "frames 30", "dump"));
+			Assert.Contains("\"Not enough gold. Buy more?\"", game.Run("click Btn_Upgrade", "frames 30", "dump"));
+			Assert.Contains("\"This pet is on your team.\"", game.Run("click Btn_Sell", "frames 30", "dump"));
 			Assert.Equal(0, PetValue(Pets(game)[0], "Level"));
 			Assert.Equal(1, Pets(game).Count);
 			Assert.Equal(299, Get(game, "Gold"));
@@ -440,21 +440,21 @@ public class HomeTests : IDisposable
 			AddPet(game, 5, 4);
 			game.Run("click Btn_MiniSATI", "frames 30", "click Btn_Fusion", "frames 30", "click Btn_Stuff00", "frames 30");
 			TapPet(game, 0);
-			Assert.Contains("\"InNotEvoveMiniSATI\"", game.Run("dump"));
+			Assert.Contains("\"This pet cannot be fused.\"", game.Run("dump"));
 			TapPet(game, 1);
-			Assert.Contains("\"MaxGradeMiniSATI\"", game.Run("dump"));
+			Assert.Contains("\"This pet is already at the top class.\"", game.Run("dump"));
 
 			TapPet(game, 3);
 			game.Run("click Btn_Stuff01", "frames 30");
 			TapPet(game, 2);
-			Assert.Contains("\"UIPetLevelShortage\"", game.Run("dump"));
+			Assert.Contains("\"The pets must be at their top level.\"", game.Run("dump"));
 			TapPet(game, 4);
 			game.Run("click Btn_Stuff02", "frames 30");
 			TapPet(game, 5);
 
 			// 1,000 gold for class 0: short
 			game.Run("click Btn_Fusion", "frames 30", "click Btn_Shot", "frames 30");
-			Assert.Contains("\"noGold\"", game.Run("dump"));
+			Assert.Contains("\"Not enough gold. Buy more?\"", game.Run("dump"));
 			Assert.Equal(6, Pets(game).Count);
 			Assert.Equal(999, Get(game, "Gold"));
 		}

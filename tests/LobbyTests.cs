@@ -87,7 +87,7 @@ public class LobbyTests
 			}
 			Assert.Equal(2, Level(game));
 			Assert.True(bar.Count > 2 && bar.Last() > bar.First(), string.Join(" ", bar));
-			Assert.Matches("Fnt_Tip: SpriteText \"tip[0-9]+\"", tip);
+			Assert.Matches("Fnt_Tip: SpriteText \"Tip: ", tip);
 			Assert.Contains("Btn_Play: UIButton", Screen(game, "_Main"));
 		}
 	}
@@ -166,7 +166,7 @@ public class LobbyTests
 			Assert.Contains("Stage1-1: UIButton \"1\" CheckStage", map);
 			Assert.Contains("Stage1-2: UIButton \"\" CheckStage", map);
 			string box = game.Run("click Stage1-1", "frames 20", "dump MessageBox_IsHardLevel(Clone)");
-			Assert.Contains("Fnt_Difficulty: SpriteText \"UIDifficultyLevel4\"", box);
+			Assert.Contains("Fnt_Difficulty: SpriteText \"Too Hard\"", box);
 			Assert.DoesNotContain("MessageBox_Ready", Screen(game, "Mng_MessageBox"));
 
 			// the player's own stages instead: normal 2-6 switches the map back and opens its Ready box
@@ -337,8 +337,19 @@ public class LobbyTests
 			game.Run("click Btn_TalkBalloon", "frames 30");
 			Back(game, "key Escape");
 			game.Run("frames 200");
-			Assert.Contains("Fnt_Message: SpriteText \"UIMsgOpenHardMode\"", Screen(game, "MessageBox_Yes(Clone)"));
+			Assert.Contains("Fnt_Message: SpriteText \"Hard mode is open! Try the stages again with tougher fruits.\"", Screen(game, "MessageBox_Yes(Clone)"));
 			Assert.Contains("Go_StageIndicate: SkeletonAnimation", Screen(game, "Stage2-1"));
+		}
+	}
+
+	[Fact]
+	public void ALockedMenuOfTheMapNamesTheStageThatOpensIt()
+	{
+		using (GameSession game = Returning("ClearRound", 3))
+		{
+			ToLobby(game);
+			game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "frames 30");
+			Assert.Contains("Fnt_Message: SpriteText \"Clear stage 1-6 to open this.\"", Screen(game, "MessageBox_Yes(Clone)"));
 		}
 	}
 }

@@ -104,7 +104,7 @@ public class ServerTests : IDisposable
 
 			string screen = game.Run("send Mng_BtnFunction GoSaleStore", "dump");
 			Assert.Contains("scene 2 ", screen);
-			Assert.Contains("\"CheckNetwork\"", screen);
+			Assert.Contains("\"Cannot reach the server. Please check your network.\"", screen);
 			Assert.DoesNotContain("MessageBox_SaleStore", screen);
 		}
 	}
@@ -127,7 +127,7 @@ public class ServerTests : IDisposable
 				game.Run("click Btn_Facebook");
 				game.Until(() => Gold(game) == 1234);
 				// the loaded save takes over: the game says it restarts
-				Assert.Contains("\"YouWillBeDead\"", game.Run("frames 10", "dump"));
+				Assert.Contains("\"You cannot use that now.\"", game.Run("frames 10", "dump"));
 			}
 		}
 	}
@@ -238,7 +238,7 @@ public class ServerTests : IDisposable
 			object fb = game.Find("Android_Facebook");
 			game.Until(() => !(bool)GameSession.Call(fb, "FB_IsLogin"));
 			string screen = game.Run("frames 2", "dump", "prefs");
-			Assert.Contains("\"MsgFailLogin\"", screen);
+			Assert.Contains("\"Login failed. Please try again.\"", screen);
 			Assert.Contains("LastLogInID = 0", screen);
 			Assert.Contains("Token_GameServer = 123412341234123412341234123412341234", screen);
 		}

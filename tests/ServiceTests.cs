@@ -159,15 +159,15 @@ public class ServiceTests : IDisposable
 			ToLobby(game);
 			GemPage(game);
 			game.Run("click Btn_Action");
-			Assert.Contains("ServerMsg: SpriteText \"UIConnectServer", game.Run("dump Mng_Server"));
+			Assert.Contains("ServerMsg: SpriteText \"Connecting to the server", game.Run("dump Mng_Server"));
 			game.Run("frames 60");
 			Assert.Equal(0, Cash(game));
 
 			// the store's success answer, played by the test: the signature is not the game key's
 			game.Run("send Manager_Android OnPurchaseSuccess " + Receipt(game, Convert.ToBase64String(new byte[256])), "frames 30");
 			string screen = game.Run("dump");
-			Assert.DoesNotContain("UIConnectServer", screen);
-			Assert.Contains("\"UIFakePurchase\"", screen);
+			Assert.DoesNotContain("Connecting to the server", screen);
+			Assert.Contains("\"The purchase could not be verified.\"", screen);
 			Assert.Equal(0, Cash(game));
 		}
 	}
@@ -181,12 +181,12 @@ public class ServiceTests : IDisposable
 			ToLobby(game);
 			GemPage(game);
 			game.Run("click Btn_Action", "send Manager_Android OnPurchaseFailed USER_CANCELED", "frames 30");
-			Assert.DoesNotContain("UIConnectServer", game.Run("dump Mng_Server"));
+			Assert.DoesNotContain("Connecting to the server", game.Run("dump Mng_Server"));
 
 			game.Run("click Btn_Action", "send Manager_Android OnPurchaseSuccess", "frames 30");
 			string screen = game.Run("dump");
-			Assert.DoesNotContain("UIConnectServer", screen);
-			Assert.Contains("\"UIFakePurchase\"", screen);
+			Assert.DoesNotContain("Connecting to the server", screen);
+			Assert.Contains("\"The purchase could not be verified.\"", screen);
 			Assert.Equal(0, Cash(game));
 		}
 	}
@@ -199,12 +199,12 @@ public class ServiceTests : IDisposable
 		{
 			ToLobby(game);
 			GemPage(game);
-			Assert.Contains("\"UINotUseAd\"", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
+			Assert.Contains("\"No video is ready now. Try again later.\"", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
 			Assert.Equal(0, Cash(game));
 			game.Run("click Btn_Ok", "frames 30");
 
 			Video(game, "FreeGem");
-			Assert.Contains("\"GetFreeGemMsg\"", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
+			Assert.Contains("\"You got 1 free gem!\"", game.Run("click Btn_FreeCharge", "dump Mng_MessageBox"));
 			Assert.Equal(1, Cash(game));
 			Assert.Contains("AdcolonyOpenTime = ", game.Run("prefs"));
 			game.Run("click Btn_Ok", "frames 30");
@@ -225,12 +225,12 @@ public class ServiceTests : IDisposable
 			ToLobby(game);
 			StartStage(game);
 			Assert.Contains("MessageBox_BuyBattery", game.Run("dump Mng_MessageBox"));
-			Assert.Contains("\"UINotUseAd\"", game.Run("click Btn_FreeCharge", "frames 30", "dump Mng_MessageBox"));
+			Assert.Contains("\"No video is ready now. Try again later.\"", game.Run("click Btn_FreeCharge", "frames 30", "dump Mng_MessageBox"));
 			game.Run("click Btn_Ok", "frames 30");
 
 			Video(game, "FreeBattery");
 			string box = game.Run("click Btn_FreeCharge", "frames 30", "dump Mng_MessageBox");
-			Assert.Contains("\"GetFreeBatteryMsg\"", box);
+			Assert.Contains("\"You got 1 free battery!\"", box);
 			Assert.Contains("Fnt_Count: SpriteText \"1/5\"", box);
 			Assert.Contains("AdcolonyOpenTime1 = ", game.Run("prefs"));
 			game.Run("click Btn_Ok", "frames 30");
@@ -343,7 +343,7 @@ public class ServiceTests : IDisposable
 
 			// the options' Facebook button logs out: the lobby's button is back; a new login pays nothing more
 			game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "click Btn_LogOut");
-			Assert.Contains("\"MsgFacebookLogOut\"", game.Run("dump Mng_MessageBox"));
+			Assert.Contains("\"You are logged out.\"", game.Run("dump Mng_MessageBox"));
 			Assert.Contains("Btn_Facebook", game.Run("dump Mng_Main"));
 			game.Run("click Btn_Facebook");
 			game.Until(() => Flag(game, "Mng_Server", "OnLogin"));

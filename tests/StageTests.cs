@@ -137,11 +137,11 @@ public class StageTests
 			// the stage's dialogue (stage 8 of the first episode), play waits for it
 			game.Run("frames 30");
 			string screen = game.Run("dump Popup_Dialogue(Clone)");
-			Assert.Contains("Lbl_Message: SpriteText \"Dialogue_0_0_7_0\"", screen);
+			Assert.Contains("Lbl_Message: SpriteText \"The fruits are coming from both sides!\"", screen);
 			Assert.Equal("GameOver", State(game));
 			Assert.Empty(Enemies(game));
 			// a touch turns the page; it fires no shot while play waits
-			Assert.Contains("\"Dialogue_0_0_7_1\"", game.Run("touch 320 300", "release", "frames 10", "dump Popup_Dialogue(Clone)"));
+			Assert.Contains("\"Watch left and right. Don't let them close in!\"", game.Run("touch 320 300", "release", "frames 10", "dump Popup_Dialogue(Clone)"));
 			Assert.DoesNotContain("SoundWave(Clone)", game.Run("dump"));
 
 			// the last page starts the game; the sheet's waves come out over time
@@ -304,7 +304,7 @@ public class StageTests
 			System.Threading.Thread.Sleep(600);
 			Assert.Contains("Popup_Pause(Clone): Popup_Pause", game.Run("key Escape", "dump"));
 			screen = game.Run("click Btn_GoToMain", "dump Popup_YesNo(Clone)");
-			Assert.Contains("Lbl_Message: SpriteText \"QStopGame\"", screen);
+			Assert.Contains("Lbl_Message: SpriteText \"Stop this stage and go back?\"", screen);
 			game.Run("click Btn_Yes", "frames 1");
 			Assert.Equal(4, Level(game));
 			Assert.True(Until(game, () => Level(game) == 2, 300));
@@ -422,12 +422,12 @@ public class StageTests
 			bool goal = false;
 			PlayToTheEnd(game, 400, screen =>
 			{
-				foreach (string line in screen.Split('\n').Where(l => l.Contains("\"Tutorial_"))) seen.Add(line.Trim());
+				foreach (string line in screen.Split('\n').Where(l => l.Contains("Lbl_Message:"))) seen.Add(line.Trim());
 				goal |= screen.Contains("Popup_TutoFullPower(Clone)");
 			});
-			Assert.Contains("Lbl_Message: SpriteText \"Tutorial_01_01\"", seen);
-			Assert.Contains("Lbl_Message: SpriteText \"Tutorial_01_05\"", seen);
-			Assert.Contains("Lbl_Message: SpriteText \"Tutorial_01_06\"", seen);
+			Assert.Contains("Lbl_Message: SpriteText \"Welcome, pilot! I am Dr. K.\"", seen);
+			Assert.Contains("Lbl_Message: SpriteText \"Now drag from the Earth toward a fruit and let go to fire.\"", seen);
+			Assert.Contains("Lbl_Message: SpriteText \"Well done! You are a natural.\"", seen);
 			Assert.True(goal);
 
 			// its end clears the stage; the next stage opens and play goes on from the lobby

@@ -113,7 +113,7 @@ public class StoreBoxTests : IDisposable
 
 			// short of gems: refused, and the offer leads to the gem page
 			screen = game.Run("click Btn_Action", "frames 10", "dump MessageBox_YesNo(Clone)");
-			Assert.Contains("\"noCash\"", screen);
+			Assert.Contains("\"Not enough gems. Buy more?\"", screen);
 			Assert.Equal(101500, game.User("Gold"));
 			screen = game.Run("click Btn_Ok", "frames 30", "dump view_GetGemSeed");
 			Assert.Contains("Fnt_Price: SpriteText \"$0.99\"", screen);
@@ -157,7 +157,7 @@ public class StoreBoxTests : IDisposable
 	{
 		using (GameSession game = Lobby("Cash", 20))
 		{
-			Assert.Contains("\"CheckNetwork\"", game.Run("send Mng_BtnFunction GoSaleStore", "frames 10", "dump MessageBox_Yes(Clone)"));
+			Assert.Contains("\"Cannot reach the server. Please check your network.\"", game.Run("send Mng_BtnFunction GoSaleStore", "frames 10", "dump MessageBox_Yes(Clone)"));
 			Assert.DoesNotContain("MessageBox_SaleStore", game.Run("dump"));
 		}
 		using (Server())
@@ -166,7 +166,7 @@ public class StoreBoxTests : IDisposable
 			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
 			// short of gems: the offer of the gem page, or (half the time) of the limited gold package
 			string screen = game.Run("send Mng_BtnFunction GoSaleStore", "frames 30", "click Btn_Action", "frames 10", "dump Mng_MessageBox");
-			Assert.True(screen.Contains("Fnt_Message: SpriteText \"noCash\"") || screen.Contains("Fnt_Title: SpriteText \"NotEnoughGold\""), screen);
+			Assert.True(screen.Contains("Fnt_Message: SpriteText \"Not enough gems. Buy more?\"") || screen.Contains("Fnt_Title: SpriteText \"Not Enough Gold\""), screen);
 			Assert.Equal(20, game.User("Cash"));
 			Assert.Equal(0, game.User("Gold"));
 		}
@@ -190,11 +190,11 @@ public class StoreBoxTests : IDisposable
 			game.Run("click Btn_Facebook");
 			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnLogin"));
 			Ready(game, "Stage1-1");
-			game.Until(() => game.Run("dump ScList_Rank").Contains("UIBot5"));
+			game.Until(() => game.Run("dump ScList_Rank").Contains("Scientist"));
 			string ranks = game.Run("dump ScList_Rank");
 			string[] rows = ranks.Split(new[] { "LIC_RankBot(Clone)" }, StringSplitOptions.None);
 			Assert.Equal(7, rows.Length);
-			Assert.Contains("Fnt_Name: SpriteText \"UIBot1\"", rows[1]);
+			Assert.Contains("Fnt_Name: SpriteText \"Townsman\"", rows[1]);
 			Assert.Contains("Fnt_Score: SpriteText \"1,000\"", rows[1]);
 			Assert.Contains("Fnt_Rank: SpriteText \"3\"", rows[3]);
 			Assert.Contains("Fnt_Score: SpriteText \"700\"", rows[3]);
@@ -211,12 +211,12 @@ public class StoreBoxTests : IDisposable
 			{
 				Cube(game, grade);
 				string screen = game.Run("frames 5", "dump CubeEffect(Clone)");
-				Assert.Contains("Fnt_TapToOpen: SpriteText \"taptoopen\"", screen);
+				Assert.Contains("Fnt_TapToOpen: SpriteText \"Tap to open\"", screen);
 				Assert.Contains("CubeRewardItem(Clone)", screen);
 
 				screen = game.Run("click Btn_Tap", "frames 150", "dump CubeEffect(Clone)");
-				Assert.Contains("Fnt_TapToContinue: SpriteText \"taptocontinue\"", screen);
-				Assert.DoesNotContain("\"taptoopen\"", screen);
+				Assert.Contains("Fnt_TapToContinue: SpriteText \"Tap to continue\"", screen);
+				Assert.DoesNotContain("\"Tap to open\"", screen);
 				Pause();
 				Assert.Contains("no active object", game.Run("click Btn_Tap", "frames 10", "dump CubeEffect(Clone)"));
 			}
@@ -278,10 +278,10 @@ public class StoreBoxTests : IDisposable
 
 			string screen = game.Run("click Btn_OptionMenu", "click Btn_State", "frames 30", "dump MessageBox_State(Clone)");
 			// play time, games, stage, gold, gems, bought gold, bought gems, cubes, ...
-			Assert.Contains("Fnt_State_Common: SpriteText \"UIMs_TotalPlayTime\\nUIMs_TotalPlayingGame\\nUIMs_TotalClearStage", screen);
-			Assert.Contains("Fnt_State_Common_Value: SpriteText \"TimerCounting\\n12\\n1\\n", screen);
+			Assert.Contains("Fnt_State_Common: SpriteText \"Play time\\nGames played\\nStages cleared", screen);
+			Assert.Matches("Fnt_State_Common_Value: SpriteText \"0h 0m [0-9]+s\\\\n12\\\\n1\\\\n", screen);
 			Assert.Contains("\\n0\\n0\\n3\\n0\\n0\\n", screen);
-			Assert.Contains("Fnt_State_Record_Value: SpriteText \"ComboCounting\\n0\\n45,678\\n0\"", screen);
+			Assert.Contains("Fnt_State_Record_Value: SpriteText \"0 combo\\n0\\n45,678\\n0\"", screen);
 			Assert.Contains("Fnt_State_AlienCount_Value: SpriteText \"0\\n321\\n0", screen);
 		}
 	}
@@ -328,13 +328,13 @@ public class StoreBoxTests : IDisposable
 		{
 			Ready(game, "Stage1-4");
 			game.Run("click Btn_Next", "frames 30");
-			Assert.Contains("\"maxLevel\"", game.Run("click Btn_Earth", "frames 10", "click Btn_EarthUpgrade", "frames 10", "dump MessageBox_Yes(Clone)"));
+			Assert.Contains("\"It is already at the highest level.\"", game.Run("click Btn_Earth", "frames 10", "click Btn_EarthUpgrade", "frames 10", "dump MessageBox_Yes(Clone)"));
 			Assert.Equal(29, game.User("EarthLevel"));
 			game.Run("click Btn_Ok", "frames 30");
 			Pause();
 
 			string screen = game.Run("click Btn_SATI", "frames 10", "click Btn_SATIUpgrade", "frames 10", "dump MessageBox_YesNo(Clone)");
-			Assert.Contains("\"noGold\"", screen);
+			Assert.Contains("\"Not enough gold. Buy more?\"", screen);
 			Assert.Equal(10, game.User("Gold"));
 			Assert.Contains("view_GetSeed: MB_Select_GetSeed", game.Run("click Btn_Ok", "frames 30", "dump MessageBox_Select(Clone)"));
 		}
@@ -347,8 +347,8 @@ public class StoreBoxTests : IDisposable
 		{
 			Ready(game, "Stage1-4");
 			string screen = game.Run("click Btn_Next", "frames 60", "dump TalkBalloon");
-			Assert.Contains("Fnt_Note: SpriteText \"TutorialSATI_Shield_Upgrade1\"", screen);
-			Assert.Contains("\"TutorialSATI_Shield_Upgrade2\"", game.Run("click Btn_TalkBalloon", "frames 30", "dump TalkBalloon"));
+			Assert.Contains("Fnt_Note: SpriteText \"Let's make your team stronger.\"", screen);
+			Assert.Contains("\"You are short of gold. Here is some to practice with.\"", game.Run("click Btn_TalkBalloon", "frames 30", "dump TalkBalloon"));
 
 			// the practice gold, then the finger on the hero tab, its upgrade, the shield tab, its upgrade
 			game.Run("click Btn_TalkBalloon", "frames 30");
@@ -359,7 +359,7 @@ public class StoreBoxTests : IDisposable
 			Assert.Equal(0, game.User("Gold"));
 			Assert.Equal(1, GameSession.Call(GameSession.Field(GameSession.Call(game.Static("GameData", "satis"), "get_Item", 0), "Level"), "get"));
 			Assert.Equal(1, game.User("EarthLevel"));
-			Assert.Contains("\"TutorialSATI_Shield_Upgrade3\"", game.Run("frames 30", "dump TalkBalloon"));
+			Assert.Contains("\"Upgraded! The Earth is safer now.\"", game.Run("frames 30", "dump TalkBalloon"));
 			Assert.Contains("no active object", game.Run("click Btn_TalkBalloon", "frames 30", "dump TalkBalloon"));
 			Assert.Equal(1, GameSession.Field(game.Static("GameData", "tutorial"), "SATI_Shield_Upgrade"));
 
