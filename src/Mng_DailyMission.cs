@@ -234,6 +234,8 @@ public class Mng_DailyMission : MonoBehaviour
 			SaveMission();
 
 			PlayerPrefs.SetInt("NewMissionFlag", 1);
+			if (Mng_Stage.Instance != null)
+				Mng_Stage.Instance.NewMissionSetting();
 		}
 	}
 

@@ -544,4 +544,15 @@ public class BoxTests : IDisposable
 			}
 		}
 	}
+
+	[Fact]
+	public void ANewDaysMissionsMarkTheMissionButtonOnAMapOpenedAfterAStage()
+	{
+		using (GameSession game = new GameSession(Prefs()))
+		{
+			game.Game.GetType("Setting").GetField("MainSceneState").SetValue(null, 1);
+			game.Run("key Space", "frames 60");
+			Assert.Contains("NewIcon(Clone):", Screen(game, "Btn_Mission"));
+		}
+	}
 }
