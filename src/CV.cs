@@ -392,9 +392,9 @@ public static class CV
 	public static readonly int[] LimitedPackage_Probability = { 50, 50, 50, 50 };
 
 	/// <summary>
-	/// Gems of the special purchase by its level 0..2 (250%, 300%, 350% of the 10-gem product).
+	/// Gems of the special purchase by its level 0..2 (250%, 300%, 350% of the 20 gems of the 10-gem product).
 	/// </summary>
-	public static readonly int[] SpecialGemPurchaseCount = { 25, 30, 35 };
+	public static readonly int[] SpecialGemPurchaseCount = { 50, 60, 70 };
 
 	/// <summary>
 	/// Price shown when the store has not sent its product list.

@@ -371,4 +371,17 @@ public class StoreBoxTests : IDisposable
 			Assert.Contains("no active object", game.Run("dump TalkBalloon"));
 		}
 	}
+
+	[Fact]
+	public void SpecialOfferPaysTheRateOfTheBaseItShows()
+	{
+		using (GameSession game = Lobby("ClearEpisode", 1, "ClearRound", 5))
+		{
+			string screen = game.Run("click Btn_Play", "frames 30", "dump MessageBox_SpecialPurchase(Clone)");
+			Assert.Contains("Fnt_BaseGemCount: SpriteText \"20\"", screen);
+			Assert.Contains("Fnt_BonusRate: SpriteText \"250%\"", screen);
+			Assert.Contains("Fnt_BonusGemCount: SpriteText \"50\"", screen);
+			Assert.Equal(new[] { 50, 60, 70 }, (int[])game.Static("CV", "SpecialGemPurchaseCount"));
+		}
+	}
 }
