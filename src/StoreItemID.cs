@@ -1,12 +1,12 @@
 /// <summary>
-/// Platform the build runs on (Mng_Server.osType). Android is 0, the default.
+/// Platform the build runs on (Mng_Server.osType). Android is 0, the default; Google is the same build.
 /// </summary>
 public enum OSType
 {
 	Android = 0,
 	iOS,
 	Amazon,
-	Google,
+	Google = Android,
 }
 
 /// <summary>

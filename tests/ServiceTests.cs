@@ -352,13 +352,12 @@ public class ServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void GoogleBuildRegistersForPushAndTheServerTakesTheId()
+	public void AndroidBuildRegistersForPushAndTheServerTakesTheId()
 	{
 		using (Server())
 		using (GameSession game = Player())
 		{
-			// the build for Google's store (the scene's osType): Manager_Android starts the push service
-			Set(game, "Mng_Server", "osType", "Google");
+			// the scene's Android build (Google's store): Manager_Android starts the push service
 			game.Run("key Space");
 			game.Until(() => game.Run("prefs").Contains("registrationId = "));
 			Assert.Contains("registrationId = local-PUSH_SENDER_ID\n", game.Run("prefs"));
@@ -366,17 +365,17 @@ public class ServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void PushRegistersOnlyOnTheGoogleBuildAndSendsOnlyANewId()
+	public void PushRegistersOnlyOnTheAndroidBuildAndSendsOnlyANewId()
 	{
 		using (Server())
 		{
 			using (GameSession game = Player())
 			{
+				Set(game, "Mng_Server", "osType", "Amazon");
 				Assert.DoesNotContain("GoogleCloudMessageService", game.Run("key Space", "frames 300"));
 			}
 			using (GameSession game = Player("registrationId\tstring\tlocal-PUSH_SENDER_ID\n"))
 			{
-				Set(game, "Mng_Server", "osType", "Google");
 				string log = game.Run("key Space", "frames 300");
 				Assert.Contains("registered local-PUSH_SENDER_ID", log);
 				Assert.DoesNotContain("AddRID", log);
