@@ -122,6 +122,12 @@ public static partial class Prefabs
 					Button(template, "Btn_Close", box, "Click_Die");
 					break;
 				}
+				case "MessageBox_Invite":
+				{
+					MessageBox_Invite box = template.GetComponent<MessageBox_Invite>();
+					Button(box.Go_Invite, "Btn_Invite", box, "Invite");
+					break;
+				}
 				case "MessageBox_SocialLogin":
 					Button(template, "Btn_Link", template.GetComponent<MessageBox_SocialLogin>(), "Link");
 					break;

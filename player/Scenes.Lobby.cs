@@ -52,6 +52,8 @@ public static partial class Scenes
 		Button(info.Go_HomeMenu, "Btn_Refrigerator", btn, "GoRefrigerator");
 		// the special offer's button shows its countdown
 		info.Go_BtnSpecialPurchase = Child(map, "Btn_SpecialPurchase", typeof(UIButton));
+		// the invite button (shown while signed in) opens the invite box
+		info.Go_InviteFriends = Button(map, "Btn_InviteFriends", btn, "GoInvite").gameObject;
 		info.Go_MiniSATILock = Child(stage.Btn_MiniSATI, "Go_MiniSATILock", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
 
 		// the map: 9 pages (3 an episode, 10 stages each), each stage a CheckStage button with its

@@ -101,6 +101,18 @@ public class Android_Facebook : MonoBehaviour
 		Mng_Server.Instance.RenewFriends(newFriends, deletedFriends);
 	}
 
+	// Test hook: the friends the player picks in the invite dialog (none: the local test user has no friends).
+	public static int FriendsToInvite = 0;
+
+	// 친구 초대: 초대한 친구 수를 보상 창으로 알린다
+	public void FB_Invite()
+	{
+		if (Mng_MessageBox.instance != null)
+		{
+			Mng_MessageBox.instance.CreateMessageBox_InviteReward(new Vector3(0f, 0f, -110f), FriendsToInvite);
+		}
+	}
+
 	// 프로필 사진이 없으므로 스프라이트는 호출한 쪽이 정한 기본 프레임을 유지한다
 	public void SetImage(PackedSprite sprite, string id, int width, int height)
 	{

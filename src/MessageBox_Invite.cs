@@ -26,6 +26,12 @@ public class MessageBox_Invite : MessageBoxParent
 		Anim_Show();
 	}
 
+	// 초대 버튼: 페이스북 초대의 답(초대한 친구 수)이 보상 창을 연다
+	void Invite()
+	{
+		Android_Facebook.Instance.FB_Invite();
+	}
+
 	public void InviteReward(int newCount)
 	{
 		Go_Invite.SetActive(false);

@@ -382,4 +382,22 @@ public class ServiceTests : IDisposable
 			}
 		}
 	}
+
+	[Fact]
+	public void InviteButtonAsksFacebookAndTheFriendsInvitedOpenTheRewardAndPay()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			ToLobby(game);
+			game.Run("click Btn_Facebook");
+			game.Until(() => Flag(game, "Mng_Server", "OnLogin"));
+			// the player picks three friends in Facebook's invite dialog
+			game.Game.GetType("Android_Facebook", true).GetField("FriendsToInvite").SetValue(null, 3);
+			game.Run("click Btn_Play", "frames 30", "click Btn_InviteFriends", "frames 30", "click Btn_Invite", "frames 30");
+			Assert.Contains("Go_Reward:", game.Run("dump Mng_MessageBox"));
+			Assert.Equal(3, game.User("InviteCount"));
+			Assert.Equal(10 + 3, Cash(game));
+		}
+	}
 }
