@@ -308,13 +308,12 @@ public class ServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void GoogleBuildRegistersForPushAndTheServerTakesTheId()
+	public void AndroidBuildRegistersForPushAndTheServerTakesTheId()
 	{
 		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
-			// the build for Google's store (the scene's osType): Manager_Android starts the push service
-			Set(game, "Mng_Server", "osType", "Google");
+			// the scene's Android build (Google's store): Manager_Android starts the push service
 			game.Run("key Space");
 			game.Until(() => game.Run("prefs").Contains("registrationId = "));
 			Assert.Contains("registrationId = local-PUSH_SENDER_ID\n", game.Run("prefs"));
@@ -322,21 +321,39 @@ public class ServiceTests : IDisposable
 	}
 
 	[Fact]
-	public void PushRegistersOnlyOnTheGoogleBuildAndSendsOnlyANewId()
+	public void PushRegistersOnlyOnTheAndroidBuildAndSendsOnlyANewId()
 	{
 		using (GameSession.Server())
 		{
 			using (GameSession game = Player())
 			{
+				Set(game, "Mng_Server", "osType", "Amazon");
 				Assert.DoesNotContain("GoogleCloudMessageService", game.Run("key Space", "frames 300"));
 			}
 			using (GameSession game = Player("registrationId\tstring\tlocal-PUSH_SENDER_ID\n"))
 			{
-				Set(game, "Mng_Server", "osType", "Google");
 				string log = game.Run("key Space", "frames 300");
 				Assert.Contains("registered local-PUSH_SENDER_ID", log);
 				Assert.DoesNotContain("AddRID", log);
 			}
+		}
+	}
+
+	[Fact]
+	public void InviteButtonAsksFacebookAndTheFriendsInvitedOpenTheRewardAndPay()
+	{
+		using (Server())
+		using (GameSession game = Player())
+		{
+			ToLobby(game);
+			game.Run("click Btn_Facebook");
+			game.Until(() => Flag(game, "Mng_Server", "OnLogin"));
+			// the player picks three friends in Facebook's invite dialog
+			game.Game.GetType("Android_Facebook", true).GetField("FriendsToInvite").SetValue(null, 3);
+			game.Run("click Btn_Play", "frames 30", "click Btn_InviteFriends", "frames 30", "click Btn_Invite", "frames 30");
+			Assert.Contains("Go_Reward:", game.Run("dump Mng_MessageBox"));
+			Assert.Equal(3, game.User("InviteCount"));
+			Assert.Equal(10 + 3, Cash(game));
 		}
 	}
 }
