@@ -101,10 +101,11 @@ public sealed class GameSession : IDisposable
 		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
 	}
 
-	// The game server stand-in on a free loopback port, the game's server names pointed at it.
-	public static GameServer.GameServerHost Server()
+	// The game server stand-in on a free loopback port (keeping its data in the file given), the game's server
+	// names pointed at it.
+	public static GameServer.GameServerHost Server(string dataFile = null)
 	{
-		GameServer.GameServerHost server = new GameServer.GameServerHost(0);
+		GameServer.GameServerHost server = new GameServer.GameServerHost(0, dataFile);
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
 		return server;
 	}

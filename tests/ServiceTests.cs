@@ -310,12 +310,13 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void AndroidBuildRegistersForPushAndTheServerTakesTheId()
 	{
-		using (GameSession.Server())
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "server-" + System.Guid.NewGuid().ToString("N") + ".json");
+		using (GameSession.Server(data))
 		using (GameSession game = Player())
 		{
 			// the scene's Android build (Google's store): Manager_Android starts the push service
 			game.Run("key Space");
-			game.Until(() => game.Run("prefs").Contains("registrationId = "));
+			game.Until(() => System.IO.File.Exists(data) && System.IO.File.ReadAllText(data).Contains("\"RegistrationId\": \"local-PUSH_SENDER_ID\""));
 			Assert.Contains("registrationId = local-PUSH_SENDER_ID\n", game.Run("prefs"));
 		}
 	}
@@ -342,7 +343,7 @@ public class ServiceTests : IDisposable
 	[Fact]
 	public void InviteButtonAsksFacebookAndTheFriendsInvitedOpenTheRewardAndPay()
 	{
-		using (Server())
+		using (GameSession.Server())
 		using (GameSession game = Player())
 		{
 			ToLobby(game);
