@@ -80,9 +80,9 @@ public class ServiceTests : IDisposable
 		Saved(game, "ClearRound", 6);
 	}
 
-	static void PlayServices(GameSession game)
+	static void NoPlayServices(GameSession game)
 	{
-		game.Game.GetType("UnionAssets.FLE.GooglePlayConnection", true).GetField("PlayServicesAvailable").SetValue(null, true);
+		game.Game.GetType("UnionAssets.FLE.GooglePlayConnection", true).GetField("PlayServicesAvailable").SetValue(null, false);
 	}
 
 	static object GooglePlay(GameSession game, string list)
@@ -158,8 +158,9 @@ public class ServiceTests : IDisposable
 		{
 			ToLobby(game);
 			GemPage(game);
-			game.Run("click Btn_Action");
-			Assert.Contains("ServerMsg: SpriteText \"UIConnectServer", game.Run("dump Mng_Server"));
+			// the store answers the request at once, unpaid: the wait closes
+			Assert.Contains("OnPurchaseFailed", game.Run("click Btn_Action"));
+			Assert.DoesNotContain("UIConnectServer", game.Run("dump Mng_Server"));
 			game.Run("frames 60");
 			Assert.Equal(0, Cash(game));
 
@@ -278,7 +279,6 @@ public class ServiceTests : IDisposable
 		using (Server())
 		using (GameSession game = Player())
 		{
-			PlayServices(game);
 			JuicesFull(game);
 			ToLobby(game);
 			game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
@@ -307,6 +307,7 @@ public class ServiceTests : IDisposable
 			string prefs;
 			using (GameSession game = Player())
 			{
+				NoPlayServices(game);
 				JuicesFull(game);
 				ToLobby(game);
 				game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
@@ -317,7 +318,6 @@ public class ServiceTests : IDisposable
 			{
 				using (GameSession game = new GameSession(prefs))
 				{
-					PlayServices(game);
 					ToLobby(game);
 					game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
 					Assert.Equal(session == 0 ? 1 : 0, ((List<string>)GooglePlay(game, "UnlockedAchievements")).Count);

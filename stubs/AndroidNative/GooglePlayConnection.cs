@@ -1,4 +1,4 @@
-// Stand-in for the Android Native plug-in (GooglePlayConnection): Google Play Games sign-in; this machine has no Play services, so it stays disconnected unless a test installs them.
+// Stand-in for the Android Native plug-in (GooglePlayConnection): Google Play Games sign-in; like the Facebook stand-in it signs in a local player when the game asks, unless a test takes the Play services away.
 using System;
 using UnityEngine;
 
@@ -6,8 +6,8 @@ namespace UnionAssets.FLE
 {
 	public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	{
-		// Test hook: true makes connect() succeed as on a device with Play services and a signed-in player.
-		public static bool PlayServicesAvailable = false;
+		// Test hook: false makes connect() fail as on a device without Play services.
+		public static bool PlayServicesAvailable = true;
 
 		public static Action<GooglePlayConnectionResult> ActionConnectionResultReceived = delegate { };
 
@@ -26,7 +26,7 @@ namespace UnionAssets.FLE
 			}
 
 			bool success = PlayServicesAvailable;
-			Debug.Log(success ? "GooglePlayConnection: connected" : "GooglePlayConnection: connect failed, Google Play services are not available");
+			Debug.Log(success ? "GooglePlayConnection: connected, local player signed in" : "GooglePlayConnection: connect failed, Google Play services are not available");
 			if (success)
 			{
 				currentState = GPConnectionState.STATE_CONNECTED;

@@ -1,4 +1,4 @@
-// Stand-in for the Android Native plug-in (GooglePlayManager): Google Play Games achievements and boards; reports count only while GooglePlayConnection is connected, and are kept here for tests to read.
+// Stand-in for the Android Native plug-in (GooglePlayManager): Google Play Games achievements and boards; reports count only while GooglePlayConnection is connected; they are logged and kept here for tests to read.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -61,6 +61,7 @@ namespace UnionAssets.FLE
 			{
 				UnlockedAchievements.Add(achievementId);
 			}
+			Debug.Log("GooglePlayManager: unlock " + achievementId);
 			dispatch("achievement_updated", achievementId);
 		}
 
@@ -74,6 +75,7 @@ namespace UnionAssets.FLE
 			int steps;
 			AchievementSteps.TryGetValue(achievementId, out steps);
 			AchievementSteps[achievementId] = steps + numSteps;
+			Debug.Log("GooglePlayManager: increment " + achievementId + " by " + numSteps + ", " + (steps + numSteps) + " steps");
 			dispatch("achievement_updated", achievementId);
 		}
 

@@ -86,6 +86,10 @@ namespace GameServer
 			ClientVersion = string.Empty;
 			StressLevel = 1;
 			StressLevelForSaveData = 1;
+			EventOpens = TimeSpan.FromDays(-14);
+			EventCloses = TimeSpan.FromDays(-7);
+			OpenCoupon = 1;
+			CashBonus = 1;
 		}
 
 		/// <summary>Answered as c_version and c_version2 unless the request names a version.</summary>
@@ -99,6 +103,16 @@ namespace GameServer
 
 		/// <summary>How far the server's clock (cur_time) is ahead of this machine's.</summary>
 		public TimeSpan ClockOffset { get; set; }
+
+		/// <summary>When the pet event opens and closes, from the server's now (by default it closed a week ago).</summary>
+		public TimeSpan EventOpens { get; set; }
+		public TimeSpan EventCloses { get; set; }
+
+		/// <summary>open_coupon: 1 shows the coupon box, 0 hides it.</summary>
+		public int OpenCoupon { get; set; }
+
+		/// <summary>cash_bonus: the gem bonus rate the client keeps (Mng_Server.CashBonusRate).</summary>
+		public double CashBonus { get; set; }
 
 		/// <summary>Makes a coupon code that /backup/use_coupon/ accepts once per user.</summary>
 		public void AddCoupon(string code, int itemType, int itemValue)
@@ -214,13 +228,12 @@ namespace GameServer
 			answer["cur_time"] = Stamp(now);
 			answer["stress_level"] = StressLevel;
 			answer["stress_level1"] = StressLevelForSaveData;
-			// No pet event is running: the last one closed a week ago.
-			answer["sevent_opentime"] = Stamp(now.AddDays(-14));
-			answer["sevent_closetime"] = Stamp(now.AddDays(-7));
+			answer["sevent_opentime"] = Stamp(now + EventOpens);
+			answer["sevent_closetime"] = Stamp(now + EventCloses);
 			answer["sevent_type"] = 31;
 			answer["sevent_scale"] = 1;
-			answer["cash_bonus"] = 1;
-			answer["open_coupon"] = 1;
+			answer["cash_bonus"] = CashBonus;
+			answer["open_coupon"] = OpenCoupon;
 			return answer;
 		}
 

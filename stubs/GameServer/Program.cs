@@ -1,4 +1,5 @@
-// Stand-in for the game's HTTP server: command line (--port N, --data FILE, --version V, --coupon CODE=TYPE:VALUE).
+// Stand-in for the game's HTTP server: command line (--port N, --data FILE, --version V, --coupon CODE=TYPE:VALUE, --clock HOURS,
+// --event FROM:TO, --open-coupon 0|1, --cash-bonus RATE).
 using System;
 using System.Globalization;
 using System.Threading;
@@ -7,7 +8,9 @@ namespace GameServer
 {
 	public static class Program
 	{
-		const string Usage = "usage: GameServer [--port N (default 3967, 0 = any free port)] [--data FILE] [--version V] [--coupon CODE=TYPE:VALUE ...]";
+		const string Usage = "usage: GameServer [--port N (default 3967, 0 = any free port)] [--data FILE] [--version V] [--coupon CODE=TYPE:VALUE ...]"
+			+ " [--clock HOURS (server clock ahead of this machine's)] [--event FROM:TO (pet event window, days from the server's now; default -14:-7)]"
+			+ " [--open-coupon 0|1 (default 1)] [--cash-bonus RATE (default 1)]";
 
 		public static int Main(string[] args)
 		{
@@ -15,6 +18,8 @@ namespace GameServer
 			string dataFile = null;
 			string version = null;
 			System.Collections.Generic.List<string> coupons = new System.Collections.Generic.List<string>();
+			double clock = 0, cashBonus = 1, eventFrom = -14, eventTo = -7;
+			int openCoupon = 1;
 
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -48,6 +53,37 @@ namespace GameServer
 					case "--coupon":
 						coupons.Add(value);
 						break;
+					case "--clock":
+					case "--cash-bonus":
+						double number;
+						if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+						{
+							Console.Error.WriteLine("bad " + arg.Substring(2) + ": " + value);
+							return 2;
+						}
+						if (arg == "--clock")
+							clock = number;
+						else
+							cashBonus = number;
+						break;
+					case "--event":
+						string[] window = value.Split(':');
+						if (window.Length != 2 ||
+							!double.TryParse(window[0], NumberStyles.Float, CultureInfo.InvariantCulture, out eventFrom) ||
+							!double.TryParse(window[1], NumberStyles.Float, CultureInfo.InvariantCulture, out eventTo))
+						{
+							Console.Error.WriteLine("bad event (FROM:TO days): " + value);
+							return 2;
+						}
+						break;
+					case "--open-coupon":
+						if (value != "0" && value != "1")
+						{
+							Console.Error.WriteLine("bad open-coupon (0 or 1): " + value);
+							return 2;
+						}
+						openCoupon = value == "1" ? 1 : 0;
+						break;
 					default:
 						Console.Error.WriteLine(Usage);
 						return 2;
@@ -60,6 +96,11 @@ namespace GameServer
 			{
 				if (version != null)
 					host.Service.ClientVersion = version;
+				host.Service.ClockOffset = TimeSpan.FromHours(clock);
+				host.Service.EventOpens = TimeSpan.FromDays(eventFrom);
+				host.Service.EventCloses = TimeSpan.FromDays(eventTo);
+				host.Service.OpenCoupon = openCoupon;
+				host.Service.CashBonus = cashBonus;
 				foreach (string coupon in coupons)
 				{
 					// CODE=TYPE:VALUE, e.g. WELCOME=1:50 (item type 1 = gem seeds, 50 of them)

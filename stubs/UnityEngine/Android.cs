@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: the Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable); there is no device, so calls are only logged
+// Stand-in for the Unity engine: the Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaRunnable); there is no device, so calls are only logged,
+// and the Google Play billing behind it answers every purchase unpaid
 namespace UnityEngine
 {
 	public delegate void AndroidJavaRunnable();
@@ -9,7 +10,7 @@ namespace UnityEngine
 		{
 		}
 
-		// No device answers: the activity runs what it is handed for its UI thread, and a plugin call is only logged (by name).
+		// No device answers: the activity runs what it is handed for its UI thread, and a plugin call is logged (by name).
 		public void Call(string methodName, params object[] args)
 		{
 			if (methodName == "runOnUiThread" && args.Length == 1 && args[0] is AndroidJavaRunnable)
@@ -18,6 +19,9 @@ namespace UnityEngine
 				return;
 			}
 			Debug.Log("Java " + methodName);
+			// No Play Store here: the billing plugin answers the purchase at once as failed, as it does on a phone without one.
+			if (methodName == "PurchaseItem")
+				GameObject.Find("Manager_Android").SendMessage("OnPurchaseFailed", "BILLING_UNAVAILABLE");
 		}
 
 		public T GetStatic<T>(string fieldName)
