@@ -1,7 +1,7 @@
 // The prefab table, the home's and the helpers' (pets') boxes: the furniture box and the cat's reward, the pet
 // menu, inventory, info, confirm box, fusion lab and its effect, capsule machine and its results, team slot
 // choice and slot purchase: their buttons and the children the code finds by name or through a parent.
-// Also the prefabs of the folder the loading scene pools for the home.
+// Also the prefabs of the folders the preload and loading scenes pool.
 using UnityEngine;
 using static Parts;
 
@@ -13,6 +13,10 @@ public static partial class Prefabs
 		// the home's boxes (Mng_Loading pools them on the way to scene 6): the furniture box sorts its
 		// pieces in Start, so it is used from the pool
 		if (path == "Prefabs/MessageBox/1_1") return new[] { "MessageBox_Furniture" };
+		// the common boxes (pooled at preload and on the way back from the home) and the lobby's (on each way
+		// to the lobby): the home pools these three again from their folders (Mng_Loading), so they are there
+		if (path == "Prefabs/MessageBox/0") return new[] { "MessageBox_Select", "MessageBox_Refrigerator" };
+		if (path == "Prefabs/MessageBox/1") return new[] { "MessageBox_Ready", "MessageBox_Dictionary" };
 		return null;
 	}
 

@@ -39,6 +39,9 @@ public static partial class Prefabs
 					GameObject views = Child(template, "Go_Views");
 					box.view_GetSeed.transform.SetParent(views.transform, false);
 					box.view_GetGemSeed.transform.SetParent(views.transform, false);
+					// closed until Init opens one (the box is pooled at preload, before the store is set up)
+					box.view_GetSeed.SetActive(false);
+					box.view_GetGemSeed.SetActive(false);
 					box.view_GetSeed.AddComponent<MB_Select_GetSeed>();
 					MB_Select_GetGemSeed gem = box.view_GetGemSeed.AddComponent<MB_Select_GetGemSeed>();
 					Button(box.view_GetGemSeed, "Btn_FreeCharge", gem, "FreeCharge");

@@ -307,7 +307,7 @@ public class BoxTests : IDisposable
 	static string Refrigerator(GameSession game)
 	{
 		game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
-		return Screen(game, "MessageBox_Refrigerator(Clone)");
+		return Screen(game, "MessageBox_Refrigerator");
 	}
 
 	[Fact]
@@ -321,7 +321,7 @@ public class BoxTests : IDisposable
 			game.Run("click Btn_Gold", "frames 30");
 			Assert.Equal(0, game.User("KillAppleCount"));
 			Assert.Equal(1, game.User("BottleLevel_Apple"));
-			Assert.Contains("Fnt_Count: SpriteText \"0/200\"", Screen(game, "MessageBox_Refrigerator(Clone)"));
+			Assert.Contains("Fnt_Count: SpriteText \"0/200\"", Screen(game, "MessageBox_Refrigerator"));
 			Assert.Contains("Effect_Cube", game.Run("dump"));
 		}
 	}

@@ -175,7 +175,7 @@ public class LobbyTests
 			Assert.Contains("Fnt_Hard: SpriteText \"1-1\"", box);
 			Back(game, "click Btn_Normal");
 			game.Run("frames 20");
-			Assert.Contains("MessageBox_Ready(Clone): MessageBox_Ready", Screen(game, "Mng_MessageBox"));
+			Assert.Contains("MessageBox_Ready: MessageBox_Ready", Screen(game, "Mng_MessageBox"));
 			Assert.DoesNotContain("MessageBox_IsHardLevel", Screen(game, "Mng_MessageBox"));
 			Assert.Contains("Btn_HardMode: UIButton", Screen(game, "_Stage"));
 			Assert.Contains("ModeLevel = 0", game.Run("prefs"));
@@ -193,7 +193,7 @@ public class LobbyTests
 			game.Run("click Stage2-1", "frames 20");
 			// too hard: play it anyway, the Ready box of 2-1
 			Back(game, "click Btn_GoStage");
-			Assert.Contains("MessageBox_Ready(Clone): MessageBox_Ready", Screen(game, "Mng_MessageBox"));
+			Assert.Contains("MessageBox_Ready: MessageBox_Ready", Screen(game, "Mng_MessageBox"));
 			game.Run("click Btn_Next", "frames 10", "click Btn_Start", "frames 40");
 			Assert.Contains("Ps_Cartoon: PackedSprite", Screen(game, "Mng_Cartoon"));
 			Assert.Contains("Cartoon = 4", game.Run("prefs"));
@@ -265,7 +265,7 @@ public class LobbyTests
 			Back(game, "key Escape");
 			Assert.Contains("Btn_Next: UIButton", Screen(game, "_Ready"));
 			Back(game, "key Escape");
-			Assert.Contains("no active object MessageBox_Ready(Clone)", Screen(game, "MessageBox_Ready(Clone)"));
+			Assert.Contains("no active object MessageBox_Ready", Screen(game, "MessageBox_Ready"));
 			Assert.Contains("Stage1-2: UIButton", Screen(game, "_Stage"));
 			// the map goes home
 			Back(game, "key Escape");

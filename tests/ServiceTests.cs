@@ -286,7 +286,7 @@ public class ServiceTests : IDisposable
 			Assert.Equal(1, SavedAchievement(game, "IsAllJuice"));
 
 			// a stage played with shots across the screen until the earth falls: the result counts it
-			game.Run("send MessageBox_Refrigerator(Clone) Die", "frames 30");
+			game.Run("send MessageBox_Refrigerator Die", "frames 30");
 			StartStage(game);
 			for (int i = 1; i <= 20; i++) game.Run("touch " + (i * 97 % 600 + 20) + " 700", "frames 10", "release", "frames 10");
 			FramesUntil(game, () => game.Find("Popup_Result") != null);

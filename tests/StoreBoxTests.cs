@@ -92,7 +92,7 @@ public class StoreBoxTests : IDisposable
 	// The Ready box of a stage on the map.
 	static string Ready(GameSession game, string stage)
 	{
-		return game.Run("click Btn_Play", "frames 10", "click " + stage, "frames 30", "dump MessageBox_Ready(Clone)");
+		return game.Run("click Btn_Play", "frames 10", "click " + stage, "frames 30", "dump MessageBox_Ready");
 	}
 
 	[Fact]
@@ -109,7 +109,7 @@ public class StoreBoxTests : IDisposable
 			game.Run("click Btn_Action", "send view_GetSeed Charge1", "send view_GetSeed Charge2", "send view_GetSeed Charge3", "send view_GetSeed Charge4", "frames 60");
 			Assert.Equal(0, game.User("Cash"));
 			Assert.Equal(1000 + 5500 + 11000 + 24000 + 60000, game.User("Gold"));
-			Assert.Contains("fnt_Gold: SpriteText \"101,500\"", game.Run("dump MessageBox_Select(Clone)"));
+			Assert.Contains("fnt_Gold: SpriteText \"101,500\"", game.Run("dump MessageBox_Select"));
 
 			// short of gems: refused, and the offer leads to the gem page
 			screen = game.Run("click Btn_Action", "frames 10", "dump MessageBox_YesNo(Clone)");
@@ -336,7 +336,7 @@ public class StoreBoxTests : IDisposable
 			string screen = game.Run("click Btn_SATI", "frames 10", "click Btn_SATIUpgrade", "frames 10", "dump MessageBox_YesNo(Clone)");
 			Assert.Contains("\"noGold\"", screen);
 			Assert.Equal(10, game.User("Gold"));
-			Assert.Contains("view_GetSeed: MB_Select_GetSeed", game.Run("click Btn_Ok", "frames 30", "dump MessageBox_Select(Clone)"));
+			Assert.Contains("view_GetSeed: MB_Select_GetSeed", game.Run("click Btn_Ok", "frames 30", "dump MessageBox_Select"));
 		}
 	}
 
@@ -367,7 +367,7 @@ public class StoreBoxTests : IDisposable
 			Pause();
 			game.Run("click Btn_Exit", "frames 30");
 			Assert.Contains("_Ready: MB_Ready_Ready", Ready(game, "Stage1-4"));
-			Assert.Contains("_Start: MB_Ready_Start", game.Run("click Btn_Next", "frames 60", "dump MessageBox_Ready(Clone)"));
+			Assert.Contains("_Start: MB_Ready_Start", game.Run("click Btn_Next", "frames 60", "dump MessageBox_Ready"));
 			Assert.Contains("no active object", game.Run("dump TalkBalloon"));
 		}
 	}
