@@ -36,12 +36,23 @@ public static partial class Scenes
 		// changes, its "new" badge first; the list of production buildings)
 		GameObject ui = Root("UI");
 		ButtonOn(Child(ui, "Btn_HomeFromStage"), btn, "HomeFromStage");
+		// the refrigerator (the home's refrigerator lesson points at it)
+		home.Go_RefrigeratorBtn = Button(ui, "Btn_Refrigerator", btn, "GoRefrigerator").gameObject;
 		Mng_EditHome edit = Root("Mng_EditHome", typeof(Mng_EditHome)).GetComponent<Mng_EditHome>();
 		edit.Go_SetOffObject = house;
 		edit.Btn_Furniture = Button(ui, "Btn_Furniture", null, "");
 		edit.Go_IconBtnParent = Child(ui, "Go_IconBtns");
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeCat", CV.furniture.CAT, btn, "ChangeCat");
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeTV", CV.furniture.TV, btn, "ChangeTV");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeAudio", CV.furniture.AUDIO, btn, "ChangeAudio");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeCarpet", CV.furniture.CARPET, btn, "ChangeCarpet");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeCenterEmblem", CV.furniture.CENTER_EMBLEM, btn, "ChangeCenterEmblem");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeComputer", CV.furniture.COMPUTER, btn, "ChangeComputer");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeFloor", CV.furniture.FLOOR, btn, "ChangeFloor");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeInstrument", CV.furniture.INSTRUMENT, btn, "ChangeInstrument");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeRefrigerator", CV.furniture.REFRIGERATOR, btn, "ChangeRefrigerator");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeWall", CV.furniture.WALL, btn, "ChangeWall");
+		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeWallDeco", CV.furniture.WALL_DECO, btn, "ChangeWallDeco");
 		ButtonOn(Child(edit.Go_IconBtnParent, "Btn_FurnitureList"), btn, "GoFurnitureList");
 
 		// the farming icons over the pieces: a tap collects the gold a piece made

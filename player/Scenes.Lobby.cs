@@ -9,6 +9,8 @@ public static partial class Scenes
 	{
 		Mng_BtnFunction btn = Root("Mng_BtnFunction", typeof(Mng_BtnFunction)).GetComponent<Mng_BtnFunction>();
 		Root("Mng_DailyMission", typeof(Mng_DailyMission));
+		// the cat of the home menu: its reward taken sends it out again
+		Root("Mng_Cat", typeof(Mng_Cat));
 
 		// the two panels and their cameras: home (_Main, mainCamera) and stage map (_Stage, stageCamera)
 		GameObject mainRoot = Root("Mng_Main", typeof(Mng_Main));
@@ -25,6 +27,9 @@ public static partial class Scenes
 		Button(main.Go_OptionMenu, "Btn_Option", btn, "GoOption");
 		Button(main.Go_OptionMenu, "Btn_State", btn, "GoState");
 		main.Go_FacebookBtn = Button(main._Main, "Btn_Facebook", main, "FacebookLogin").gameObject;
+		// its reward badge ("+10") sits on it
+		main.Go_FacebookReward = Child(main.Go_FacebookBtn, "Go_FacebookReward");
+		Text(main.Go_FacebookReward, "Fnt_Reward");
 		// the option menu opens on its button
 		main.Go_OptionMenu.SetActive(false);
 
@@ -36,6 +41,7 @@ public static partial class Scenes
 		stage.Btn_SATI = Button(map, "Btn_SATI", btn, "GoSATIStore").gameObject;
 		stage.Btn_MiniSATI = Button(map, "Btn_MiniSATI", btn, "GoMiniSATIStore").gameObject;
 		stage.Btn_Mission = Button(map, "Btn_Mission", btn, "GoDailyMission").gameObject;
+		Button(map, "Btn_SaleStore", btn, "GoSaleStore");
 
 		GameObject modeRoot = Root("Mng_ModeUI", typeof(Mng_ModeUI));
 		Mng_ModeUI mode = modeRoot.GetComponent<Mng_ModeUI>();
@@ -52,6 +58,8 @@ public static partial class Scenes
 		Button(info.Go_HomeMenu, "Btn_Refrigerator", btn, "GoRefrigerator");
 		// the special offer's button shows its countdown
 		info.Go_BtnSpecialPurchase = Child(map, "Btn_SpecialPurchase", typeof(UIButton));
+		// the invite button, shown while signed in
+		info.Go_InviteFriends = Button(map, "Btn_InviteFriends", btn, "GoInvite").gameObject;
 		info.Go_MiniSATILock = Child(stage.Btn_MiniSATI, "Go_MiniSATILock", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
 
 		// the map: 9 pages (3 an episode, 10 stages each), each stage a CheckStage button with its
@@ -76,7 +84,8 @@ public static partial class Scenes
 		// the player's level and experience bar
 		Root("UserEXP", typeof(UserEXP));
 		Root("MapFriendSetting", typeof(MapFriendSetting));
-		Root("Mng_MessageBoxStack", typeof(Mng_MessageBoxStack));
+		// the special offer's button opens the offer
+		ButtonOn(info.Go_BtnSpecialPurchase, Root("Mng_MessageBoxStack", typeof(Mng_MessageBoxStack)).GetComponent<Mng_MessageBoxStack>(), "OpenSpecialPurchaseBox");
 		Root("Mng_DailyGift", typeof(Mng_DailyGift));
 		Root("Mng_CheckNotification", typeof(Mng_CheckNotification));
 		Root("Mng_MainTutorial", typeof(Mng_MainTutorial));

@@ -367,7 +367,7 @@ public class Mng_BtnFunction : MonoBehaviour
 			Mng_MessageBox.instance.CreateMessageBox_SelectFurnitureList(new Vector3(0f, 0f, -100f));
 	}
 
-	// 홈 꾸미기: 고양이 / TV 고르기
+	// 홈 꾸미기: 가구 종류마다 고르기 (고양이, TV, 오디오...)
 	public void ChangeCat()
 	{
 		OpenFurniture(CV.furniture.CAT);
@@ -376,6 +376,51 @@ public class Mng_BtnFunction : MonoBehaviour
 	public void ChangeTV()
 	{
 		OpenFurniture(CV.furniture.TV);
+	}
+
+	public void ChangeAudio()
+	{
+		OpenFurniture(CV.furniture.AUDIO);
+	}
+
+	public void ChangeCarpet()
+	{
+		OpenFurniture(CV.furniture.CARPET);
+	}
+
+	public void ChangeCenterEmblem()
+	{
+		OpenFurniture(CV.furniture.CENTER_EMBLEM);
+	}
+
+	public void ChangeComputer()
+	{
+		OpenFurniture(CV.furniture.COMPUTER);
+	}
+
+	public void ChangeFloor()
+	{
+		OpenFurniture(CV.furniture.FLOOR);
+	}
+
+	public void ChangeInstrument()
+	{
+		OpenFurniture(CV.furniture.INSTRUMENT);
+	}
+
+	public void ChangeRefrigerator()
+	{
+		OpenFurniture(CV.furniture.REFRIGERATOR);
+	}
+
+	public void ChangeWall()
+	{
+		OpenFurniture(CV.furniture.WALL);
+	}
+
+	public void ChangeWallDeco()
+	{
+		OpenFurniture(CV.furniture.WALL_DECO);
 	}
 
 	void OpenFurniture(CV.furniture kind)
