@@ -33,7 +33,7 @@ public static partial class Scenes
 		home.Go_Cats = new GameObject[] { cat, Child(house, "Go_Cat1"), Child(house, "Go_Cat2") };
 
 		// the screen: back to the lobby, the edit button and the edit mode's buttons (one per kind it
-		// changes, its "new" badge first; the list of production buildings)
+		// changes, its "new" badge first)
 		GameObject ui = Root("UI");
 		ButtonOn(Child(ui, "Btn_HomeFromStage"), btn, "HomeFromStage");
 		// the refrigerator (the home's refrigerator lesson points at it)
@@ -53,7 +53,6 @@ public static partial class Scenes
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeRefrigerator", CV.furniture.REFRIGERATOR, btn, "ChangeRefrigerator");
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeWall", CV.furniture.WALL, btn, "ChangeWall");
 		HomeKindButton(edit.Go_IconBtnParent, "Btn_ChangeWallDeco", CV.furniture.WALL_DECO, btn, "ChangeWallDeco");
-		ButtonOn(Child(edit.Go_IconBtnParent, "Btn_FurnitureList"), btn, "GoFurnitureList");
 
 		// the farming icons over the pieces: a tap collects the gold a piece made
 		Mng_FarmingHome farming = Root("Mng_FarmingHome", typeof(Mng_FarmingHome)).GetComponent<Mng_FarmingHome>();

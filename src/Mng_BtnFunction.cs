@@ -358,15 +358,6 @@ public class Mng_BtnFunction : MonoBehaviour
 			Mng_MessageBox.instance.CreateMessageBox_Invite(new Vector3(0f, 0f, -100f));
 	}
 
-	// 홈: 생산 건물 목록
-	void GoFurnitureList()
-	{
-		FrequencyFunction.OneShotAudio("Sounds/UI/button_click");
-
-		if (Mng_MessageBox.instance != null)
-			Mng_MessageBox.instance.CreateMessageBox_SelectFurnitureList(new Vector3(0f, 0f, -100f));
-	}
-
 	// 홈 꾸미기: 가구 종류마다 고르기 (고양이, TV, 오디오...)
 	public void ChangeCat()
 	{

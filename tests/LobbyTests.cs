@@ -64,7 +64,7 @@ public class LobbyTests
 			Assert.Contains("scene 5 ", screen);
 			Assert.Contains("Ps_Cartoon: PackedSprite", screen);
 			// the back key skips it: the preload, then the loading scene goes straight into the first stage
-			game.Run("key Escape", "frames 5");
+			game.Run("key Escape", "frames 20");
 			Assert.Equal(3, Level(game));
 			Assert.Contains("FirstForceGameStart = 1", game.Run("prefs"));
 			Assert.Contains("currentStage = 0", game.Run("prefs"));

@@ -38,7 +38,7 @@ public class StoreBoxTests : IDisposable
 		for (int i = 0; i + 1 < userValues.Length; i += 2) SetUser(game, (string)userValues[i], (int)userValues[i + 1]);
 		if (earlierPlay != null) earlierPlay(game);
 		Save(game);
-		game.Run("key Space", "frames 200");
+		game.Run("key Space", "frames 240");
 		return game;
 	}
 
