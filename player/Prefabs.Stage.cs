@@ -112,6 +112,31 @@ public static partial class Prefabs
 				Button(board, "Btn_GoToMain", popup, "Click_GoToMain");
 				Button(board, "Btn_ReGame", popup, "Click_ReGame");
 				Button(popup.GO_LevelUp, "Btn_LevelUpOk", popup, "ConfirmHideLevelUpPopup");
+				// the share button opens the two ways to share, the video and the picture (Init makes the button
+				// share the picture at once when the video is not recording)
+				ButtonOn(popup.Btn_Share, popup, "OpenShare");
+				Button(popup.Go_ShareObj, "Btn_EveryPlayShare", popup, "EveryPlayShare");
+				Button(popup.Go_ShareObj, "Btn_PictureShare", popup, "Click_Share");
+				// the capsule pick, shown with the clear board: three capsules (a button with its spine, the item it
+				// holds, where that shows), retry and close
+				popup.UI_Reward3Capsule.transform.SetParent(popup.GO_ResultClear.transform, false);
+				Popup_3Capsule pick = popup.UI_Reward3Capsule.AddComponent<Popup_3Capsule>();
+				pick.randomCapsule = new RandomCapsule[3];
+				for (int i = 0; i < 3; i++)
+				{
+					RandomCapsule capsule = pick.randomCapsule[i] = new RandomCapsule();
+					capsule.GO_Capsule = Button(pick.gameObject, "Btn_Capsule" + i, pick, "Click_Btn" + i).gameObject;
+					capsule.anim = Child(capsule.GO_Capsule, "anim", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+					capsule.GO_Item = Child(pick.gameObject, "GO_Item" + i);
+					capsule.PS_BG = new[] { Child(capsule.GO_Item, "PS_BG", typeof(PackedSprite)).GetComponent<PackedSprite>() };
+					capsule.PS_Item = Child(capsule.GO_Item, "PS_Item", typeof(PackedSprite)).GetComponent<PackedSprite>();
+					capsule.Lbl_Title = Text(capsule.GO_Item, "Lbl_Title");
+					capsule.Lbl_Option = Text(capsule.GO_Item, "Lbl_Option");
+					capsule.Tf_ShowPos_ItemFirst = Child(pick.gameObject, "Tf_ShowPos_ItemFirst" + i).transform;
+					capsule.Tf_ShowPos_Item = Child(pick.gameObject, "Tf_ShowPos_Item" + i).transform;
+				}
+				pick.Btn_Retry = Button(pick.gameObject, "Btn_Retry", pick, "Click_BtnRetry").gameObject;
+				pick.Btn_Close = Button(pick.gameObject, "Btn_Close", pick, "Click_BtnClose").gameObject;
 				break;
 			}
 			case "Popup_Pause":
