@@ -470,4 +470,41 @@ public class HomeTests : IDisposable
 			Assert.Equal(0, Get(game, "Gold"));
 		}
 	}
+
+	[Fact]
+	public void TheLobbyCatPaysItsRewardOnceThenGoesOutAgain()
+	{
+		using (GameSession game = Lobby())
+		{
+			// the first cat, back from its trip an hour ago
+			((IList)game.Static("GameData", "furniture")).Add(Activator.CreateInstance(game.Game.GetType("FURNITURE"), 2, 0, 0));
+			object user = game.Static("GameData", "userinfo");
+			user.GetType().GetField("CatReturnTime").SetValue(user, DateTime.Now.AddHours(-1));
+			game.Run("frames 60", "click Btn_HomeMenu", "click Btn_Cat", "frames 30");
+			int paid = Get(game, "Gold") + Get(game, "Cash");
+			Assert.True(paid > 0);
+			Thread.Sleep(550);
+			game.Run("click Btn_Ok", "frames 30");
+			Thread.Sleep(550);
+			Assert.Contains("\"UICatRewardWait\"", game.Run("click Btn_HomeMenu", "click Btn_Cat", "frames 30", "dump MessageBox_CatReward(Clone)"));
+			Assert.Equal(paid, Get(game, "Gold") + Get(game, "Cash"));
+		}
+	}
+
+	[Fact]
+	public void EachFurnitureKindHasItsEditButtonAndTheRefrigeratorItsButton()
+	{
+		using (GameSession game = Lobby())
+		{
+			GoHome(game);
+			string box = game.Run("click Btn_Furniture", "frames 30", "click Btn_ChangeCarpet", "frames 30", "dump MessageBox_Furniture");
+			Assert.Contains("Furniture_Carpet_01: MB_Furniture_Setting", box);
+			Assert.Contains("Fnt_FurnitureName: SpriteText \"CARPET0\"", box);
+			Thread.Sleep(550);
+			game.Run("click Btn_Exit", "frames 30");
+			Thread.Sleep(550);
+			game.Run("frames 30");
+			Assert.Contains("MessageBox_Refrigerator(Clone): MessageBox_Refrigerator", game.Run("click Btn_Refrigerator", "frames 30", "dump Mng_MessageBox"));
+		}
+	}
 }

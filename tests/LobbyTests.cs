@@ -341,4 +341,30 @@ public class LobbyTests
 			Assert.Contains("Go_StageIndicate: SkeletonAnimation", Screen(game, "Stage2-1"));
 		}
 	}
+
+	[Fact]
+	public void TheReadyBoxOpenedAgainAfterAStageShowsTheTeam()
+	{
+		using (GameSession game = Returning("ClearRound", 7))
+		{
+			ToLobby(game);
+			game.Run("click Btn_Play", "frames 30", "click Stage1-2", "frames 20", "click Btn_Next", "frames 10", "click Btn_Start", "frames 300");
+			Assert.Equal(3, Level(game));
+			game.Run("click Btn_Pause", "frames 5", "click Btn_GoToMain", "frames 5", "click Btn_Yes", "frames 200");
+			string team = game.Run("click Btn_Play", "frames 30", "click Stage1-2", "frames 20", "click Btn_Next", "frames 20", "dump Go_SATI_Pet");
+			Assert.Contains("SATI0(Clone)", team);
+		}
+	}
+
+	[Fact]
+	public void TheFacebookButtonCarriesItsRewardBadgeUntilSignIn()
+	{
+		using (GameSession game = Returning())
+		{
+			ToLobby(game);
+			Assert.Contains("Fnt_Reward: SpriteText \"+10\"", Screen(game, "Btn_Facebook"));
+			game.Run("click Btn_Facebook", "frames 30");
+			Assert.Contains("no active object", Screen(game, "Go_FacebookReward"));
+		}
+	}
 }

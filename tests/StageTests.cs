@@ -500,4 +500,17 @@ public class StageTests
 			Assert.Equal(1, (int)Get(Record(game, 9), "ClearCount"));
 		}
 	}
+
+	[Fact]
+	public void AClearedStageIsSharedAsAPictureForItsGems()
+	{
+		using (GameSession game = Stage(1, g => Save(g, "userinfo", "ClearRound", 1)))
+		{
+			PlayToTheEnd(game, 400);
+			Assert.True(Until(game, () => game.Find("Popup_Result") != null && !(bool)Get(game.Find("Popup_Result"), "OnAnimPopupResult"), 900));
+			int cash = Saved(game, "userinfo", "Cash");
+			Assert.Contains("AndroidSocialGate share:", game.Run("click Btn_Share", "click Btn_PictureShare"));
+			Assert.True(Saved(game, "userinfo", "Cash") > cash);
+		}
+	}
 }

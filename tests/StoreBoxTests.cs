@@ -371,4 +371,19 @@ public class StoreBoxTests : IDisposable
 			Assert.Contains("no active object", game.Run("dump TalkBalloon"));
 		}
 	}
+
+	[Fact]
+	public void TheMapsButtonsOpenTheSaleStoreAndTheInviteBox()
+	{
+		using (Server())
+		using (GameSession game = Lobby(GiftTaken))
+		{
+			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
+			// signed in, the map shows the invite button
+			game.Run("click Btn_Facebook", "frames 30", "click Btn_Play", "frames 30", "click Btn_SaleStore", "frames 30");
+			string boxes = game.Run("click Btn_InviteFriends", "frames 30", "dump Mng_MessageBox");
+			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", boxes);
+			Assert.Contains("MessageBox_Invite(Clone): MessageBox_Invite", boxes);
+		}
+	}
 }
