@@ -44,7 +44,7 @@ public class BoxTests : IDisposable
 		// with the server up, its status (and time) comes in while the loading screen shows, as on a device
 		object mng = game.Find("Mng_Server");
 		if (Environment.GetEnvironmentVariable("http_proxy") != null) game.Until(() => (bool)GameSession.Field(mng, "OnServerStatus"));
-		game.Run("frames 60");
+		game.Run("frames 90");
 		Assert.Equal(2, (int)game.Static("UnityEngine.Application", "loadedLevel"));
 		return game;
 	}

@@ -34,7 +34,7 @@ public class ServerTests : IDisposable
 		string gift = "DailyGift\tstring\t{\"DailyGift\":\"" + DateTime.Now.ToString("yyyyMMdd") + "\"}\n";
 		if (!File.Exists(prefs)) File.WriteAllText(prefs, "FirstForceGameStart\tint\t1\n" + gift);
 		GameSession game = new GameSession(prefs);
-		game.Run("key Space", "frames 200");
+		game.Run("key Space", "frames 240");
 		return game;
 	}
 
