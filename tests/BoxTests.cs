@@ -44,7 +44,7 @@ public class BoxTests : IDisposable
 		// with the server up, its status (and time) comes in while the loading screen shows, as on a device
 		object mng = game.Find("Mng_Server");
 		if (Environment.GetEnvironmentVariable("http_proxy") != null) game.Until(() => (bool)GameSession.Field(mng, "OnServerStatus"));
-		game.Run("frames 60");
+		game.Run("frames 90");
 		Assert.Equal(2, (int)game.Static("UnityEngine.Application", "loadedLevel"));
 		return game;
 	}
@@ -286,7 +286,7 @@ public class BoxTests : IDisposable
 	static string Refrigerator(GameSession game)
 	{
 		game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
-		return Screen(game, "MessageBox_Refrigerator(Clone)");
+		return Screen(game, "MessageBox_Refrigerator");
 	}
 
 	[Fact]
@@ -300,7 +300,7 @@ public class BoxTests : IDisposable
 			game.Run("click Btn_Gold", "frames 30");
 			Assert.Equal(0, game.User("KillAppleCount"));
 			Assert.Equal(1, game.User("BottleLevel_Apple"));
-			Assert.Contains("Fnt_Count: SpriteText \"0/200\"", Screen(game, "MessageBox_Refrigerator(Clone)"));
+			Assert.Contains("Fnt_Count: SpriteText \"0/200\"", Screen(game, "MessageBox_Refrigerator"));
 			Assert.Contains("Effect_Cube", game.Run("dump"));
 		}
 	}

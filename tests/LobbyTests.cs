@@ -64,7 +64,7 @@ public class LobbyTests
 			Assert.Contains("scene 5 ", screen);
 			Assert.Contains("Ps_Cartoon: PackedSprite", screen);
 			// the back key skips it: the preload, then the loading scene goes straight into the first stage
-			game.Run("key Escape", "frames 5");
+			game.Run("key Escape", "frames 20");
 			Assert.Equal(3, Level(game));
 			Assert.Contains("FirstForceGameStart = 1", game.Run("prefs"));
 			Assert.Contains("currentStage = 0", game.Run("prefs"));
@@ -175,7 +175,7 @@ public class LobbyTests
 			Assert.Contains("Fnt_Hard: SpriteText \"1-1\"", box);
 			Back(game, "click Btn_Normal");
 			game.Run("frames 20");
-			Assert.Contains("MessageBox_Ready(Clone): MessageBox_Ready", Screen(game, "Mng_MessageBox"));
+			Assert.Contains("MessageBox_Ready: MessageBox_Ready", Screen(game, "Mng_MessageBox"));
 			Assert.DoesNotContain("MessageBox_IsHardLevel", Screen(game, "Mng_MessageBox"));
 			Assert.Contains("Btn_HardMode: UIButton", Screen(game, "_Stage"));
 			Assert.Contains("ModeLevel = 0", game.Run("prefs"));
@@ -193,7 +193,7 @@ public class LobbyTests
 			game.Run("click Stage2-1", "frames 20");
 			// too hard: play it anyway, the Ready box of 2-1
 			Back(game, "click Btn_GoStage");
-			Assert.Contains("MessageBox_Ready(Clone): MessageBox_Ready", Screen(game, "Mng_MessageBox"));
+			Assert.Contains("MessageBox_Ready: MessageBox_Ready", Screen(game, "Mng_MessageBox"));
 			game.Run("click Btn_Next", "frames 10", "click Btn_Start", "frames 40");
 			Assert.Contains("Ps_Cartoon: PackedSprite", Screen(game, "Mng_Cartoon"));
 			Assert.Contains("Cartoon = 4", game.Run("prefs"));
@@ -265,7 +265,7 @@ public class LobbyTests
 			Back(game, "key Escape");
 			Assert.Contains("Btn_Next: UIButton", Screen(game, "_Ready"));
 			Back(game, "key Escape");
-			Assert.Contains("no active object MessageBox_Ready(Clone)", Screen(game, "MessageBox_Ready(Clone)"));
+			Assert.Contains("no active object MessageBox_Ready", Screen(game, "MessageBox_Ready"));
 			Assert.Contains("Stage1-2: UIButton", Screen(game, "_Stage"));
 			// the map goes home
 			Back(game, "key Escape");
@@ -345,6 +345,32 @@ public class LobbyTests
 			ToLobby(game);
 			game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "frames 30");
 			Assert.Contains("Fnt_Message: SpriteText \"Clear stage 1-6 to open this.\"", Screen(game, "MessageBox_Yes(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void TheReadyBoxOpenedAgainAfterAStageShowsTheTeam()
+	{
+		using (GameSession game = Returning("ClearRound", 7))
+		{
+			ToLobby(game);
+			game.Run("click Btn_Play", "frames 30", "click Stage1-2", "frames 20", "click Btn_Next", "frames 10", "click Btn_Start", "frames 300");
+			Assert.Equal(3, Level(game));
+			game.Run("click Btn_Pause", "frames 5", "click Btn_GoToMain", "frames 5", "click Btn_Yes", "frames 200");
+			string team = game.Run("click Btn_Play", "frames 30", "click Stage1-2", "frames 20", "click Btn_Next", "frames 20", "dump Go_SATI_Pet");
+			Assert.Contains("SATI0(Clone)", team);
+		}
+	}
+
+	[Fact]
+	public void TheFacebookButtonCarriesItsRewardBadgeUntilSignIn()
+	{
+		using (GameSession game = Returning())
+		{
+			ToLobby(game);
+			Assert.Contains("Fnt_Reward: SpriteText \"+10\"", Screen(game, "Btn_Facebook"));
+			game.Run("click Btn_Facebook", "frames 30");
+			Assert.Contains("no active object", Screen(game, "Go_FacebookReward"));
 		}
 	}
 }

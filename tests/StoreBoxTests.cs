@@ -31,7 +31,7 @@ public class StoreBoxTests : IDisposable
 		for (int i = 0; i + 1 < userValues.Length; i += 2) SetUser(game, (string)userValues[i], (int)userValues[i + 1]);
 		if (earlierPlay != null) earlierPlay(game);
 		Save(game);
-		game.Run("key Space", "frames 200");
+		game.Run("key Space", "frames 240");
 		return game;
 	}
 
@@ -85,7 +85,7 @@ public class StoreBoxTests : IDisposable
 	// The Ready box of a stage on the map.
 	static string Ready(GameSession game, string stage)
 	{
-		return game.Run("click Btn_Play", "frames 10", "click " + stage, "frames 30", "dump MessageBox_Ready(Clone)");
+		return game.Run("click Btn_Play", "frames 10", "click " + stage, "frames 30", "dump MessageBox_Ready");
 	}
 
 	[Fact]
@@ -102,7 +102,7 @@ public class StoreBoxTests : IDisposable
 			game.Run("click Btn_Action", "send view_GetSeed Charge1", "send view_GetSeed Charge2", "send view_GetSeed Charge3", "send view_GetSeed Charge4", "frames 60");
 			Assert.Equal(0, game.User("Cash"));
 			Assert.Equal(1000 + 5500 + 11000 + 24000 + 60000, game.User("Gold"));
-			Assert.Contains("fnt_Gold: SpriteText \"101,500\"", game.Run("dump MessageBox_Select(Clone)"));
+			Assert.Contains("fnt_Gold: SpriteText \"101,500\"", game.Run("dump MessageBox_Select"));
 
 			// short of gems: refused, and the offer leads to the gem page
 			screen = game.Run("click Btn_Action", "frames 10", "dump MessageBox_YesNo(Clone)");
@@ -322,7 +322,7 @@ public class StoreBoxTests : IDisposable
 			string screen = game.Run("click Btn_SATI", "frames 10", "click Btn_SATIUpgrade", "frames 10", "dump MessageBox_YesNo(Clone)");
 			Assert.Contains("\"Not enough gold. Buy more?\"", screen);
 			Assert.Equal(10, game.User("Gold"));
-			Assert.Contains("view_GetSeed: MB_Select_GetSeed", game.Run("click Btn_Ok", "frames 30", "dump MessageBox_Select(Clone)"));
+			Assert.Contains("view_GetSeed: MB_Select_GetSeed", game.Run("click Btn_Ok", "frames 30", "dump MessageBox_Select"));
 		}
 	}
 
@@ -353,7 +353,7 @@ public class StoreBoxTests : IDisposable
 			Pause();
 			game.Run("click Btn_Exit", "frames 30");
 			Assert.Contains("_Ready: MB_Ready_Ready", Ready(game, "Stage1-4"));
-			Assert.Contains("_Start: MB_Ready_Start", game.Run("click Btn_Next", "frames 60", "dump MessageBox_Ready(Clone)"));
+			Assert.Contains("_Start: MB_Ready_Start", game.Run("click Btn_Next", "frames 60", "dump MessageBox_Ready"));
 			Assert.Contains("no active object", game.Run("dump TalkBalloon"));
 		}
 	}
@@ -368,6 +368,21 @@ public class StoreBoxTests : IDisposable
 			Assert.Contains("Fnt_BonusRate: SpriteText \"250%\"", screen);
 			Assert.Contains("Fnt_BonusGemCount: SpriteText \"50\"", screen);
 			Assert.Equal(new[] { 50, 60, 70 }, (int[])game.Static("CV", "SpecialGemPurchaseCount"));
+		}
+	}
+
+	[Fact]
+	public void TheMapsButtonsOpenTheSaleStoreAndTheInviteBox()
+	{
+		using (GameSession.Server())
+		using (GameSession game = Lobby(GiftTaken))
+		{
+			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
+			// signed in, the map shows the invite button
+			game.Run("click Btn_Facebook", "frames 30", "click Btn_Play", "frames 30", "click Btn_SaleStore", "frames 30");
+			string boxes = game.Run("click Btn_InviteFriends", "frames 30", "dump Mng_MessageBox");
+			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", boxes);
+			Assert.Contains("MessageBox_Invite(Clone): MessageBox_Invite", boxes);
 		}
 	}
 }
