@@ -77,7 +77,9 @@ public static partial class Prefabs
 		start.RBtn_Team01 = BoxRadio(start.Go_Team, "RBtn_Team01", start, "ClickTeam01");
 		start.RBtn_Team02 = BoxRadio(start.Go_Team, "RBtn_Team02", start, "ClickTeam02");
 		start.RBtn_Team03 = BoxRadio(start.Go_Team, "RBtn_Team03", start, "ClickTeam03");
-		GameObject earthUpgrade = Child(box._Start, "EarthUpgrade");
+		// the shield upgrade shows with the earth tab's page
+		start.Go_Earth = Child(box._Start, "Go_Earth", typeof(SetEarthInformation)).GetComponent<SetEarthInformation>();
+		GameObject earthUpgrade = Child(start.Go_Earth.gameObject, "EarthUpgrade");
 		Button(earthUpgrade, "Btn_EarthUpgrade", start, "EarthUpgrade");
 		start.Fnt_EarthUpgradePrice = Child(earthUpgrade, "Fnt_EarthUpgradePrice", typeof(SpriteText)).GetComponent<SpriteText>();
 		start.Fnt_EarthUpgradeMessage = Child(earthUpgrade, "Fnt_EarthUpgradeMessage", typeof(SpriteText)).GetComponent<SpriteText>();

@@ -153,6 +153,15 @@ public static partial class Prefabs
 				// the zigzag a line of oranges follows: its start, up to 7 turns (or a sheet's 8) and its end
 				Points(template.GetComponent<OrangePath>().Path, 10);
 				break;
+			case "CarrierEffect":
+			{
+				// a score carrier: it flies its curve (start, two bends, end) to the score, speeding up
+				CarrierEffect carrier = template.GetComponent<CarrierEffect>();
+				Points(carrier.Path, 4);
+				carrier.MovingSpeed = 600f;
+				carrier.AccelerateSpeed = 600f;
+				break;
+			}
 			case "EatingItem":
 				// a dropped seed or item: it falls to the earth and is picked up there
 				Body(template, "EatingItems", 30f, true);

@@ -76,7 +76,16 @@ public static partial class Prefabs
 				}
 				case "MessageBox_LimitedPackage":
 					Button(template, "Btn_Buy", template.GetComponent<MessageBox_LimitedPackage>(), "BuyPackage");
+					Button(template, "Btn_LimitedPackageExit", template.GetComponent<MessageBox_LimitedPackage>(), "Die");
 					break;
+				case "MessageBox_PowerPlaying":
+				{
+					// the count of the item a page sells; the box closes on its exit (the fail result waits for it)
+					MessageBox_PowerPlaying box = template.GetComponent<MessageBox_PowerPlaying>();
+					Text(box.Go_ItemCount, "Fnt_ItemCount");
+					Button(template, "Btn_PowerPlayingExit", box, "Die");
+					break;
+				}
 				case "MessageBox_SpecialPurchase":
 				{
 					MessageBox_SpecialPurchase box = template.GetComponent<MessageBox_SpecialPurchase>();

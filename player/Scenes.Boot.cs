@@ -13,6 +13,8 @@ public static partial class Scenes
 		mngServer.LimitTimeOut = 5f;
 		// the game signs in with Facebook (login buttons, friends' ranking)
 		mngServer.IsUsedFacebook = true;
+		// the build's version (the options box shows it; the server's status answers the latest)
+		mngServer.ClientVersion = "1.0.0";
 		// the blocking "loading" button the server shows while it waits for an answer
 		GameObject block = Child(server, "Block", typeof(UIButton));
 		GameObject anim = Child(block, "Anim", typeof(PackedSprite));
@@ -20,6 +22,8 @@ public static partial class Scenes
 
 		GameObject rc = Root("ResolutionController", typeof(ResolutionController));
 		rc.GetComponent<ResolutionController>().Go_MngServer = server;
+		// the ad and analytics service lives on across scenes under it
+		Child(rc, "FusePoweredManager", typeof(FusePoweredManager));
 
 		Root("Login", typeof(CheckLogin));
 

@@ -19,12 +19,14 @@ public static partial class Scenes
 		Mng_Home home = Root("Mng_Home", typeof(Mng_Home)).GetComponent<Mng_Home>();
 		home.Day = Child(house, "Day");
 		home.Night = Child(house, "Night");
+		GameObject refrigerator = null;
 		foreach (CV.furniture kind in HomePieces)
 		{
 			GameObject piece = Child(house, kind.ToString(), typeof(UIFurnitureState));
 			piece.GetComponent<UIFurnitureState>().whatKind = kind;
 			Child(piece, "Ps_" + kind, typeof(PackedSprite));
 			if (kind == CV.furniture.TV) home.Go_TV = piece;
+			if (kind == CV.furniture.REFRIGERATOR) refrigerator = piece;
 		}
 		// the cat (its spine plays the chosen cat; a tap opens the cat choice) and its two other pictures
 		GameObject cat = Child(house, "Btn_Cat", typeof(SkeletonAnimation), typeof(UIFurnitureState));
@@ -56,7 +58,10 @@ public static partial class Scenes
 		}
 
 		Root("Mng_Cat", typeof(Mng_Cat));
-		Root("Mng_CheckNotification", typeof(Mng_CheckNotification));
+		// the "new" badges of the refrigerator (juice) and the cat
+		Mng_CheckNotification noti = Root("Mng_CheckNotification", typeof(Mng_CheckNotification)).GetComponent<Mng_CheckNotification>();
+		noti.NotiIcons_Juice = new[] { Child(refrigerator, "NewIcon") };
+		noti.NotiIcons_Cat = new[] { Child(cat, "NewIcon") };
 		Root("Mng_MainTutorial", typeof(Mng_MainTutorial));
 		// the dimming layer behind the boxes
 		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));

@@ -48,8 +48,8 @@ public static partial class Scenes
 		info.Go_HomeLock = Child(info.Go_HomeBtn, "Go_HomeLock", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
 		info.Go_HomeMenu = Child(map, "Go_HomeMenu");
 		Button(info.Go_HomeMenu, "Btn_GoHome", btn, "StageFromHome");
-		Button(info.Go_HomeMenu, "Btn_Cat", btn, "GoCat");
-		Button(info.Go_HomeMenu, "Btn_Refrigerator", btn, "GoRefrigerator");
+		GameObject catBtn = Button(info.Go_HomeMenu, "Btn_Cat", btn, "GoCat").gameObject;
+		GameObject refrigeratorBtn = Button(info.Go_HomeMenu, "Btn_Refrigerator", btn, "GoRefrigerator").gameObject;
 		// the special offer's button shows its countdown
 		info.Go_BtnSpecialPurchase = Child(map, "Btn_SpecialPurchase", typeof(UIButton));
 		info.Go_MiniSATILock = Child(stage.Btn_MiniSATI, "Go_MiniSATILock", typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
@@ -78,7 +78,11 @@ public static partial class Scenes
 		Root("MapFriendSetting", typeof(MapFriendSetting));
 		Root("Mng_MessageBoxStack", typeof(Mng_MessageBoxStack));
 		Root("Mng_DailyGift", typeof(Mng_DailyGift));
-		Root("Mng_CheckNotification", typeof(Mng_CheckNotification));
+		// the "new" badges: on the home menu's button, and in the menu on the refrigerator (juice) and the cat
+		Mng_CheckNotification noti = Root("Mng_CheckNotification", typeof(Mng_CheckNotification)).GetComponent<Mng_CheckNotification>();
+		noti.NotiIcons_New = new[] { Child(info.Go_HomeBtn, "NewIcon") };
+		noti.NotiIcons_Juice = new[] { Child(refrigeratorBtn, "NewIcon") };
+		noti.NotiIcons_Cat = new[] { Child(catBtn, "NewIcon") };
 		Root("Mng_MainTutorial", typeof(Mng_MainTutorial));
 		Root("Mng_Upgrade", typeof(Mng_Upgrade));
 		// the dimming layer behind the boxes: a screen-size button (a tap closes the top box)
