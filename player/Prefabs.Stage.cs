@@ -158,8 +158,7 @@ public static partial class Prefabs
 				// a score carrier: it flies its curve (start, two bends, end) to the score, speeding up
 				CarrierEffect carrier = template.GetComponent<CarrierEffect>();
 				Points(carrier.Path, 4);
-				carrier.MovingSpeed = 600f;
-				carrier.AccelerateSpeed = 600f;
+				carrier.MovingSpeed = carrier.AccelerateSpeed = 600f;
 				break;
 			}
 			case "EatingItem":
