@@ -500,4 +500,39 @@ public class StageTests
 			Assert.Equal(1, (int)Get(Record(game, 9), "ClearCount"));
 		}
 	}
+
+	[Fact]
+	public void AnEnemyKilledInTheDangerZoneSendsItsCarrierToTheScore()
+	{
+		using (GameSession game = Stage(1))
+		{
+			object enemy = null;
+			Assert.True(Until(game, () => (enemy = Enemies(game).FirstOrDefault(e => Get(e, "dangerAlarm") != null)) != null, 900));
+			object at = Activator.CreateInstance(game.Game.GetType("UnityEngine.Vector3", true));
+			while (!(bool)Get(enemy, "Dead"))
+				GameSession.Call(enemy, "OnDamage", 100f, at, game.Static("UnityEngine.Quaternion", "identity"), true, false);
+			Assert.True(Until(game, () => game.Find("CarrierEffect") != null, 120));
+			Assert.True(Until(game, () => game.Find("CarrierEffect") == null, 300));
+			Assert.True((float)Get(game.Find("Mng_Score"), "DangerScore") > 0f);
+		}
+	}
+
+	[Fact]
+	public void ALostStagesPowerUpBoxShowsTheItemCountAndItsExitFreesTheResult()
+	{
+		using (GameSession game = Stage(1))
+		{
+			Assert.True(Until(game, () => game.Find("MessageBox_PowerPlaying") != null, 1500));
+			object box = game.Find("MessageBox_PowerPlaying");
+			// the bomb page, as the box's paging shows it
+			GameSession.Call(box, "Init");
+			GameSession.Call(box, "Create", Enum.Parse(game.Game.GetType("PowerUp", true), "Item_Bomb"));
+			Assert.Contains("Fnt_ItemCount: SpriteText \"0\"", game.Run("frames 30", "dump MessageBox_PowerPlaying(Clone)"));
+			// the fail result waits for the box; closed, its retry opens the Ready box
+			Assert.True((bool)Get(game.Find("Popup_Result"), "OnAnimPopupResult"));
+			game.Run("click Btn_PowerPlayingExit", "frames 30");
+			Assert.False((bool)Get(game.Find("Popup_Result"), "OnAnimPopupResult"));
+			Assert.Contains("MessageBox_Ready(Clone)", game.Run("click Btn_ReGame", "frames 30", "dump Mng_MessageBox"));
+		}
+	}
 }
