@@ -544,4 +544,24 @@ public class BoxTests : IDisposable
 			}
 		}
 	}
+
+	[Fact]
+	public void AFillingBottleLightsTheJuiceBadgeAndTheHomeMenusNewBadge()
+	{
+		// the refrigerator's lesson done, the apple bottle a third full
+		using (GameSession game = LobbyAt(null, g => { object t = g.Static("GameData", "tutorial"); t.GetType().GetField("GetRefrigerator").SetValue(t, 1); }, "KillAppleCount", 30))
+		{
+			game.Run("click Btn_Play", "frames 30");
+			Assert.Contains("NewIcon:", Screen(game, "Btn_HomeMenu"));
+			Assert.Contains("NewIcon:", Screen(game, "Btn_Refrigerator"));
+			Assert.DoesNotContain("NewIcon:", Screen(game, "Btn_Cat"));
+		}
+	}
+
+	[Fact]
+	public void TheOptionsShowTheClientVersion()
+	{
+		using (GameSession game = Lobby())
+			Assert.Contains("Fnt_Version: SpriteText \"Ver - 1.0.0\"", game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "dump MessageBox_Option(Clone)"));
+	}
 }

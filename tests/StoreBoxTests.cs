@@ -371,4 +371,18 @@ public class StoreBoxTests : IDisposable
 			Assert.Contains("no active object", game.Run("dump TalkBalloon"));
 		}
 	}
+
+	[Fact]
+	public void TheLimitedPackageBoxIsLeftByItsExitWithoutBuying()
+	{
+		using (Server())
+		using (GameSession game = Lobby(GiftTaken))
+		{
+			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
+			game.Run("send Mng_BtnFunction GoSaleStore", "frames 30", "send MessageBox_SaleStore(Clone) ShowLimitedPackageGold", "frames 30");
+			Pause();
+			Assert.Contains("no active object", game.Run("click Btn_LimitedPackageExit", "frames 30", "dump MessageBox_LimitedPackage(Clone)"));
+			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", game.Run("dump MessageBox_SaleStore(Clone)"));
+		}
+	}
 }
