@@ -80,9 +80,12 @@ public static partial class Prefabs
 					break;
 				case "MessageBox_PowerPlaying":
 				{
-					// the count of the item a page sells; the box closes on its exit (the fail result waits for it)
+					// the count of the item a page sells, the page buttons; the box closes on its exit (the fail
+					// result waits for it)
 					MessageBox_PowerPlaying box = template.GetComponent<MessageBox_PowerPlaying>();
 					Text(box.Go_ItemCount, "Fnt_ItemCount");
+					Button(template, "Btn_Left", box, "Left");
+					Button(template, "Btn_Right", box, "Right");
 					Button(template, "Btn_PowerPlayingExit", box, "Die");
 					break;
 				}
