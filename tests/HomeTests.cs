@@ -474,7 +474,7 @@ public class HomeTests : IDisposable
 			Thread.Sleep(550);
 			game.Run("click Btn_Ok", "frames 30");
 			Thread.Sleep(550);
-			Assert.Contains("\"UICatRewardWait\"", game.Run("click Btn_HomeMenu", "click Btn_Cat", "frames 30", "dump MessageBox_CatReward(Clone)"));
+			Assert.Contains("\"Your cat is out\"", game.Run("click Btn_HomeMenu", "click Btn_Cat", "frames 30", "dump MessageBox_CatReward(Clone)"));
 			Assert.Equal(paid, Get(game, "Gold") + Get(game, "Cash"));
 		}
 	}
@@ -487,12 +487,12 @@ public class HomeTests : IDisposable
 			GoHome(game);
 			string box = game.Run("click Btn_Furniture", "frames 30", "click Btn_ChangeCarpet", "frames 30", "dump MessageBox_Furniture");
 			Assert.Contains("Furniture_Carpet_01: MB_Furniture_Setting", box);
-			Assert.Contains("Fnt_FurnitureName: SpriteText \"CARPET0\"", box);
+			Assert.Contains("Fnt_FurnitureName: SpriteText \"Straw Mat\"", box);
 			Thread.Sleep(550);
 			game.Run("click Btn_Exit", "frames 30");
 			Thread.Sleep(550);
 			game.Run("frames 30");
-			Assert.Contains("MessageBox_Refrigerator(Clone): MessageBox_Refrigerator", game.Run("click Btn_Refrigerator", "frames 30", "dump Mng_MessageBox"));
+			Assert.Contains("MessageBox_Refrigerator: MessageBox_Refrigerator", game.Run("click Btn_Refrigerator", "frames 30", "dump Mng_MessageBox"));
 		}
 	}
 }

@@ -127,6 +127,11 @@ namespace UnityEngine
 			{
 				foreach (string prefab in prefabs) list.Add(Load(path.TrimEnd('/') + "/" + prefab, typeof(GameObject)));
 			}
+			// a path that names one prefab loads that prefab
+			else if (systemTypeInstance == typeof(GameObject))
+			{
+				list.Add(Load(path, typeof(GameObject)));
+			}
 			return list.Where(o => o != null).ToArray();
 		}
 
