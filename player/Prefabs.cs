@@ -126,8 +126,14 @@ public static partial class Prefabs
 					Button(template, "Btn_Link", template.GetComponent<MessageBox_SocialLogin>(), "Link");
 					break;
 				case "MiniBox_ClearReward":
-					Button(template, "Btn_GetReward", template.GetComponent<MiniBox_ClearReward>(), "GetReward");
+				{
+					MiniBox_ClearReward box = template.GetComponent<MiniBox_ClearReward>();
+					Button(template, "Btn_GetReward", box, "GetReward");
+					// each reward in a slot of its own, which the box hides when it gives none of it
+					foreach (SpriteText reward in new[] { box.Fnt_GemSeed, box.Fnt_GoldenSeed, box.Fnt_Blueprit })
+						reward.transform.SetParent(Child(template, "Go_" + reward.name.Substring(4)).transform, false);
 					break;
+				}
 			}
 		}
 
