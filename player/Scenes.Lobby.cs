@@ -10,6 +10,10 @@ public static partial class Scenes
 		Mng_BtnFunction btn = Root("Mng_BtnFunction", typeof(Mng_BtnFunction)).GetComponent<Mng_BtnFunction>();
 		Root("Mng_DailyMission", typeof(Mng_DailyMission));
 
+		// the map's manager starts before the lobby's: it takes the day's missions and clears the popup
+		// queue that the lobby's start then fills (a map opened after a stage)
+		GameObject stageRoot = Root("Mng_Stage", typeof(Mng_Stage));
+
 		// the two panels and their cameras: home (_Main, mainCamera) and stage map (_Stage, stageCamera)
 		GameObject mainRoot = Root("Mng_Main", typeof(Mng_Main));
 		Mng_Main main = mainRoot.GetComponent<Mng_Main>();
@@ -31,7 +35,6 @@ public static partial class Scenes
 		// stage map panel: back home, normal/hard, the map's menu buttons, the home menu
 		GameObject map = main._Stage;
 		Button(map, "Btn_Home", btn, "StageFromMain");
-		GameObject stageRoot = Root("Mng_Stage", typeof(Mng_Stage));
 		Mng_Stage stage = stageRoot.GetComponent<Mng_Stage>();
 		stage.Btn_SATI = Button(map, "Btn_SATI", btn, "GoSATIStore").gameObject;
 		stage.Btn_MiniSATI = Button(map, "Btn_MiniSATI", btn, "GoMiniSATIStore").gameObject;

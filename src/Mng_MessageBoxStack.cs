@@ -88,6 +88,7 @@ public class Mng_MessageBoxStack : MonoBehaviour {
 				return;
 			}
 			IsStart = true;
+			IsNextPopupShow = false;	// a box closed while the stack was idle does not let the first one pass
 			StartCoroutine (StartStackCoroutine());
 		}
 	}

@@ -341,4 +341,32 @@ public class LobbyTests
 			Assert.Contains("Go_StageIndicate: SkeletonAnimation", Screen(game, "Stage2-1"));
 		}
 	}
+
+	[Fact]
+	public void StartUpPopupsRunOneAfterAnotherFromHomeAndOnTheMapOpenedAfterAStage()
+	{
+		foreach (bool afterStage in new[] { false, true })
+			using (GameSession game = Returning("ClearEpisode", 1, "ClearRound", 5, "Level", 5))
+			{
+				// after a stage the lobby opens on the map; from home (the gift checked there, offline) play
+				// opens it, with a mission of the day done
+				if (afterStage) game.Game.GetType("Setting").GetField("MainSceneState").SetValue(null, 1);
+				ToLobby(game);
+				string[] boxes = afterStage ? new[] { "MessageBox_Yes", "MessageBox_SpecialPurchase", "click Btn_Ok" }
+					: new[] { "MessageBox_DailyMission", "MessageBox_Yes", "key Escape" };
+				if (!afterStage)
+				{
+					object daily = game.Find("Mng_DailyMission");
+					object mission = ((System.Collections.IList)GameSession.Call(daily, "GetMission"))[0];
+					GameSession.Call(daily, "AddValue", GameSession.Field(mission, "mKind"), GameSession.Call(GameSession.Field(mission, "GoalCount"), "get"));
+					game.Run("click Btn_Play", "frames 30");
+				}
+				// the first box alone, the next once it is closed
+				string open = Screen(game, "Mng_MessageBox");
+				Assert.Contains(boxes[0] + "(Clone)", open);
+				Assert.DoesNotContain(boxes[1] + "(Clone)", open);
+				Back(game, boxes[2]);
+				Assert.Contains(boxes[1] + "(Clone)", Screen(game, "Mng_MessageBox"));
+			}
+	}
 }
