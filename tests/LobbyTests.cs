@@ -369,4 +369,22 @@ public class LobbyTests
 				Assert.Contains(boxes[1] + "(Clone)", Screen(game, "Mng_MessageBox"));
 			}
 	}
+
+	[Fact]
+	public void TheEpisode3ActClearRewardIsTakenAndHardModeOpensAfter()
+	{
+		using (GameSession game = Returning("ClearEpisode", 3, "ClearRound", 0))
+		{
+			ToLobby(game);
+			// two words from the tutorial, then the reward: 20 gems and gold, no blueprint
+			game.Run("click Btn_Play", "frames 60", "click Btn_TalkBalloon", "frames 30", "click Btn_TalkBalloon", "frames 60");
+			Assert.DoesNotContain("Go_Blueprit", Screen(game, "MiniBox_ClearReward(Clone)"));
+			game.Run("click Btn_GetReward", "frames 60");
+			Assert.Equal(20, game.User("Cash"));
+			Assert.DoesNotContain("MiniBox_ClearReward(Clone)", Screen(game, "Mng_MessageBox"));
+			Back(game, "click Btn_Pass");
+			game.Run("click Btn_HardMode", "frames 60");
+			Assert.Contains("ModeLevel = 1", game.Run("prefs"));
+		}
+	}
 }
