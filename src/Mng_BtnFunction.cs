@@ -264,6 +264,14 @@ public class Mng_BtnFunction : MonoBehaviour
 
 	public void GoMiniSATIStore()
 	{
+		// locked while Mng_LoaduserInfo draws its lock: no capsule coupon, no pet and stage 1-8 not cleared
+		if (GameData.items.NormalCapsuleCupon.get() <= 0 && GameData.items.RareCapsuleCupon.get() <= 0 && GameData.pets.Count <= 0
+			&& GameData.userinfo.ClearRound.get() < 8 && GameData.userinfo.ClearEpisode.get() <= 0)
+		{
+			ShowLockMessage(1, 8);
+			return;
+		}
+
 		FrequencyFunction.OneShotAudio("Sounds/UI/button_click");
 
 		if (Mng_MessageBox.instance != null)
@@ -272,6 +280,10 @@ public class Mng_BtnFunction : MonoBehaviour
 
 	public void GoRefrigerator()
 	{
+		// opens after its lesson, which opens it once itself
+		if (GameData.tutorial.GetRefrigerator <= 0 && !Mng_MainTutorial.Instance.IsTutorial)
+			return;
+
 		FrequencyFunction.OneShotAudio("Sounds/UI/button_click");
 
 		CloseHomeMenu();

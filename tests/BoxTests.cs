@@ -303,9 +303,11 @@ public class BoxTests : IDisposable
 		}
 	}
 
-	// The refrigerator from the stage map's home menu.
+	// The refrigerator from the stage map's home menu, once its lesson is done.
 	static string Refrigerator(GameSession game)
 	{
+		object tutorial = game.Static("GameData", "tutorial");
+		tutorial.GetType().GetField("GetRefrigerator").SetValue(tutorial, 1);
 		game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
 		return Screen(game, "MessageBox_Refrigerator(Clone)");
 	}
@@ -424,7 +426,8 @@ public class BoxTests : IDisposable
 	[Fact]
 	public void DictionaryPagesOfHeroesPetsAndFruitsShowWhatWasSeen()
 	{
-		using (GameSession game = Lobby())
+		// the pet menu opens from stage 1-8 on
+		using (GameSession game = Lobby("ClearRound", 8))
 		{
 			// apples met in play
 			game.StaticCall("BookManager", "AddObjectToCollection", "Enemies", 10);

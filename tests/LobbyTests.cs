@@ -387,4 +387,17 @@ public class LobbyTests
 			Assert.Contains("ModeLevel = 1", game.Run("prefs"));
 		}
 	}
+
+	[Fact]
+	public void ThePetMenuAndTheRefrigeratorStayLockedForANewPlayer()
+	{
+		using (GameSession game = Returning())
+		{
+			ToLobby(game);
+			string screen = game.Run("click Btn_Play", "frames 30", "click Btn_MiniSATI", "click Btn_Refrigerator", "frames 30", "dump Mng_MessageBox");
+			Assert.Contains("Fnt_Message: SpriteText \"UICleartoSomeStage\"", screen);
+			Assert.DoesNotContain("MessageBox_SATI_MINISATI(Clone)", screen);
+			Assert.DoesNotContain("MessageBox_Refrigerator(Clone)", screen);
+		}
+	}
 }
