@@ -957,8 +957,8 @@ public static class GameData
 		if (IsValidGetShareReward())
 		{
 			userinfo.ShareRewardTime = GetCurrentServerTime();
-			userinfo.Cash.Add(ShareRewardCash);
-			SaveGameData();
+			Mng_Wallet.Instance.GetCash(ShareRewardCash, true);
+			Mng_Wallet.Instance.RenewCash(null);
 		}
 
 		if (rewardBadge != null)

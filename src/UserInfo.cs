@@ -93,8 +93,8 @@ public class UserInfo
 			return;
 
 		IsGetFBRewardFlag.set(1);
-		Cash.Add(FBRewardCash);
-		GameData.SaveGameData();
+		Mng_Wallet.Instance.GetCash(FBRewardCash, true);
+		Mng_Wallet.Instance.RenewCash(null);
 	}
 
 	/// <summary>

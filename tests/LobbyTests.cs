@@ -400,4 +400,19 @@ public class LobbyTests
 			Assert.DoesNotContain("MessageBox_Refrigerator(Clone)", screen);
 		}
 	}
+
+	[Fact]
+	public void TheFacebookAndShareGemsShowOnTheLobbyLabelAndCountAsEarned()
+	{
+		using (GameSession game = Returning())
+		{
+			ToLobby(game);
+			game.Run("click Btn_Facebook", "frames 60");
+			Assert.Contains("Fnt_Cash: SpriteText \"10\"", Screen(game, "Fnt_Cash"));
+			game.StaticCall("GameData", "GetShareReward", new object[] { null });
+			game.Run("frames 60");
+			Assert.Contains("Fnt_Cash: SpriteText \"15\"", Screen(game, "Fnt_Cash"));
+			Assert.Equal(15u, (uint)GameSession.Field(game.StaticCall("RecordManager", "GetRecord"), "CountGetCash"));
+		}
+	}
 }
