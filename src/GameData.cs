@@ -188,6 +188,7 @@ public static class GameData
 
 		satis = new List<SATI>();
 		satis.Add(new SATI(0, 0, 0));
+		BookManager.AddObjectToCollection("SATI", 0);
 
 		compulsionReward.R0 = 0;
 		compulsionReward.R1 = 0;

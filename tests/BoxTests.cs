@@ -547,4 +547,16 @@ public class BoxTests : IDisposable
 			}
 		}
 	}
+
+	[Fact]
+	public void TheNewPlayersOwnHeroIsInTheBook()
+	{
+		using (GameSession game = Lobby("ClearRound", 8))
+		{
+			game.Run("click Btn_Play", "frames 30", "click Btn_MiniSATI", "frames 30", "click Btn_Book", "frames 30", "click RBtn_SATIView");
+			// hero 0 in colour, hero 1 (not had yet) a silhouette
+			Assert.Equal(3f, Brightness(FrameSprite(game, 0, "Satis")));
+			Assert.Equal(0f, Brightness(FrameSprite(game, 1, "Satis")));
+		}
+	}
 }
