@@ -120,7 +120,11 @@ public static class GameData
 		OnSuccessLoad = false;
 
 		if (string.IsNullOrEmpty(saveData))
+		{
+			// a new player: the first hero goes in the book, as each later one does (GetSATI)
+			BookManager.AddObjectToCollection("SATI", 0);
 			return;
+		}
 
 		Hashtable root = JSON.JsonDecode(Encryptor.GetDecryptString(saveData, true)) as Hashtable;
 		if (root == null)
@@ -188,7 +192,6 @@ public static class GameData
 
 		satis = new List<SATI>();
 		satis.Add(new SATI(0, 0, 0));
-		BookManager.AddObjectToCollection("SATI", 0);
 
 		compulsionReward.R0 = 0;
 		compulsionReward.R1 = 0;
