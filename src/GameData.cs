@@ -120,7 +120,11 @@ public static class GameData
 		OnSuccessLoad = false;
 
 		if (string.IsNullOrEmpty(saveData))
+		{
+			// a new player: the first hero goes in the book, as each later one does (GetSATI)
+			BookManager.AddObjectToCollection("SATI", 0);
 			return;
+		}
 
 		Hashtable root = JSON.JsonDecode(Encryptor.GetDecryptString(saveData, true)) as Hashtable;
 		if (root == null)
@@ -957,8 +961,8 @@ public static class GameData
 		if (IsValidGetShareReward())
 		{
 			userinfo.ShareRewardTime = GetCurrentServerTime();
-			userinfo.Cash.Add(ShareRewardCash);
-			SaveGameData();
+			Mng_Wallet.Instance.GetCash(ShareRewardCash, true);
+			Mng_Wallet.Instance.RenewCash(null);
 		}
 
 		if (rewardBadge != null)

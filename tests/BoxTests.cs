@@ -282,9 +282,11 @@ public class BoxTests : IDisposable
 		}
 	}
 
-	// The refrigerator from the stage map's home menu.
+	// The refrigerator from the stage map's home menu, once its lesson is done.
 	static string Refrigerator(GameSession game)
 	{
+		object tutorial = game.Static("GameData", "tutorial");
+		tutorial.GetType().GetField("GetRefrigerator").SetValue(tutorial, 1);
 		game.Run("click Btn_Play", "frames 30", "click Btn_HomeMenu", "click Btn_Refrigerator", "frames 30");
 		return Screen(game, "MessageBox_Refrigerator");
 	}
@@ -404,7 +406,8 @@ public class BoxTests : IDisposable
 	[Fact]
 	public void DictionaryPagesOfHeroesPetsAndFruitsShowWhatWasSeen()
 	{
-		using (GameSession game = Lobby())
+		// the pet menu opens from stage 1-8 on
+		using (GameSession game = Lobby("ClearRound", 8))
 		{
 			// apples met in play
 			game.StaticCall("BookManager", "AddObjectToCollection", "Enemies", 10);
@@ -554,5 +557,17 @@ public class BoxTests : IDisposable
 	{
 		using (GameSession game = Lobby())
 			Assert.Contains("Fnt_Version: SpriteText \"Ver - 1.0.0\"", game.Run("click Btn_OptionMenu", "click Btn_Option", "frames 30", "dump MessageBox_Option(Clone)"));
+	}
+
+	[Fact]
+	public void TheNewPlayersOwnHeroIsInTheBook()
+	{
+		using (GameSession game = Lobby("ClearRound", 8))
+		{
+			game.Run("click Btn_Play", "frames 30", "click Btn_MiniSATI", "frames 30", "click Btn_Book", "frames 30", "click RBtn_SATIView");
+			// hero 0 in colour, hero 1 (not had yet) a silhouette
+			Assert.Equal(3f, Brightness(FrameSprite(game, 0, "Satis")));
+			Assert.Equal(0f, Brightness(FrameSprite(game, 1, "Satis")));
+		}
 	}
 }

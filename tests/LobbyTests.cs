@@ -349,6 +349,52 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void StartUpPopupsRunOneAfterAnotherFromHomeAndOnTheMapOpenedAfterAStage()
+	{
+		foreach (bool afterStage in new[] { false, true })
+			using (GameSession game = Returning("ClearEpisode", 1, "ClearRound", 5, "Level", 5))
+			{
+				// after a stage the lobby opens on the map; from home (the gift checked there, offline) play
+				// opens it, with a mission of the day done
+				if (afterStage) game.Game.GetType("Setting").GetField("MainSceneState").SetValue(null, 1);
+				ToLobby(game);
+				string[] boxes = afterStage ? new[] { "MessageBox_Yes", "MessageBox_SpecialPurchase", "click Btn_Ok" }
+					: new[] { "MessageBox_DailyMission", "MessageBox_Yes", "key Escape" };
+				if (!afterStage)
+				{
+					object daily = game.Find("Mng_DailyMission");
+					object mission = ((System.Collections.IList)GameSession.Call(daily, "GetMission"))[0];
+					GameSession.Call(daily, "AddValue", GameSession.Field(mission, "mKind"), GameSession.Call(GameSession.Field(mission, "GoalCount"), "get"));
+					game.Run("click Btn_Play", "frames 30");
+				}
+				// the first box alone, the next once it is closed
+				string open = Screen(game, "Mng_MessageBox");
+				Assert.Contains(boxes[0] + "(Clone)", open);
+				Assert.DoesNotContain(boxes[1] + "(Clone)", open);
+				Back(game, boxes[2]);
+				Assert.Contains(boxes[1] + "(Clone)", Screen(game, "Mng_MessageBox"));
+			}
+	}
+
+	[Fact]
+	public void TheEpisode3ActClearRewardIsTakenAndHardModeOpensAfter()
+	{
+		using (GameSession game = Returning("ClearEpisode", 3, "ClearRound", 0))
+		{
+			ToLobby(game);
+			// two words from the tutorial, then the reward: 20 gems and gold, no blueprint
+			game.Run("click Btn_Play", "frames 60", "click Btn_TalkBalloon", "frames 30", "click Btn_TalkBalloon", "frames 60");
+			Assert.DoesNotContain("Go_Blueprit", Screen(game, "MiniBox_ClearReward(Clone)"));
+			game.Run("click Btn_GetReward", "frames 60");
+			Assert.Equal(20, game.User("Cash"));
+			Assert.DoesNotContain("MiniBox_ClearReward(Clone)", Screen(game, "Mng_MessageBox"));
+			Back(game, "click Btn_Pass");
+			game.Run("click Btn_HardMode", "frames 60");
+			Assert.Contains("ModeLevel = 1", game.Run("prefs"));
+		}
+	}
+
+	[Fact]
 	public void TheReadyBoxOpenedAgainAfterAStageShowsTheTeam()
 	{
 		using (GameSession game = Returning("ClearRound", 7))
@@ -371,6 +417,34 @@ public class LobbyTests
 			Assert.Contains("Fnt_Reward: SpriteText \"+10\"", Screen(game, "Btn_Facebook"));
 			game.Run("click Btn_Facebook", "frames 30");
 			Assert.Contains("no active object", Screen(game, "Go_FacebookReward"));
+		}
+	}
+
+	[Fact]
+	public void ThePetMenuAndTheRefrigeratorStayLockedForANewPlayer()
+	{
+		using (GameSession game = Returning())
+		{
+			ToLobby(game);
+			string screen = game.Run("click Btn_Play", "frames 30", "click Btn_MiniSATI", "click Btn_Refrigerator", "frames 30", "dump Mng_MessageBox");
+			Assert.Contains("Fnt_Message: SpriteText \"Clear stage 1-8 to open this.\"", screen);
+			Assert.DoesNotContain("MessageBox_SATI_MINISATI(Clone)", screen);
+			Assert.DoesNotContain("MessageBox_Refrigerator(Clone)", screen);
+		}
+	}
+
+	[Fact]
+	public void TheFacebookAndShareGemsShowOnTheLobbyLabelAndCountAsEarned()
+	{
+		using (GameSession game = Returning())
+		{
+			ToLobby(game);
+			game.Run("click Btn_Facebook", "frames 60");
+			Assert.Contains("Fnt_Cash: SpriteText \"10\"", Screen(game, "Fnt_Cash"));
+			game.StaticCall("GameData", "GetShareReward", new object[] { null });
+			game.Run("frames 60");
+			Assert.Contains("Fnt_Cash: SpriteText \"15\"", Screen(game, "Fnt_Cash"));
+			Assert.Equal(15u, (uint)GameSession.Field(game.StaticCall("RecordManager", "GetRecord"), "CountGetCash"));
 		}
 	}
 }
