@@ -4,7 +4,8 @@ using UnityEngine;
 /// Life, speed, damage and score of the enemies by level (CVEnemiesLevel). Each kind has a base
 /// at level 0; life and damage grow by a few percent a level, speed slowly, and hard mode
 /// (mission level above 0) is tougher and pays more. Damage is what an enemy takes off the earth
-/// shield or a ship when it reaches them; speed is in screen units a second on the base screen.
+/// shield or a ship when it reaches them, as a share of a level-1 shield (CVEarthShield gives 1);
+/// speed is in screen units a second on the base screen.
 /// </summary>
 public static class CVEnemiesAbilities
 {
@@ -36,7 +37,7 @@ public static class CVEnemiesAbilities
 
 	public static float GetEnemyDamage(int MissionLevel, EnemiesType enemyType, int Level)
 	{
-		float damage = GetBase(enemyType)[2] * Mathf.Pow(DamageGrowth, ClampLevel(Level));
+		float damage = GetBase(enemyType)[2] * 0.01f * Mathf.Pow(DamageGrowth, ClampLevel(Level));
 		if (MissionLevel > 0)
 		{
 			damage *= HardDamageRate;
@@ -59,7 +60,7 @@ public static class CVEnemiesAbilities
 	/// </summary>
 	public static float GetShipLife(int MissionLevel, int Level)
 	{
-		float life = 100f * Mathf.Pow(DamageGrowth, ClampLevel(Level));
+		float life = Mathf.Pow(DamageGrowth, ClampLevel(Level));
 		if (MissionLevel > 0)
 		{
 			life *= HardLifeRate;
@@ -78,7 +79,7 @@ public static class CVEnemiesAbilities
 	}
 
 	/// <summary>
-	/// Level-0 values of a kind: {life, speed, damage, score}.
+	/// Level-0 values of a kind: {life, speed, damage, score}; damage in hundredths of a shield.
 	/// </summary>
 	static float[] GetBase(EnemiesType enemyType)
 	{
@@ -86,7 +87,7 @@ public static class CVEnemiesAbilities
 		{
 		case EnemiesType.TutorialApple0:
 		case EnemiesType.TutorialApple1:
-		case EnemiesType.TutorialApple2:		return new float[] { 10f,		60f,	5f,		10f };
+		case EnemiesType.TutorialApple2:		return new float[] { 10f,		0f,		5f,		10f };
 
 		case EnemiesType.Apple:					return new float[] { 10f,		80f,	10f,	10f };
 		case EnemiesType.AppleHard:				return new float[] { 30f,		60f,	15f,	20f };

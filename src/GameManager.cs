@@ -41,8 +41,8 @@ public class GameManager : MonoBehaviour
 	// 1 이상이면 자동 플레이 (지구가 피해를 받지 않고, 밤 맵 2)
 	public SInt					OnBot				= new SInt();
 
-	// 지구 체력 = CVEarthShield.GetHP(지구 레벨) * HealthRate (레벨 0 에서 100, 사과 한 개가 10)
-	public float				HealthRate			= 100f;
+	// 지구 체력 = CVEarthShield.GetHP(지구 레벨) * HealthRate (레벨 1 에서 1, 사과 한 개가 0.1)
+	public float				HealthRate			= 1f;
 
 	// 부활하면 이 시간 동안 적을 밀어내는 보호막이 생기고 지구는 피해를 받지 않는다
 	public float				RevivalShieldTime	= 3f;
@@ -683,7 +683,7 @@ public class GameManager : MonoBehaviour
 			earth.SaveShield();
 			if (TmpHealthRate < 1f)
 			{
-				earth.CurrentHealth = Mathf.Max(1f, earth.MaxHealth * TmpHealthRate);
+				earth.CurrentHealth = Mathf.Max(0.01f, earth.MaxHealth * TmpHealthRate);
 			}
 			earth.HideRedAlertAlpha(true);
 			earth.CreateShield(RevivalShieldTime, true);
