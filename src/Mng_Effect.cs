@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class Mng_Effect : MonoBehaviour
 {
-    public static class EffectEnemyState { public const int Slow = 0; public const int DottedDamage = 1; public const int AddDamage = 2; }
+    public static class EffectEnemyState { public const int Slow = 0; public const int DottedDamage = 3; public const int AddDamage = 1; }
     public GameObject	GO_Map;
     public Mng_BGFever	managerFever		= null;
 
