@@ -20,6 +20,8 @@ public static partial class Prefabs
 			else if (kind == "Apple1") kind = "AppleHard";
 			EnemiesType type;
 			if (Enum.TryParse(kind, out type)) enemy.enemyType = type;
+			// the danger alarm comes from the effect pool when the enemy enters the zone: none on the prefab
+			enemy.dangerAlarm = null;
 			// a solid body: shots, the earth and items are triggers that pass through it, the revive shield pushes it
 			Body(template, "Enemies", enemy is BossBaseAI ? 120f : 40f, false);
 			// a strawberry flies its own curve: its start, the turns (a sheet gives up to 8) and its end

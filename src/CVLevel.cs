@@ -68,7 +68,7 @@ public static class CVLevel
 	// 지구, 눈바람, 사운드볼
 
 	public static readonly float	YPosCenterOfEarth				= -700f;
-	public static readonly float	YPosDangerPoint					= -350f;
+	public static readonly float	YPosDangerPoint					= -150f;
 	public static readonly float	XPosOceanHeroShip				= 200f;
 
 	public static readonly float	SnowWind_MinSizeRate			= 0.8f;
