@@ -47,7 +47,8 @@ public class Mng_Wave : MonoBehaviour
 	// 스포너 시간 기준 마지막 웨이브의 끝
 	public float				StageEndTime		= 0f;
 
-	public float				FeverLastTime		= 0f;
+	// 피버 웨이브의 길이 (초): 시트의 웨이브 구분선마다 한 번
+	public float				FeverLastTime		= 8f;
 	public float				FeverEndTime		= 0f;
 
 	private bool				HasBoss				= false;
@@ -771,6 +772,7 @@ public class Mng_Wave : MonoBehaviour
 
 			WaveLevel.Add(1);
 			ShowWaveNotice();
+			StartFever();
 
 			NextWaveStartTime = (listCutLine.Count > 0) ? listCutLine[0] : StageEndTime;
 			WaveLastTime = Mathf.Max(NextWaveStartTime - PassedTime, 0.01f);
@@ -1027,6 +1029,23 @@ public class Mng_Wave : MonoBehaviour
 		{
 			GameManager.instance.FinishGame(true);
 		}
+	}
+
+	/// <summary>
+	/// A wave cut line of the sheet starts a fever wave: the flash clears the field and turns the
+	/// spawner on again (Mng_Effect), then for FeverLastTime seconds apples and oranges come
+	/// golden while the other spawners and the wave bar hold.
+	/// </summary>
+	private void StartFever()
+	{
+		if (waveType == WaveCategory.Fever)
+			return;
+
+		waveType = WaveCategory.Fever;
+		OnSpawner = false;
+		FeverEndTime = Mng_Timer.PlayTime + FeverLastTime;
+		Mng_Score.instance.CountFever.Add(1);
+		Mng_Effect.instance.StartFever();
 	}
 
 	/// <summary>
