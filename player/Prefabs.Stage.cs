@@ -21,6 +21,7 @@ public static partial class Prefabs
 			EnemiesType type;
 			if (Enum.TryParse(kind, out type)) enemy.enemyType = type;
 			// the danger alarm comes from the effect pool when the enemy enters the zone: none on the prefab
+			UnityEngine.Object.DestroyImmediate(enemy.dangerAlarm.gameObject, true);
 			enemy.dangerAlarm = null;
 			// a solid body: shots, the earth and items are triggers that pass through it, the revive shield pushes it
 			Body(template, "Enemies", enemy is BossBaseAI ? 120f : 40f, false);
