@@ -191,8 +191,8 @@ public class StageTests
 	{
 		using (GameSession game = Stage(1))
 		{
-			Assert.Equal(100f, Health(game));
-			Assert.True(Until(game, () => Health(game) < 100f, 600));
+			Assert.Equal(1f, Health(game));
+			Assert.True(Until(game, () => Health(game) < 1f, 600));
 			Assert.Contains("TextDamage(Clone): TextDamage", game.Run("dump"));
 			Assert.Equal("Play", State(game));
 
@@ -261,11 +261,11 @@ public class StageTests
 			// used: the earth is whole again behind the revive shield for its time, play goes on
 			string screen = game.Run("click Btn_Revival", "dump");
 			Assert.Equal("Play", State(game));
-			Assert.Equal(100f, Health(game));
+			Assert.Equal(1f, Health(game));
 			Assert.Equal(1, Saved(game, "items", "RevivalItemCount"));
 			Assert.Contains("Item_Shield(Clone): Item_Shield", screen);
 			game.Run("frames 120");
-			Assert.Equal(100f, Health(game));
+			Assert.Equal(1f, Health(game));
 			Assert.Contains("no active object", game.Run("dump Item_Shield(Clone)"));
 
 			// the next fall offers the last item; letting the time run out ends the stage and keeps it
@@ -468,7 +468,7 @@ public class StageTests
 			Assert.Equal("GameOver", State(game));
 			game.Run("frames 30", "click Btn_FreeRevive", "frames 10");
 			Assert.Equal("Play", State(game));
-			Assert.Equal(100f, Health(game));
+			Assert.Equal(1f, Health(game));
 
 			// the next fall ends the stage, even with another video there
 			CallStatic(game, "ADCAdManager", "SetVideoAvailable", "FreeRevival", true);
@@ -498,6 +498,95 @@ public class StageTests
 			Assert.Equal(1, (int)GameSession.Call(Get(game.Find("Mng_Score"), "CountKillBoss"), "get"));
 			Assert.Contains("GO_ResultClear:", game.Run("frames 10", "dump Popup_Result(Clone)"));
 			Assert.Equal(1, (int)Get(Record(game, 9), "ClearCount"));
+		}
+	}
+
+	static string WaveType(GameSession game)
+	{
+		return game.Static("Mng_Wave", "waveType").ToString();
+	}
+
+	[Fact]
+	public void ALateStagePlaysTheFruitsAndTheDropShipOfItsSheet()
+	{
+		// stage 1-28, its dialogue read before: the newest fruits come in turn, the drop ship at 12 s
+		using (GameSession game = Stage(27, g => Save(g, "userinfo", "ClearRound", 28)))
+		{
+			HashSet<string> kinds = new HashSet<string>();
+			Until(game, () => { kinds.UnionWith(Enemies(game).Select(e => Get(e, "enemyType").ToString())); return kinds.Count >= 5; }, 600);
+			Assert.Subset(kinds, new HashSet<string> { "Apple", "Strawberry", "Pineapple", "DropShipWatermelon", "Watermelon" });
+		}
+	}
+
+	[Fact]
+	public void AWaveCutLineStartsAFeverOfGoldenFruitThatEndsInItsTime()
+	{
+		using (GameSession game = Stage(11, g => Save(g, "userinfo", "ClearRound", 12)))
+		{
+			Assert.True(Until(game, () => WaveType(game) == "Fever", 900));
+			object score = game.Find("Mng_Score");
+			Assert.Equal(1, (int)GameSession.Call(Get(score, "CountFever"), "get"));
+			Assert.True((bool)Get(score, "OnFever"));
+			Assert.True(Until(game, () => Enemies(game).Any(e => Get(e, "enemyType").ToString() == "GoldenApple"), 240));
+			Assert.True(Until(game, () => WaveType(game) == "Normal", 240));
+			Assert.False((bool)Get(score, "OnFever"));
+		}
+	}
+
+	static string Shown(object effect)
+	{
+		return (string)Get(Get(GameSession.Call(Get(Get(effect, "anim"), "state"), "GetCurrent", 0), "animation"), "name");
+	}
+
+	[Fact]
+	public void TheFirePetsDottedDamageShowsFireAndTheElectricityPetsAddedDamageElectricity()
+	{
+		using (GameSession game = Stage(1))
+		{
+			object enemy = null;
+			Assert.True(Until(game, () => (enemy = Enemies(game).FirstOrDefault()) != null, 300));
+			GameSession.Call(enemy, "BeDottedDamaged", 0, 0.001f, 5f);
+			enemy.GetType().GetMethod("BeAddDamageRate", new[] { typeof(float), typeof(float) }).Invoke(enemy, new object[] { 0.5f, 5f });
+			object state = Get(enemy, "specialState");
+			Assert.Equal("state_fire", Shown(Get(state, "TmpDottedDamaged")));
+			Assert.Equal("state_elec", Shown(Get(state, "TmpAddDamage")));
+		}
+	}
+
+	[Fact]
+	public void OnlyAnEnemyKilledInTheDangerZoneAboveTheSurfaceCountsAsADangerKill()
+	{
+		using (GameSession game = Stage(1))
+		{
+			object score = game.Find("Mng_Score");
+			object at = Activator.CreateInstance(game.Game.GetType("UnityEngine.Vector3", true));
+			object turn = game.Static("UnityEngine.Quaternion", "identity");
+			object enemy = null;
+			Assert.True(Until(game, () => (enemy = Enemies(game).FirstOrDefault(e => !(bool)GameSession.Call(e, "IsDangerArea"))) != null, 300));
+			GameSession.Call(enemy, "OnDamage", 1000f, at, turn, true, false);
+			Assert.Equal(0, (int)GameSession.Call(Get(score, "DangerCountTotal"), "get"));
+
+			Assert.True(Until(game, () => (enemy = Enemies(game).FirstOrDefault(e => (bool)GameSession.Call(e, "IsDangerArea"))) != null, 900));
+			GameSession.Call(enemy, "OnDamage", 1000f, at, turn, true, false);
+			Assert.Equal(1, (int)GameSession.Call(Get(score, "DangerCountTotal"), "get"));
+		}
+	}
+
+	[Fact]
+	public void TheTutorialsPracticeApplesStandStill()
+	{
+		using (GameSession game = new GameSession())
+		{
+			game.Run("key Space");
+			object apple = null;
+			Assert.True(Until(game, () =>
+			{
+				if (WaitsForATouch(game)) game.Run("touch 320 300", "release");
+				return (apple = game.Find("Enemies_AppleTutorial")) != null;
+			}, 3000));
+			float y = Y(apple);
+			game.Run("frames 150");
+			Assert.Equal(y, Y(apple));
 		}
 	}
 }
