@@ -156,6 +156,10 @@ public static partial class Prefabs
 				// the zigzag a line of oranges follows: its start, up to 7 turns (or a sheet's 8) and its end
 				Points(template.GetComponent<OrangePath>().Path, 10);
 				break;
+			case "CarrierEffect":
+				// what flies a bonus to the score: its curve from where it was won to the score (start, two bends, end)
+				Points(template.GetComponent<CarrierEffect>().Path, 4);
+				break;
 			case "EatingItem":
 				// a dropped seed or item: it falls to the earth and is picked up there
 				Body(template, "EatingItems", 30f, true);
