@@ -500,4 +500,23 @@ public class StageTests
 			Assert.Equal(1, (int)Get(Record(game, 9), "ClearCount"));
 		}
 	}
+
+	[Fact]
+	public void ALevelUpAtTheResultShowsItsLightsAndTheResultGoesOn()
+	{
+		// one exp short of the next level: even a lost stage's exp levels the player up
+		using (GameSession game = Stage(1, g => Save(g, "userinfo", "Exp", 99)))
+		{
+			Assert.True(Until(game, () => game.Find("Popup_Result") != null, 1800));
+			// after the count-up the level-up popup's clip plays out, then its lights come on
+			Assert.True(Until(game, () => game.Run("dump Popup_Result(Clone)").Contains("GO_LevelUp:"), 900));
+			Assert.True(Until(game, () => game.Run("dump Popup_Result(Clone)").Contains("GO_Lights:"), 60));
+			Assert.Contains("Lbl_UserLevel: SpriteText \"2\"", game.Run("dump Popup_Result(Clone)"));
+
+			// the back key closes it and the result goes on to the lost stage's power-up offer
+			System.Threading.Thread.Sleep(600);
+			Assert.Contains("GO_ResultDefault:", game.Run("key Escape", "dump Popup_Result(Clone)"));
+			Assert.True(Until(game, () => game.Find("MessageBox_PowerPlaying") != null, 600));
+		}
+	}
 }

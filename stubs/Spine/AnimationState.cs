@@ -41,11 +41,12 @@ namespace Spine
 		readonly List<TrackEntry> tracks = new List<TrackEntry>();
 		readonly ExposedList<Event> events = new ExposedList<Event>();
 
-		// Animations come from the skeleton data; without it each named animation is empty, so it
-		// lasts 0 seconds: a non-looping one completes on the next update, a looping one runs on.
+		// Animations come from the skeleton data; without it each named animation is empty and
+		// lasts a nominal 1 second (as missing art gets a blank placeholder): a non-looping one
+		// completes and is removed after 1 s, a looping one completes once a lap.
 		Animation FindAnimation(string animationName)
 		{
-			return new Animation(animationName, new List<CurveTimeline>(), 0);
+			return new Animation(animationName, new List<CurveTimeline>(), 1);
 		}
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
@@ -158,7 +159,7 @@ namespace Spine
 				float endTime = current.EndTime;
 				if (current.loop)
 				{
-					// Once per lap; a looping empty animation has no laps and never completes.
+					// Once per lap; a looping animation of no length has no laps and never completes.
 					if (endTime > 0 && current.lastTime >= 0)
 					{
 						int laps = (int)(current.time / endTime);
