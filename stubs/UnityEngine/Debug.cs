@@ -10,17 +10,7 @@ namespace UnityEngine
 			Console.WriteLine(message == null ? "Null" : message.ToString());
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogError(object message)
-		{
-			Log(message);
-		}
-
-		public static void LogError(object message, Object context)
 		{
 			Log(message);
 		}

@@ -5,13 +5,5 @@ namespace UnityEngine
 {
 	public class MissingComponentException : Exception
 	{
-		public MissingComponentException()
-		{
-		}
-
-		public MissingComponentException(string message)
-			: base(message)
-		{
-		}
 	}
 }

@@ -104,11 +104,6 @@ namespace UnityEngine
 		// The host's list of the prefabs a folder holds (the assets are not here); null lists none.
 		public static Func<string, string[]> PrefabsInFolder;
 
-		public static Object[] LoadAll(string path)
-		{
-			return LoadAll(path, typeof(Object));
-		}
-
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{
 			List<Object> list = new List<Object>();

@@ -55,12 +55,6 @@ namespace UnityEngine
 			Start(postData ?? new byte[0], h);
 		}
 
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-		{
-			this.url = url;
-			Start(postData ?? new byte[0], headers);
-		}
-
 		// True once the response (or the failure) is in.
 		public bool isDone
 		{
