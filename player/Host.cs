@@ -210,7 +210,8 @@ public sealed class Host
 	// The text a component shows on screen: its Text/text member, where it has one (SpriteText, buttons, bars).
 	static string ShownText(Component c)
 	{
-		foreach (string member in new[] { "Text", "text" })
+		// a label's text, or the animation a Spine skeleton plays
+		foreach (string member in new[] { "Text", "text", "AnimationName" })
 		{
 			PropertyInfo p = c.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
 			if (p != null && p.PropertyType == typeof(string) && p.GetIndexParameters().Length == 0) return (string)p.GetValue(c);
