@@ -26,6 +26,8 @@ public static partial class Scenes
 		Child(rc, "StoreKitXFruitAttacks", typeof(StoreKitXFruitAttacks));
 		// the ad and analytics service lives on across scenes under it
 		Child(rc, "FusePoweredManager", typeof(FusePoweredManager));
+		// the lessons go on across scenes (the refrigerator lesson leads from the map into the home and on there)
+		Child(rc, "Mng_MainTutorial", typeof(Mng_MainTutorial));
 
 		Root("Login", typeof(CheckLogin));
 

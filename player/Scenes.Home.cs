@@ -72,7 +72,6 @@ public static partial class Scenes
 		Mng_CheckNotification noti = Root("Mng_CheckNotification", typeof(Mng_CheckNotification)).GetComponent<Mng_CheckNotification>();
 		noti.NotiIcons_Juice = new[] { Child(refrigerator, "NewIcon") };
 		noti.NotiIcons_Cat = new[] { Child(cat, "NewIcon") };
-		Root("Mng_MainTutorial", typeof(Mng_MainTutorial));
 		// the dimming layer behind the boxes
 		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));
 		Root("BackButtonManager", typeof(BackButtonManager));

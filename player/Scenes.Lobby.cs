@@ -95,7 +95,6 @@ public static partial class Scenes
 		noti.NotiIcons_New = new[] { Child(info.Go_HomeBtn, "NewIcon") };
 		noti.NotiIcons_Juice = new[] { Child(refrigeratorBtn, "NewIcon") };
 		noti.NotiIcons_Cat = new[] { Child(catBtn, "NewIcon") };
-		Root("Mng_MainTutorial", typeof(Mng_MainTutorial));
 		Root("Mng_Upgrade", typeof(Mng_Upgrade));
 		// the dimming layer behind the boxes: a screen-size button (a tap closes the top box)
 		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));

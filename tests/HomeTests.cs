@@ -495,4 +495,28 @@ public class HomeTests : IDisposable
 			Assert.Contains("MessageBox_Refrigerator: MessageBox_Refrigerator", game.Run("click Btn_Refrigerator", "frames 30", "dump Mng_MessageBox"));
 		}
 	}
+
+	[Fact]
+	public void TheRefrigeratorLessonLeadsFromTheMapIntoTheHomeAndEndsThere()
+	{
+		using (GameSession game = Lobby())
+		{
+			// stage 1-6 just cleared, the lesson not taken: back home and to the map again
+			Set(game, "ClearRound", 6);
+			object tutorial = game.Static("GameData", "tutorial");
+			tutorial.GetType().GetField("GetRefrigerator").SetValue(tutorial, 0);
+			game.Run("click Btn_Home", "frames 60", "click Btn_Play", "frames 60");
+			// each page and pointer goes on with a tap, on into the home, where it opens the refrigerator
+			bool opened = false;
+			for (int i = 0; i < 40 && (int)tutorial.GetType().GetField("GetRefrigerator").GetValue(tutorial) != 1; i++)
+			{
+				string screen = game.Run("dump Mng_CreateTutorialItem");
+				game.Run(screen.Contains("Btn_TalkBalloon:") ? "click Btn_TalkBalloon" : "click Btn_Click", "frames 60");
+				opened |= game.Run("dump Mng_MessageBox").Contains("MessageBox_Refrigerator: MessageBox_Refrigerator");
+			}
+			Assert.Equal(1, (int)tutorial.GetType().GetField("GetRefrigerator").GetValue(tutorial));
+			Assert.Equal(6, (int)game.Static("UnityEngine.Application", "loadedLevel"));
+			Assert.True(opened);
+		}
+	}
 }
