@@ -2,7 +2,6 @@
 // refrigerator, heroes and passive skills, opened from the lobby's buttons as the player opens them.
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -63,7 +62,6 @@ public class BoxTests : IDisposable
 		return "DailyGift\tstring\t{\"DailyGift\":\"" + day.ToString("yyyyMMdd") + "\"}\n";
 	}
 
-	// The stand-in server on a free port, the game's server names sent to it.
 	static void Set(object sint, object value)
 	{
 		GameSession.Call(sint, "set", value);

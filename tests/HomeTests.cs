@@ -1,7 +1,6 @@
 // The home scene (6: furniture, farming, cats) and the helpers (pets: inventory, upgrade, sell, fusion, pickup).
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;

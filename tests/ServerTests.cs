@@ -1,9 +1,7 @@
 // The game server's jobs (Mng_Server over WWW) against the stand-in (stubs/GameServer) on a free loopback port.
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using GameServer;
 using Xunit;
 

@@ -2,10 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
-using GameServer;
 using Xunit;
 
 public class ServiceTests : IDisposable
@@ -15,7 +12,6 @@ public class ServiceTests : IDisposable
 		Environment.SetEnvironmentVariable("http_proxy", null);
 	}
 
-	// The game server stand-in on a free loopback port; WWW sends the game's server names there.
 	// A player who has played the first stage (so the start goes to the lobby) and taken today's daily gift,
 	// with more saved values if given.
 	static GameSession Player(string prefs = "")

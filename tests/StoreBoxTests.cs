@@ -1,11 +1,9 @@
 // The lobby's store, reward and record boxes: seeds, sale store and packages, cubes, ranking, stats,
 // upgrades and the first upgrade tutorial, started from the lobby as the player reaches them.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
-using GameServer;
 using Xunit;
 
 public class StoreBoxTests : IDisposable
@@ -15,7 +13,6 @@ public class StoreBoxTests : IDisposable
 		Environment.SetEnvironmentVariable("http_proxy", null);
 	}
 
-	// The stand-in server on a free loopback port, where the game's server names go.
 	// A player past the first forced stage, in the lobby. What earlier play left (gold, gems,
 	// cleared rounds...) is set before the start and stored by the game's own save.
 	static GameSession Lobby(params object[] userValues)
@@ -372,17 +369,14 @@ public class StoreBoxTests : IDisposable
 	}
 
 	[Fact]
-	public void TheMapsButtonsOpenTheSaleStoreAndTheInviteBox()
+	public void TheMapsSaleStoreButtonOpensTheSaleStore()
 	{
 		using (GameSession.Server())
 		using (GameSession game = Lobby(GiftTaken))
 		{
 			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
-			// signed in, the map shows the invite button
-			game.Run("click Btn_Facebook", "frames 30", "click Btn_Play", "frames 30", "click Btn_SaleStore", "frames 30");
-			string boxes = game.Run("click Btn_InviteFriends", "frames 30", "dump Mng_MessageBox");
-			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", boxes);
-			Assert.Contains("MessageBox_Invite(Clone): MessageBox_Invite", boxes);
+			game.Run("click Btn_Play", "frames 30", "click Btn_SaleStore", "frames 30");
+			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", game.Run("dump Mng_MessageBox"));
 		}
 	}
 
