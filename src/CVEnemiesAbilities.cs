@@ -37,7 +37,7 @@ public static class CVEnemiesAbilities
 
 	public static float GetEnemyDamage(int MissionLevel, EnemiesType enemyType, int Level)
 	{
-		float damage = GetBase(enemyType)[2] * 0.01f * Mathf.Pow(DamageGrowth, ClampLevel(Level));
+		float damage = GetBase(enemyType)[2] / 100f * Mathf.Pow(DamageGrowth, ClampLevel(Level));
 		if (MissionLevel > 0)
 		{
 			damage *= HardDamageRate;
@@ -85,9 +85,9 @@ public static class CVEnemiesAbilities
 	{
 		switch (enemyType)
 		{
-		case EnemiesType.TutorialApple0:
-		case EnemiesType.TutorialApple1:
-		case EnemiesType.TutorialApple2:		return new float[] { 10f,		0f,		5f,		10f };
+		case EnemiesType.TutorialApple0:		return new float[] { 10f,		0f,		5f,		10f };
+		case EnemiesType.TutorialApple1:		return new float[] { 15f,		0f,		5f,		10f };
+		case EnemiesType.TutorialApple2:		return new float[] { 20f,		0f,		5f,		10f };
 
 		case EnemiesType.Apple:					return new float[] { 10f,		80f,	10f,	10f };
 		case EnemiesType.AppleHard:				return new float[] { 30f,		60f,	15f,	20f };

@@ -428,6 +428,7 @@ public class BoxTests : IDisposable
 			// the apple's card in colour with its stats, the unseen big apple's card a silhouette
 			screen = game.Run("click Frame1", "frames 30", "dump MiniBox_Dictionary(Clone)");
 			Assert.Contains("Fnt_Name: SpriteText \"Apple\"", screen);
+			Assert.Contains("Fnt_Damage: SpriteText \"10\"", screen);
 			Assert.Equal(3f, Brightness(GameSession.Field(game.Find("MiniDictionary_Fruit"), "Ps_Fruits")));
 			Close(game, "key Escape");
 			Assert.Null(game.Find("MiniBox_Dictionary"));

@@ -121,7 +121,7 @@ public class ServerTests : IDisposable
 				game.Run("click Btn_Facebook");
 				game.Until(() => Gold(game) == 1234);
 				// the loaded save takes over: the game says it restarts
-				Assert.Contains("\"You cannot use that now.\"", game.Run("frames 10", "dump"));
+				Assert.Contains("\"Your game was loaded from your account. The game will now restart.\"", game.Run("frames 10", "dump"));
 			}
 		}
 	}

@@ -98,14 +98,15 @@ public class StageTests
 		return game;
 	}
 
-	// The player aims at the lowest enemy (the line from the hero through it, to the top of the screen) and lets go.
-	static bool Shoot(GameSession game)
+	// The player aims at the lowest enemy (the line from the hero through it, to the top of the screen), holds the
+	// finger down for the given frames (the charge) and lets go.
+	static bool Shoot(GameSession game, int hold = 0)
 	{
 		object target = Enemies(game).Where(e => Y(e) < 540f).OrderBy(Y).FirstOrDefault();
 		if (target == null) return false;
 		float reach = (568f + 290f) / (Y(target) + 290f);
 		float x = Math.Max(1f, Math.Min(639f, X(target) * reach + 320f));
-		game.Run("touch " + x.ToString(CultureInfo.InvariantCulture) + " 700", "release", "frames 10");
+		game.Run("touch " + x.ToString(CultureInfo.InvariantCulture) + " 700", "frames " + hold, "release", "frames 10");
 		return true;
 	}
 
@@ -119,13 +120,13 @@ public class StageTests
 	}
 
 	// Plays on as a player does: turns the pages, shoots whatever comes, waits otherwise, until the result shows.
-	static void PlayToTheEnd(GameSession game, int rounds, Action<string> watch = null)
+	static void PlayToTheEnd(GameSession game, int rounds, Action<string> watch = null, int hold = 0)
 	{
 		for (int i = 0; i < rounds && game.Find("Popup_Result") == null; i++)
 		{
 			if (watch != null) watch(game.Run("dump"));
 			if (WaitsForATouch(game)) game.Run("touch 320 300", "release", "frames 10");
-			else if (!Shoot(game)) game.Run("frames 10");
+			else if (!Shoot(game, hold)) game.Run("frames 10");
 		}
 	}
 
@@ -417,14 +418,21 @@ public class StageTests
 			Assert.Contains("FirstForceGameStart = 1", game.Run("prefs"));
 
 			// the guide talks, points out the health, the shield and the wave bar, then sets three drills
-			// of practice apples (plain, yellow and red charge); each page and pointer goes on with a touch
+			// of practice apples (plain, yellow and red charge); each page and pointer goes on with a touch, and a
+			// held shot charges as far as the drill allows. A plain tap leaves the yellow drill's apples standing.
 			HashSet<string> seen = new HashSet<string>();
-			bool goal = false;
+			bool goal = false, tapped = false;
 			PlayToTheEnd(game, 400, screen =>
 			{
 				foreach (string line in screen.Split('\n').Where(l => l.Contains("Lbl_Message:"))) seen.Add(line.Trim());
 				goal |= screen.Contains("Popup_TutoFullPower(Clone)");
-			});
+				if (goal && !tapped && Enemies(game).Count == 3 && !WaitsForATouch(game))
+				{
+					tapped = Shoot(game);
+					game.Run("frames 30");
+					Assert.Equal(3, Enemies(game).Count);
+				}
+			}, 70);
 			Assert.Contains("Lbl_Message: SpriteText \"Welcome, pilot! I am Dr. K.\"", seen);
 			Assert.Contains("Lbl_Message: SpriteText \"Now drag from the Earth toward a fruit and let go to fire.\"", seen);
 			Assert.Contains("Lbl_Message: SpriteText \"Well done! You are a natural.\"", seen);
