@@ -86,6 +86,11 @@ public static partial class Prefabs
 				// the second hero's power shot: a missile that bursts on the first enemy it meets
 				if (path == "Prefabs/40_Play/PowerShot/1") Body(template, "Untagged", 40f, true);
 				break;
+			case "EnlargingBomb":
+				// the blast of the third hero's power shot (and of the sixth's helpers): a texture 200 wide, a trigger as wide that grows with it
+				template.GetComponent<EnlargingBomb>().TextureSize = 200f;
+				Body(template, "Untagged", 100f, true);
+				break;
 			case "PetSkill_Rock":
 				// the rock pet's rock, falling on what is below the shot's end
 				Body(template, "Untagged", 60f, true);

@@ -338,6 +338,25 @@ public class StageTests
 	}
 
 	[Fact]
+	public void TheThirdHerosPowerShotBlastsTheEnemiesAroundTheMiddle()
+	{
+		// the third hero (type 2), owned and selected
+		using (GameSession game = Stage(1, g =>
+		{
+			GameSession.Call(g.Static("GameData", "satis"), "Add", Activator.CreateInstance(g.Game.GetType("SATI", true), 2, 0, 0));
+			CallStatic(g, "UnityEngine.PlayerPrefs", "SetInt", "Selected_SATI", 2);
+		}))
+		{
+			// charged, with an apple near the middle of the screen, where the blast grows
+			Assert.True(Until(game, () => (int)game.Static("Mng_Controller", "PowerShotState") >= 1
+				&& Enemies(game).Any(e => Math.Abs(X(e)) < 150f && Math.Abs(Y(e)) < 150f), 1500));
+			int kills = (int)GameSession.Call(Get(game.Find("Mng_Score"), "CountKillEnemies"), "get");
+			game.Run("shake", "frames 30");
+			Assert.True((int)GameSession.Call(Get(game.Find("Mng_Score"), "CountKillEnemies"), "get") > kills);
+		}
+	}
+
+	[Fact]
 	public void TheBombItemClearsTheEnemiesInItsRadius()
 	{
 		// two bombs bought in the store
