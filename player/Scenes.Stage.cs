@@ -110,6 +110,7 @@ public static partial class Scenes
 			tutorial.Pf_AppleTutorial[i] = Resources.Load("Prefabs/40_Play/Enemies/Normal/AI_TutorialApple" + i, typeof(Enemies_AppleTutorial)) as Enemies_AppleTutorial;
 		Root("Mng_Dialogue", typeof(Mng_Dialogue));
 		Root("Mng_BG", typeof(Mng_BG));
+		Root("Mng_Upgrade", typeof(Mng_Upgrade));
 		Root("BackButtonManager", typeof(BackButtonManager));
 		// the dimming layer behind the popups and message boxes
 		Root("Effect_Fade", typeof(UIButton), typeof(Effect_Fade));

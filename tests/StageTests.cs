@@ -533,7 +533,7 @@ public class StageTests
 	[Fact]
 	public void ALostStagesPowerUpBoxShowsTheItemCountAndItsExitFreesTheResult()
 	{
-		using (GameSession game = Stage(1))
+		using (GameSession game = Stage(1, g => Save(g, "userinfo", "Gold", 263)))
 		{
 			Assert.True(Until(game, () => game.Find("MessageBox_PowerPlaying") != null, 1500));
 			object box = game.Find("MessageBox_PowerPlaying");
@@ -541,11 +541,26 @@ public class StageTests
 			GameSession.Call(box, "Init");
 			GameSession.Call(box, "Create", Enum.Parse(game.Game.GetType("PowerUp", true), "Item_Bomb"));
 			Assert.Contains("Fnt_ItemCount: SpriteText \"0\"", game.Run("frames 30", "dump MessageBox_PowerPlaying(Clone)"));
+			// the page before, the shield: its upgrade takes the gold
+			game.Run("click Btn_Left", "frames 10", "click Btn_Action", "frames 10");
+			Assert.Equal(1, Saved(game, "userinfo", "EarthLevel"));
 			// the fail result waits for the box; closed, its retry opens the Ready box
 			Assert.True((bool)Get(game.Find("Popup_Result"), "OnAnimPopupResult"));
 			game.Run("click Btn_PowerPlayingExit", "frames 30");
 			Assert.False((bool)Get(game.Find("Popup_Result"), "OnAnimPopupResult"));
 			Assert.Contains("MessageBox_Ready(Clone)", game.Run("click Btn_ReGame", "frames 30", "dump Mng_MessageBox"));
+		}
+	}
+
+	[Fact]
+	public void TheResultsSignInOfferSignsInAndShowsTheFriendsRanking()
+	{
+		using (GameSession.Server())
+		using (GameSession game = Stage(1))
+		{
+			Assert.True(Until(game, () => game.Find("MessageBox_PowerPlaying") != null, 1500));
+			game.Run("frames 30", "click Btn_PowerPlayingExit", "frames 30", "click Btn_FacebookLogin");
+			game.Until(() => game.Run("dump ScList_Rank").Contains("Local Tester"));
 		}
 	}
 

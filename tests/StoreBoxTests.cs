@@ -168,11 +168,7 @@ public class StoreBoxTests : IDisposable
 
 			// not logged in: the box offers the login instead of a ranking
 			Assert.Contains("FacebookItems:", Ready(game, "Stage1-1"));
-			game.Run("click Btn_Exit", "frames 30", "click Btn_Home", "frames 10");
-
-			game.Run("click Btn_Facebook");
-			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnLogin"));
-			Ready(game, "Stage1-1");
+			game.Run("click Btn_FacebookLogin");
 			game.Until(() => game.Run("dump ScList_Rank").Contains("Scientist"));
 			string ranks = game.Run("dump ScList_Rank");
 			string[] rows = ranks.Split(new[] { "LIC_RankBot(Clone)" }, StringSplitOptions.None);
