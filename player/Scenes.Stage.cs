@@ -24,6 +24,10 @@ public static partial class Scenes
 		Transform[] iconPos = new Transform[3];
 		for (int i = 0; i < iconPos.Length; i++) iconPos[i] = Child(spawner, "Tf_ItemIconPos" + i).transform;
 		spawner.GetComponent<Spawner_Enemies>().Tf_ItemIconPos = iconPos;
+		// the kiwano spawner's enemy (an inspector reference of the scene): the kiwano prefab, with its body and kind
+		Spawner_Kiwano kiwano = Child(spawner, "spawnerKiwano", typeof(Spawner_Kiwano)).GetComponent<Spawner_Kiwano>();
+		kiwano.Pf_AIKiwano = Resources.Load("Prefabs/40_Play/Enemies/Normal/AI_Kiwano", typeof(Enemies_Kiwano)) as Enemies_Kiwano;
+		spawner.GetComponent<Spawner_Enemies>().spawnerKiwano = kiwano;
 		Root("Mng_PlayValues", typeof(Mng_PlayValues));
 		Root("Mng_HiddenMissions", typeof(Mng_HiddenMissions));
 		// the clock: spawns and wave progress run on its FixedUpdate
