@@ -81,7 +81,7 @@ public class StageTests
 
 	// A fresh player who has played before (no forced first stage) goes to the lobby, then starts the stage the
 	// way the Ready box's start does (MB_Ready_Start: the stage in PlayerPrefs, NextSceneFlag 0, the loading scene).
-	static GameSession Stage(int stage, Action<GameSession> before = null)
+	static GameSession Stage(int stage, Action<GameSession> before = null, int episode = 0)
 	{
 		GameSession game = new GameSession();
 		CallStatic(game, "UnityEngine.PlayerPrefs", "SetInt", "FirstForceGameStart", 1);
@@ -90,7 +90,7 @@ public class StageTests
 		game.Run("frames 10");
 		if (before != null) before(game);
 		CallStatic(game, "UnityEngine.PlayerPrefs", "SetInt", "currentMissionLevel", 0);
-		CallStatic(game, "UnityEngine.PlayerPrefs", "SetInt", "currentEpisode", 0);
+		CallStatic(game, "UnityEngine.PlayerPrefs", "SetInt", "currentEpisode", episode);
 		CallStatic(game, "UnityEngine.PlayerPrefs", "SetInt", "currentStage", stage);
 		SetStatic(game, "Setting", "NextSceneFlag", 0);
 		CallStatic(game, "UnityEngine.Application", "LoadLevel", 4);
@@ -563,6 +563,16 @@ public class StageTests
 			HashSet<string> kinds = new HashSet<string>();
 			Until(game, () => { kinds.UnionWith(Enemies(game).Select(e => Get(e, "enemyType").ToString())); return kinds.Count >= 5; }, 600);
 			Assert.Subset(kinds, new HashSet<string> { "Apple", "Strawberry", "Pineapple", "DropShipWatermelon", "Watermelon" });
+		}
+	}
+
+	[Fact]
+	public void AKiwanoComesBetweenTheFeverOfTheFirstCutLineAndTheSecondCutLine()
+	{
+		// stage 2-20, its dialogue read before, with an earth that outlasts the waves unshot
+		using (GameSession game = Stage(19, g => { Save(g, "userinfo", "ClearEpisode", 3); Save(g, "userinfo", "EarthLevel", 29); }, 1))
+		{
+			Assert.True(Until(game, () => Enemies(game).Any(e => e.GetType().Name == "Enemies_Kiwano"), 1050));
 		}
 	}
 
