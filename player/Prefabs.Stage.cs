@@ -91,6 +91,15 @@ public static partial class Prefabs
 				template.GetComponent<EnlargingBomb>().TextureSize = 200f;
 				Body(template, "Untagged", 100f, true);
 				break;
+			case "BlackHole":
+			{
+				// the kiwano's black hole: two inner rings that turn, and the trigger that swallows shots and items once open
+				BlackHall hole = template.GetComponent<BlackHall>();
+				hole.Tf_Inner = new[] { Child(template, "Tf_Inner0").transform, Child(template, "Tf_Inner1").transform };
+				hole.RotSpeed = 90f;
+				Body(hole.blackhallCollider.gameObject, "BlackHole", 80f, true);
+				break;
+			}
 			case "PetSkill_Rock":
 				// the rock pet's rock, falling on what is below the shot's end
 				Body(template, "Untagged", 60f, true);
