@@ -93,10 +93,9 @@ public static partial class Prefabs
 				break;
 			case "BlackHole":
 			{
-				// the kiwano's black hole: two inner rings that turn, and the trigger that swallows shots and items once open
+				// the kiwano's black hole: its two inner rings, and the trigger that swallows shots and items once open
 				BlackHall hole = template.GetComponent<BlackHall>();
 				hole.Tf_Inner = new[] { Child(template, "Tf_Inner0").transform, Child(template, "Tf_Inner1").transform };
-				hole.RotSpeed = 90f;
 				Body(hole.blackhallCollider.gameObject, "BlackHole", 80f, true);
 				break;
 			}

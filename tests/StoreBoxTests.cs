@@ -365,7 +365,7 @@ public class StoreBoxTests : IDisposable
 	}
 
 	[Fact]
-	public void TheMapsSaleStoreButtonOpensTheSaleStore()
+	public void TheMapsSaleStoreButtonOpensTheSaleStoreWhoseLimitedPackageIsLeftByItsExit()
 	{
 		using (GameSession.Server())
 		using (GameSession game = Lobby(GiftTaken))
@@ -373,17 +373,7 @@ public class StoreBoxTests : IDisposable
 			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
 			game.Run("click Btn_Play", "frames 30", "click Btn_SaleStore", "frames 30");
 			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", game.Run("dump Mng_MessageBox"));
-		}
-	}
-
-	[Fact]
-	public void TheLimitedPackageBoxIsLeftByItsExitWithoutBuying()
-	{
-		using (GameSession.Server())
-		using (GameSession game = Lobby(GiftTaken))
-		{
-			game.Until(() => (bool)GameSession.Field(game.Find("Mng_Server"), "OnServerStatus"));
-			game.Run("send Mng_BtnFunction GoSaleStore", "frames 30", "send MessageBox_SaleStore(Clone) ShowLimitedPackageGold", "frames 30");
+			game.Run("send MessageBox_SaleStore(Clone) ShowLimitedPackageGold", "frames 30");
 			Pause();
 			Assert.Contains("no active object", game.Run("click Btn_LimitedPackageExit", "frames 30", "dump MessageBox_LimitedPackage(Clone)"));
 			Assert.Contains("MessageBox_SaleStore(Clone): MessageBox_SaleStore", game.Run("dump MessageBox_SaleStore(Clone)"));
