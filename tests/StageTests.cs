@@ -8,8 +8,13 @@ using System.Linq;
 using System.Reflection;
 using Xunit;
 
-public class StageTests
+public class StageTests : IDisposable
 {
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("http_proxy", null);
+	}
+
 	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
 	static object Get(object target, string member)
