@@ -312,8 +312,9 @@ public class ServiceTests : IDisposable
 		{
 			// the scene's Android build (Google's store): Manager_Android starts the push service
 			game.Run("key Space");
-			game.Until(() => System.IO.File.Exists(data) && System.IO.File.ReadAllText(data).Contains("\"RegistrationId\": \"local-PUSH_SENDER_ID\""));
-			Assert.Contains("registrationId = local-PUSH_SENDER_ID\n", game.Run("prefs"));
+			// the server keeps the id, and the game stores it in its prefs once the server's answer is back
+			game.Until(() => System.IO.File.Exists(data) && System.IO.File.ReadAllText(data).Contains("\"RegistrationId\": \"local-PUSH_SENDER_ID\"")
+				&& game.Run("prefs").Contains("registrationId = local-PUSH_SENDER_ID\n"));
 		}
 	}
 
