@@ -66,8 +66,9 @@ public static partial class Prefabs
 		ready.Go_Stars = Child(box._Ready, "Go_Stars");
 		for (int i = 0; i < 3; i++) Child(ready.Go_Stars, i.ToString(), typeof(PackedSprite));
 		Button(box._Ready, "Btn_Next", box, "GameState");
-		// before sign-in the box offers it in place of the ranking
-		Button(box.FacebookItems, "Btn_FacebookLogin", box, "FacebookLogin");
+		// before sign-in the box offers it in place of the ranking, its reward badge ("+10") on it
+		box.Go_FacebookReward.transform.SetParent(Button(box.FacebookItems, "Btn_FacebookLogin", box, "FacebookLogin").transform, false);
+		Text(box.Go_FacebookReward, "Fnt_Reward");
 
 		MB_Ready_Start start = box._Start.AddComponent<MB_Ready_Start>();
 		Button(box._Start, "Btn_Start", start, "GameStart");

@@ -128,8 +128,9 @@ public static partial class Prefabs
 				Button(board, "Btn_GoToMain", popup, "Click_GoToMain");
 				Button(board, "Btn_ReGame", popup, "Click_ReGame");
 				Button(popup.GO_LevelUp, "Btn_LevelUpOk", popup, "ConfirmHideLevelUpPopup");
-				// before sign-in the result offers it in place of the ranking
-				Button(popup.FacebookItems, "Btn_FacebookLogin", popup, "FacebookLogin");
+				// before sign-in the result offers it in place of the ranking, its reward badge ("+10") on it
+				popup.Go_FacebookReward.transform.SetParent(Button(popup.FacebookItems, "Btn_FacebookLogin", popup, "FacebookLogin").transform, false);
+				Text(popup.Go_FacebookReward, "Fnt_Reward");
 				// the share button opens the two ways to share, the video and the picture (Init makes the button
 				// share the picture at once when the video is not recording)
 				ButtonOn(popup.Btn_Share, popup, "OpenShare");

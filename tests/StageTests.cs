@@ -591,8 +591,10 @@ public class StageTests : IDisposable
 		using (GameSession game = Stage(1))
 		{
 			Assert.True(Until(game, () => game.Find("MessageBox_PowerPlaying") != null, 1500));
-			game.Run("frames 30", "click Btn_PowerPlayingExit", "frames 30", "click Btn_FacebookLogin");
+			Assert.Contains("Fnt_Reward: SpriteText \"+10\"", game.Run("frames 30", "click Btn_PowerPlayingExit", "frames 30", "dump FacebookItems"));
+			game.Run("click Btn_FacebookLogin");
 			game.Until(() => game.Run("dump ScList_Rank").Contains("Local Tester"));
+			Assert.Contains("no active object", game.Run("dump FacebookItems"));
 		}
 	}
 

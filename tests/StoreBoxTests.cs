@@ -166,8 +166,8 @@ public class StoreBoxTests : IDisposable
 			GameSession.Call(record, "AddPlayResult", true, 700, 0, game.StaticCall("StageManager", "GetStageInfo", 0, 0, 0));
 			game.StaticCall("StageManager", "SetStageRecord", record);
 
-			// not logged in: the box offers the login instead of a ranking
-			Assert.Contains("FacebookItems:", Ready(game, "Stage1-1"));
+			// not logged in: the box offers the login, with its reward, instead of a ranking
+			Assert.Contains("Fnt_Reward: SpriteText \"+10\"", Ready(game, "Stage1-1"));
 			game.Run("click Btn_FacebookLogin");
 			game.Until(() => game.Run("dump ScList_Rank").Contains("Scientist"));
 			string ranks = game.Run("dump ScList_Rank");
