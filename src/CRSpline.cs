@@ -7,7 +7,11 @@ public class CRSpline
     public CRSpline(params Vector3[] pts)
     {
         this.pts = new Transform[pts.Length];
-        System.Array.Copy(pts, this.pts, pts.Length);
+        for (int i = 0; i < pts.Length; i++)
+        {
+            this.pts[i] = new GameObject().transform;
+            this.pts[i].position = pts[i];
+        }
     }
 
     /// <summary>
