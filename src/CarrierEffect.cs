@@ -312,6 +312,7 @@ public class CarrierEffect : MonoBehaviour {
 		Mng_Audios.instance.OneShotAudio ("Sounds/40_Play/UI/CarrierEnd");
 
 		// Destroying this object also removes the carrier and the reparented TmpGO.
+		enabled = false;
 		Destroy(this.gameObject);
 	}
 
