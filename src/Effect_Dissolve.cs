@@ -14,9 +14,9 @@ public class Effect_Dissolve : UnityEngine.MonoBehaviour
 
     public void Setting(string Name)
     {
-        // Integer division: a 1920x1080 screen gives 1, not 1.78, and a screen wider than tall
-        // gives 0, which makes the scale zero.
-        float ratio = UnityEngine.Screen.height / UnityEngine.Screen.width;
+        // Float division keeps the height-to-width ratio, so a screen wider than tall
+        // still gives a non-zero scale.
+        float ratio = (float)UnityEngine.Screen.height / UnityEngine.Screen.width;
         this.transform.localScale = new UnityEngine.Vector3(2.7f * ratio, 2.7f * ratio, 1);
         this.ST.Text = Name;
 
