@@ -528,6 +528,7 @@ public class Effect_Fusion : MonoBehaviour {
 		if(Mng_MainTutorial.Instance != null)
 			Mng_MainTutorial.Instance.NextFlagReturn();
 		if(Mng_Sound.Instance!=null) Mng_Sound.Instance.BGMVolumeControl(1f);
+		if(EveryPlayManager.Instance != null) EveryPlayManager.Instance.StopRecording();
 		
 		Destroy(gameObject);	
 	}
