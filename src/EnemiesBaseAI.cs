@@ -569,7 +569,7 @@ public class EnemiesBaseAI : MonoBehaviour
 							specialState.TmpSlow = null;
                         }
                     }
-                    else
+                    else if (TmpRate >= MaxSlowRate)
                     {
                         MaxSlowRate = GetMaxSlowRate();
                         MovingSpeed -= OriginMovingSpeed * MaxSlowRate;
