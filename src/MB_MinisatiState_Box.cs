@@ -7,6 +7,9 @@ public class MB_MinisatiState_Box : MonoBehaviour
 {
 	public MessageBox_MinisatiState mState;
 	
+	private bool mNote2BaseSet = false;
+	private Vector3 mNote2Base;
+	
 	public void Init()
 	{
 		mState.Fnt_Note1.transform.localPosition = new Vector3(112, 106.3f, -1);
@@ -14,10 +17,16 @@ public class MB_MinisatiState_Box : MonoBehaviour
 		
 		mState.Fnt_Note2.transform.localScale    = Vector3.one * 1.5f;
 		
-		Vector3 positions = mState.Fnt_Note2.transform.localPosition;
+		if (!mNote2BaseSet)
+		{
+			mNote2Base    = mState.Fnt_Note2.transform.localPosition;
+			mNote2BaseSet = true;
+		}
 		
-		// Shifts the second note down 10 units from wherever it sits now, so each call moves it
-		// again.
+		Vector3 positions = mNote2Base;
+		
+		// Shifts the second note down 10 units from where it sat at the first call, so every call
+		// places it the same.
 		positions.y -= 10.0f;
 		
 		mState.Fnt_Note2.transform.localPosition = positions;
