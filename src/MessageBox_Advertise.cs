@@ -376,7 +376,7 @@ public class MessageBox_Advertise : MessageBoxParent
 				while(count <= 10)
 				{
 					int random = UnityEngine.Random.Range(0,100);
-					if(random >= 0)	
+					if(random < 33)
 					{
 						if(GameData.tutorial.GetItem_BombCapsule > 0 && GameData.items.BoomItemCount.get() == 0 )
 						{
@@ -386,7 +386,7 @@ public class MessageBox_Advertise : MessageBoxParent
 							break;
 						}
 					}
-					else if(random >= 33)
+					else if(random < 66)
 					{
 						if(GameData.tutorial.GetItem_RevivalCapsule > 0 && GameData.items.RevivalItemCount.get() == 0)
 						{
