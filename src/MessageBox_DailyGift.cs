@@ -38,6 +38,7 @@ public class MessageBox_DailyGift : MessageBoxParent
 		Fnt_Day4_Elec.Text = string.Format("x{0}", CV.DailyItemCount[3]);
 		Fnt_Day6_Item.Text = string.Format("x{0}", CV.DailyItemCount[5]);
 		Go_ExitBtn.SetActive(true);
+		CubeLevel.set(100);
 
 		int count = GameData.userinfo.DailyGiftCount.get();
 		for(int i = 0; i < Go_Stamps.Length; i++)
