@@ -287,7 +287,7 @@ public class MiniBox_ClearReward : MessageBoxParent
 		KochavaManager.CheckKochava_GetGold("Act Clear Reward", RewardGoldCount.get());
 		KochavaManager.CheckKochava_GetCash("Act Clear Reward", RewardCashCount.get());
 
-        if (RewardBluepritType.get() > 0)
+        if (RewardBluepritType.get() > 0 && !IsBlueprintMax())
         {
             // Adds one blueprint to the first entry of the matching type. If there is no entry,
             // nothing is granted.
@@ -330,7 +330,7 @@ public class MiniBox_ClearReward : MessageBoxParent
 
         // Data is saved only outside the tutorial. During the tutorial, control passes to the next
         // tutorial step.
-        if (Mng_MainTutorial.Instance.IsTutorial)
+        if (Mng_MainTutorial.Instance != null && Mng_MainTutorial.Instance.IsTutorial)
         {
             Mng_MainTutorial.Instance.NextFlagReturn();
         }
