@@ -14,6 +14,7 @@ public class MiniBox_SATI : MessageBoxParent {
 		ScrollListRefresh();
 
 		int selectedSATIType = GameData.GetSelectedSATIType();
+		currentType.set(selectedSATIType);
 		// The list scrolls only if the selected hero is in the pool. The index passed is the hero
 		// type, which equals the list position only when every lower type is also in the pool.
 		for (int i = 0; i < GameData.satis.Count; i++) {
