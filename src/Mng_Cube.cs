@@ -797,11 +797,14 @@ public class Mng_Cube : MonoBehaviour
 
 	/// <summary>
 	/// The game is saved before the effect spawns, so the granted prize persists even if the effect
-	/// is interrupted. Mng_GCAchievement.Instance is used without a null check here.
+	/// is interrupted. The achievement count is skipped when Mng_GCAchievement.Instance is absent.
 	/// </summary>
 	private void EffectStart(int boxLevel)
 	{
-        Mng_GCAchievement.Instance.IncreaseValue(AchievementType.CountCubeGold, 1);
+        if (Mng_GCAchievement.Instance != null)
+        {
+            Mng_GCAchievement.Instance.IncreaseValue(AchievementType.CountCubeGold, 1);
+        }
 
 		GameData.SaveGameData();
 
@@ -818,9 +821,8 @@ public class Mng_Cube : MonoBehaviour
         Effect_Cube Cubeinfo = cube.GetComponent<Effect_Cube>();
         if (Cubeinfo != null)
         {
-            // Kinds that leave itemValue2 at 0 use the shorter Init. The field is never reset
-            // between boxes, so a stale nonzero value from an earlier roll still takes the longer
-            // overload.
+            // Kinds that leave itemValue2 at 0 use the shorter Init. The field is reset after each
+            // effect starts, so a value from an earlier roll does not carry over.
             if (itemValue2 != 0)
             {
                 Cubeinfo.Init(boxLevel, itemkind, itemvalue, itemValue2, IsWait);
@@ -830,6 +832,7 @@ public class Mng_Cube : MonoBehaviour
                 Cubeinfo.Init(boxLevel, itemkind, itemvalue, IsWait);
             }
         }
+        itemValue2 = 0;
 	}
 
     public bool IsAvailableOpenCube()
