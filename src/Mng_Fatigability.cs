@@ -49,8 +49,15 @@ public class Mng_Fatigability : MonoBehaviour
 
         //싱글톤
         Mng_Fatigability[] instances = FindObjectsOfType(typeof(Mng_Fatigability)) as Mng_Fatigability[];
-        // Any other instance besides this one is destroyed. Because the Instance getter caches
+        // The first instance to start is kept. A later copy destroys itself, and the kept one
+        // destroys any other copy. Because the Instance getter caches
         // whichever object it found first, it may still point at a destroyed copy.
+        if (s_Instance == null) s_Instance = this;
+        if (s_Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         if (instances != null && instances.Length > 1)
         {
             for (int i = 0; i < instances.Length; i++)
@@ -272,12 +279,12 @@ public class Mng_Fatigability : MonoBehaviour
     //피로도 특정 시간 무료 제공 함수
     public void FatigabilityFreeTime(int plusTime)
     {
-        // plusTime is not read. The meter is filled and the timer restarts from the stored charge
-        // time.
+        // plusTime is not read. The meter is filled and the labels are refreshed for a full
+        // meter.
         StopAllCoroutines();
 
         GameData.userinfo.Fatigability.set(FatigabilityForm.MAX_COUNT);
-        RenewTimer();
+        InformationRefresh();
 
         GameData.SaveGameData();
     }
