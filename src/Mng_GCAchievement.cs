@@ -41,7 +41,7 @@ public class Mng_GCAchievement : MonoBehaviour {
 		}
 
 		{
-			Mng_Ranking[] objs = FindObjectsOfType (typeof(Mng_Ranking)) as Mng_Ranking[];
+			Mng_GCAchievement[] objs = FindObjectsOfType (typeof(Mng_GCAchievement)) as Mng_GCAchievement[];
 			if (objs != null) {
 				if (objs.Length > 1) {
 					for (int i = 0; i < objs.Length; ++i) {
@@ -173,8 +173,9 @@ public class Mng_GCAchievement : MonoBehaviour {
 					Goal = 1000;
 					// Only the part up to the goal is sent. With 995 stored and 10 added, the
 					// count becomes 1005 and 1000 - 995 = 5 is sent.
-					if (achievement.CountIceEnemies > Goal) {
+					if (achievement.CountIceEnemies >= Goal) {
 						TmpCount = Goal - (achievement.CountIceEnemies - TmpCount);
+						achievement.IsClear_CountIceEnemies = 1;
 					}
 					SendData_ForAndroid(PID, TmpCount);
 				}
@@ -186,8 +187,9 @@ public class Mng_GCAchievement : MonoBehaviour {
 				if(bGameCenterAuth == true && achievement.IsClear_CountKillStarFruit == 0) {
 					PID = PluginIDManager.Instance.GetGameCenterProductID (GameCenterProductID.Starry_Night);
 					Goal = 100;
-					if (achievement.CountKillStarFruit > Goal) {
+					if (achievement.CountKillStarFruit >= Goal) {
 						TmpCount = Goal - (achievement.CountKillStarFruit - TmpCount);
+						achievement.IsClear_CountKillStarFruit = 1;
 					}
 					SendData_ForAndroid(PID, TmpCount);
 				}
@@ -199,8 +201,9 @@ public class Mng_GCAchievement : MonoBehaviour {
 				if(bGameCenterAuth == true && achievement.IsClear_CountKillBoss == 0) {
 					PID = PluginIDManager.Instance.GetGameCenterProductID (GameCenterProductID.Bossy);
 					Goal = 100;
-					if (achievement.CountKillBoss > Goal) {
+					if (achievement.CountKillBoss >= Goal) {
 						TmpCount = Goal - (achievement.CountKillBoss - TmpCount);
+						achievement.IsClear_CountKillBoss = 1;
 					}
 					SendData_ForAndroid(PID, TmpCount);
 				}
@@ -209,32 +212,38 @@ public class Mng_GCAchievement : MonoBehaviour {
 		case AchievementType.CountKillEnemies:	// 적군을 처치
 			{
 				achievement.CountKillEnemies+=TmpCount;
-				// Three tiers (1000, 5000, 10000) share one counter. TmpCount is reassigned inside
-				// each tier, so a later tier sends whatever value the earlier tier left.
+				// Three tiers (1000, 5000, 10000) share one counter. Each tier computes its own
+				// increment from TmpCount.
 				if(bGameCenterAuth == true) {
 					if(achievement.IsClear_CountKillEnemies0 == 0) {
 						PID = PluginIDManager.Instance.GetGameCenterProductID (GameCenterProductID.Medal_of_Service);
 						Goal = 1000;
-						if (achievement.CountKillEnemies > Goal) {
-							TmpCount = Goal - (achievement.CountKillEnemies - TmpCount);
+						int SendCount = TmpCount;
+						if (achievement.CountKillEnemies >= Goal) {
+							SendCount = Goal - (achievement.CountKillEnemies - TmpCount);
+							achievement.IsClear_CountKillEnemies0 = 1;
 						}
-						SendData_ForAndroid(PID, TmpCount);
+						SendData_ForAndroid(PID, SendCount);
 					}
 					if(achievement.IsClear_CountKillEnemies1 == 0) {
 						PID = PluginIDManager.Instance.GetGameCenterProductID (GameCenterProductID.Medal_of_Honor);
 						Goal = 5000;
-						if (achievement.CountKillEnemies > Goal) {
-							TmpCount = Goal - (achievement.CountKillEnemies - TmpCount);
+						int SendCount = TmpCount;
+						if (achievement.CountKillEnemies >= Goal) {
+							SendCount = Goal - (achievement.CountKillEnemies - TmpCount);
+							achievement.IsClear_CountKillEnemies1 = 1;
 						}
-						SendData_ForAndroid(PID, TmpCount);
+						SendData_ForAndroid(PID, SendCount);
 					}
 					if(achievement.IsClear_CountKillEnemies2 == 0) {
 						PID = PluginIDManager.Instance.GetGameCenterProductID (GameCenterProductID.Medal_of_Valor);
 						Goal = 10000;
-						if (achievement.CountKillEnemies > Goal) {
-							TmpCount = Goal - (achievement.CountKillEnemies - TmpCount);
+						int SendCount = TmpCount;
+						if (achievement.CountKillEnemies >= Goal) {
+							SendCount = Goal - (achievement.CountKillEnemies - TmpCount);
+							achievement.IsClear_CountKillEnemies2 = 1;
 						}
-						SendData_ForAndroid(PID, TmpCount);
+						SendData_ForAndroid(PID, SendCount);
 					}
 				}
 			}
@@ -244,8 +253,9 @@ public class Mng_GCAchievement : MonoBehaviour {
 				if(bGameCenterAuth == true && achievement.IsClear_CountCubeGold == 0) {
 					PID = PluginIDManager.Instance.GetGameCenterProductID (GameCenterProductID.Cubist);
 					Goal = 100;
-					if (achievement.CountCubeGold > Goal) {
+					if (achievement.CountCubeGold >= Goal) {
 						TmpCount = Goal - (achievement.CountCubeGold - TmpCount);
+						achievement.IsClear_CountCubeGold = 1;
 					}
 					SendData_ForAndroid(PID, TmpCount);
 				}
