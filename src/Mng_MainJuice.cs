@@ -40,14 +40,20 @@ public class Mng_MainJuice : MonoBehaviour {
 		
 		if(Objs != null)
 		{
-			// When a reloaded scene brings a second copy, every copy except this one is destroyed,
-			// so the first instance to run Start wins.
+			// When a reloaded scene brings a second copy, a copy that already holds entries is kept
+			// and this one is destroyed; otherwise every copy except this one is destroyed.
 			if(Objs.Length > 1)
 			{
 				for(int i = 0; i < Objs.Length; i++)
 				{
 					if(Objs[i] != this)
 					{
+						if(Objs[i].Fruits.Count > 0)
+						{
+							s_Instance = Objs[i];
+							Destroy(gameObject);
+							return;
+						}
 						Destroy(Objs[i].gameObject);
 					}
 				}
