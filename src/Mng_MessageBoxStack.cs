@@ -101,7 +101,8 @@ public class Mng_MessageBoxStack : MonoBehaviour {
 			{
 				// Only the last entry is peeked; it is removed after the popup signals, so a type
 				// added while it is showing is shown next.
-				ShowPopup(PopupStack[PopupStack.Count-1]);
+				MainMenuPopUp current = PopupStack[PopupStack.Count-1];
+				ShowPopup(current);
 				while(true)
 				{
 					if(IsNextPopupShow == true)
@@ -117,7 +118,7 @@ public class Mng_MessageBoxStack : MonoBehaviour {
 				}
 				if(PopupStack.Count > 0)
 				{
-					PopupStack.RemoveAt(PopupStack.Count-1);	// 정상적으로 완료되었을 경우 큐에서 제거 			
+					PopupStack.Remove(current);	// 정상적으로 완료되었을 경우 큐에서 제거 			
 				}
 				IsNextPopupShow = false;
 				
@@ -184,6 +185,7 @@ public class Mng_MessageBoxStack : MonoBehaviour {
 	{
 		if(Android_Facebook.Instance.FB_IsLogin())
 		{
+			ShowNextPopup(false);
 			return;
 		}
 
