@@ -459,10 +459,10 @@ public class Mng_OpenAlert : MonoBehaviour {
     private IEnumerator HardModeMessageboxCoroutine()
     {
         GameObject messagebox = Mng_MessageBox.instance.GetPooledObject("MessageBox_Yes", new Vector3(0, 0, -150));
-        // GetComponent runs before the null check, so messagebox cannot be null here.
-        MessageBox_Yes mb = messagebox.GetComponent<MessageBox_Yes>();
+        // GetComponent runs only after the null check.
         if (messagebox != null)
         {
+            MessageBox_Yes mb = messagebox.GetComponent<MessageBox_Yes>();
             mb.Init(Localization.instance.Get("UIMsgOpenHardMode"));
 
             while (true)
@@ -476,6 +476,8 @@ public class Mng_OpenAlert : MonoBehaviour {
                 }
             }
         }
+
+        IsOpendAlert = false;
 
         if (Mng_MainTutorial.Instance != null)
             Mng_MainTutorial.Instance.TUTO_OpenHardMode();
