@@ -424,9 +424,11 @@ public class Mng_Ranking : MonoBehaviour {
     {
         int MyRank = 4;
         string key = string.Format("{0}_{1}_{2}", missionLevel, episode, stage);
-        // A missing key makes TryGetValue overwrite MyRank with 0, so the 4 does not survive as a
-        // default.
-        RankDic.TryGetValue(key, out MyRank);
+        // A missing key keeps MyRank at the default 4.
+        if (!RankDic.TryGetValue(key, out MyRank))
+        {
+            MyRank = 4;
+        }
 
         return MyRank;
     }
