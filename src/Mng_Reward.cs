@@ -42,14 +42,14 @@ public class Mng_Reward : MonoBehaviour
 
 			// Copies of this object found beside the original are destroyed so that only one
 			// remains.
-			Mng_CreateTutorialItem[] Tutorial = FindObjectsOfType(typeof(Mng_CreateTutorialItem)) as Mng_CreateTutorialItem[];
+			Mng_Reward[] Tutorial = FindObjectsOfType(typeof(Mng_Reward)) as Mng_Reward[];
 			if(Tutorial != null && Tutorial.Length > 1)
 			{
 				for(int i = 0; i < Tutorial.Length; i++)
 				{
-					if(Tutorial[i] != this)
+					if(Tutorial[i] != Instance)
 					{
-						// 이미 튜토리얼 아이템이 하나 있어서 복제된 튜토리얼 아이템은 파괴
+						// 이미 보상 매니저가 하나 있어서 복제된 보상 매니저는 파괴
 						Destroy(Tutorial[i].gameObject);
 					}
 				}
