@@ -338,8 +338,7 @@ public class Mng_ScrollingStage : MonoBehaviour
 
 		Mng_Stage.Instance.InitLoadFlag();
 		
-		// A one-item list is treated as episode 0. An index of 9 or above matches no branch, so
-		// refreshEp stays 0.
+		// A one-item list is treated as episode 0. An index of 9 or above counts as episode 3.
 		if((ScList_Map.SnappedItem.Index >= 0 && ScList_Map.SnappedItem.Index < 3) || ScList_Map.Count == 1) //Episode 0
 		{
 			if(Mng_Stage.Instance != null)
@@ -365,6 +364,11 @@ public class Mng_ScrollingStage : MonoBehaviour
 				Mng_Stage.Instance.EpisodeLoad(2);
 				refreshEp = 2;
 			}
+		}
+
+		else if(ScList_Map.SnappedItem.Index >= 9)
+		{
+			refreshEp = 3;
 		}
 
 		Refresh(refreshEp);
