@@ -1668,6 +1668,12 @@ public class Mng_Server : MonoBehaviour {
             }
             www.Dispose();
         }
+        else
+        {
+            strError = "Request skipped after repeated failures";
+            retryCount = 0;
+            CheckListPacket();
+        }
 
         callback(strError, decryptedData);
     }

@@ -205,6 +205,28 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void AfterThreeFailuresTheGamesNextRequestIsRefusedAndStartsTheQueueAgain()
+	{
+		using (GameServerHost server = new GameServerHost(0))
+		{
+			Proxy(server.Port);
+			using (GameSession game = Returning())
+			{
+				object mng = LogIn(game);
+				Proxy(ClosedPort());
+				Played(game, 700);
+				game.Until(() => (int)GameSession.Field(mng, "retryCount") == 3);
+
+				// back: the Ready box asks for the stage's ranking, which the server gets again
+				Proxy(server.Port);
+				game.Run("click Btn_Play", "frames 30", "click Stage1-1", "frames 30");
+				game.Until(() => Queue(mng).Count == 0);
+				Assert.Equal(700, server.Service.GetBestScore(UserId, 0, 0));
+			}
+		}
+	}
+
+	[Fact]
 	public void ARecordMadeBeforeLoginIsSentUnderThePlayersIdAfterIt()
 	{
 		using (GameServerHost server = new GameServerHost(0))
