@@ -8,6 +8,7 @@ using System.Collections;
 public class Mng_Sound : MonoBehaviour
 {
 	private static Mng_Sound _instance;
+	private static int claimFrame = -1;
 	private AudioSource As_BGM;
 	private float Volume;
 
@@ -40,8 +41,9 @@ public class Mng_Sound : MonoBehaviour
 		Mng_Sound[] instances = FindObjectsOfType(typeof(Mng_Sound)) as Mng_Sound[];
 		if(instances != null)
 		{
-			if(instances.Length > 1)
+			if(instances.Length > 1 && claimFrame != Time.frameCount)
 			{
+				claimFrame = Time.frameCount;
 				for(int i = 0; i < instances.Length; ++i)
 				{
 					if(instances[i] != this)
@@ -59,6 +61,7 @@ public class Mng_Sound : MonoBehaviour
 		gameObject.name = "BGM";
 		gameObject.transform.parent = this.transform;
 		As_BGM = gameObject.AddComponent<AudioSource>();
+		Volume = As_BGM.volume;
 
 		// A pan level of zero makes the music play as 2D, so listener position does not change it.
 		As_BGM.panLevel = 0.0f;
@@ -151,7 +154,8 @@ public class Mng_Sound : MonoBehaviour
 			As_BGM.Play();
 			// Recurses once; after Play the source reports playing, so the second call starts the
 			// fade.
-			BGMVolumeControl(volume);
+			if (As_BGM.isPlaying)
+				BGMVolumeControl(volume);
 		}
 
 	}
