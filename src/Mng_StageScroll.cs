@@ -371,7 +371,9 @@ public class Mng_StageScroll : MonoBehaviour
                 for (int j = 0; j < _skeleton.Length; j++)
                 {
                     _builder.AppendFormat("{0}{1}", stageIndex - 1, _skeleton[j].name);
-                    _skeleton[j].state.SetAnimation(0, _builder.ToString(), true);
+                    var _current = _skeleton[j].state.GetCurrent(0);
+                    if (_current == null || _current.Animation.Name != _builder.ToString())
+                        _skeleton[j].state.SetAnimation(0, _builder.ToString(), true);
                     _builder.Remove(0, _builder.Length);
                 }
             }
@@ -387,7 +389,9 @@ public class Mng_StageScroll : MonoBehaviour
                 for (int j = 0; j < _skeleton.Length; j++)
                 {
                     _builder.AppendFormat("{0}{1}", stageIndex, _skeleton[j].name);
-                    _skeleton[j].state.SetAnimation(0, _builder.ToString(), true);
+                    var _current = _skeleton[j].state.GetCurrent(0);
+                    if (_current == null || _current.Animation.Name != _builder.ToString())
+                        _skeleton[j].state.SetAnimation(0, _builder.ToString(), true);
                     _builder.Remove(0, _builder.Length);
                 }
             }

@@ -16,6 +16,11 @@ namespace Spine
 			this.duration = duration;
 		}
 
+		public string Name
+		{
+			get { return name; }
+		}
+
 		/// <summary>Poses the skeleton at time; a looping animation wraps time into its duration.</summary>
 		internal void Apply(Skeleton skeleton, float lastTime, float time, bool loop, ExposedList<Event> events)
 		{

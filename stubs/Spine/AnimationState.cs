@@ -15,6 +15,11 @@ namespace Spine
 		internal bool completed;
 		internal TrackEntry next;
 
+		public Animation Animation
+		{
+			get { return animation; }
+		}
+
 		/// <summary>The animation's duration: where a non-looping entry completes.</summary>
 		public float EndTime
 		{
