@@ -21,6 +21,7 @@ public class Mng_Timer : MonoBehaviour {
 		SpawnerTime = 0.0f;
 		PlayTime = 0.0f;
 		TimeScale = 1.0f;
+		TimeRate = 1.0f;
 		SL_Progress.Value = 0;
 	}
 	
