@@ -41,6 +41,8 @@ public class Mng_UIMoving : MonoBehaviour
         {
             for (int i = 0; i < managersInScene.Length; i++) {
                 if (managersInScene[i] != this) {
+                    // Disabled so its own Start, if still pending this frame, does not run.
+                    managersInScene[i].enabled = false;
                     Destroy(managersInScene[i].gameObject);
                 }
             }
@@ -141,8 +143,7 @@ public class Mng_UIMoving : MonoBehaviour
     /// <param name="go">Go.</param>
     public void UIMove_ScaleDown(GameObject go, bool IsDestroy, GameObject back = null)
     {
-        // Input stays locked until ScaleRestoration unlocks it. That unlock happens only if the
-        // panel still exists after the delay.
+        // Input stays locked until ScaleRestoration unlocks it after the delay.
         UIManager.instance.LockInput();
 
         FrequencyFunction.OneShotAudio("Sounds/UI/button_quit");
@@ -200,9 +201,9 @@ public class Mng_UIMoving : MonoBehaviour
 
                 go.SetActive(false);
             }
-
-            UIManager.instance.UnlockInput();
         }
+
+        UIManager.instance.UnlockInput();
     }
     #endregion
 
