@@ -14,6 +14,7 @@ public class NightObject : MonoBehaviour
 
     public void Appear()
     {
+        StopAllCoroutines();
         PS.Hide(false);
 
         // The fade always starts from fully transparent, whatever alpha the sprite had before.
@@ -23,8 +24,8 @@ public class NightObject : MonoBehaviour
 
     public void Disappear()
     {
-        // Nothing stops a fade-in that is still running, so the two coroutines can both write
-        // alpha at once.
+        // Any fade still running is stopped, so only one coroutine writes alpha at a time.
+        StopAllCoroutines();
         StartCoroutine(FadeOutCoroutine(PS));
     }
 
