@@ -4,6 +4,7 @@ using System.Collections;
 using Procurios.Public;
 using System.IO;
 using System;
+using System.Globalization;
 
 
 public class NormalWaveData : MonoBehaviour
@@ -828,17 +829,17 @@ public class NormalWaveData : MonoBehaviour
             // Floats are written as text with at most three decimals. For example, 1.23456 becomes
             // "1.235", 2.0 becomes "2" and 0.0004 becomes "0". Values finer than 0.001 are lost on
             // save.
-            htSheet["WR"] = WeatherRate.ToString("0.###");
-            htSheet["MWE"] = MinWeatherEffectTime.ToString("0.###");
-            htSheet["XWE"] = MaxWeatherEffectTime.ToString("0.###");
-            htSheet["WV"] = weatherValue.ToString("0.###");
-            htSheet["SR"] = ScreenRate.ToString("0.###");
-            htSheet["SPR"] = SpeedRate.ToString("0.###");
+            htSheet["WR"] = WeatherRate.ToString("0.###", CultureInfo.InvariantCulture);
+            htSheet["MWE"] = MinWeatherEffectTime.ToString("0.###", CultureInfo.InvariantCulture);
+            htSheet["XWE"] = MaxWeatherEffectTime.ToString("0.###", CultureInfo.InvariantCulture);
+            htSheet["WV"] = weatherValue.ToString("0.###", CultureInfo.InvariantCulture);
+            htSheet["SR"] = ScreenRate.ToString("0.###", CultureInfo.InvariantCulture);
+            htSheet["SPR"] = SpeedRate.ToString("0.###", CultureInfo.InvariantCulture);
             // Integer fields stay as JSON numbers in the short layout. Only floats are turned into
             // text.
             htSheet["SL"] = ShipLife;
-            htSheet["ST"] = StartTime.ToString("0.###");
-            htSheet["FT"] = FinishTime.ToString("0.###");
+            htSheet["ST"] = StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+            htSheet["FT"] = FinishTime.ToString("0.###", CultureInfo.InvariantCulture);
             htSheet["SD"] = Seed;
 
             Hashtable playoptiondata = new Hashtable();
@@ -847,8 +848,8 @@ public class NormalWaveData : MonoBehaviour
             // Convert.ToInt32.
             playoptiondata["PT"] = playoptionData.playType;
             playoptiondata["EP"] = playoptionData.earthPosition;
-            playoptiondata["MS"] = playoptionData.OceanHero_EarthMovingSpeed.ToString("0.###");
-            playoptiondata["OEP"] = playoptionData.OceanHero_EarthEndPos.ToString("0.###");
+            playoptiondata["MS"] = playoptionData.OceanHero_EarthMovingSpeed.ToString("0.###", CultureInfo.InvariantCulture);
+            playoptiondata["OEP"] = playoptionData.OceanHero_EarthEndPos.ToString("0.###", CultureInfo.InvariantCulture);
             playoptiondata["SC"] = playoptionData.SafeReturn_Count;
             playoptiondata["LC"] = playoptionData.LimitedChance_Count;
             playoptiondata["WL"] = playoptionData.WaveLevel;
@@ -864,7 +865,7 @@ public class NormalWaveData : MonoBehaviour
                     Hashtable keyCutLine = new Hashtable();
                     // The cut line time is stored as text under "W", the key LoadWaveCutLine reads
                     // in its short branch.
-                    keyCutLine["W"] = listWaveCutLine[i].StartTime.ToString("0.###");
+                    keyCutLine["W"] = listWaveCutLine[i].StartTime.ToString("0.###", CultureInfo.InvariantCulture);
                     alCutLine.Add(keyCutLine);
                 }
                 htSheet["WC"] = alCutLine;
@@ -882,30 +883,30 @@ public class NormalWaveData : MonoBehaviour
                     key["WN"] = editwave.WaveName;
                     // RandomSpawn is formatted with "0.###" like the floats. The loader reads it
                     // back with Convert.ToInt32, so the text must be a whole number.
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     // RandomStartTime stays a JSON boolean. Convert.ToBoolean on load expects that
                     // type.
                     key["RST"] = editwave.RandomStartTime;
                     // PreventOverlap is stored as text and parsed back as a double.
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
-                    key["RP"] = editwave.RateOfPattern.ToString("0.###");
-                    key["ROS"] = editwave.RateOfSpecial.ToString("0.###");
-                    key["RC"] = editwave.RateOfCrowd.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RP"] = editwave.RateOfPattern.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ROS"] = editwave.RateOfSpecial.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RC"] = editwave.RateOfCrowd.ToString("0.###", CultureInfo.InvariantCulture);
                     key["I"] = editwave.Index;
                     // SpawnPos for Apple is written under "SP" with three decimals.
-                    key["SP"] = editwave.SpawnPos.ToString("0.###");
+                    key["SP"] = editwave.SpawnPos.ToString("0.###", CultureInfo.InvariantCulture);
                     // "C" holds enemyClass for Apple. Inside a Horizontal sub-wave "C" means
                     // Count, and inside a boss spawn it means the child pattern array.
                     key["C"] = editwave.enemyClass;
@@ -923,32 +924,32 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfOrange editwave = listOrange[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     key["MC"] = editwave.MinCount;
                     key["XC"] = editwave.MaxCount;
                     // spawnDirection is cast to int before it is stored under "SD".
                     key["SD"] = (int)editwave.spawnDirection;
-                    key["PR"] = editwave.PosRate.ToString("0.###");
+                    key["PR"] = editwave.PosRate.ToString("0.###", CultureInfo.InvariantCulture);
                     ArrayList alPath = new ArrayList();
                     for (int j = 0; j < editwave.listPath.Count; j++)
                     {
                         Hashtable keyPath = new Hashtable();
-                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###");
-                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###");
+                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###", CultureInfo.InvariantCulture);
+                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###", CultureInfo.InvariantCulture);
                         alPath.Add(keyPath);
                     }
                     // In the short layout the path array is under "P". Each point's x and y are
@@ -968,25 +969,25 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfStrawberry editwave = listStrawberry[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     key["MC"] = editwave.MinCount;
                     key["XC"] = editwave.MaxCount;
                     key["SD"] = (int)editwave.spawnDirection;
-                    key["PR"] = editwave.PosRate.ToString("0.###");
+                    key["PR"] = editwave.PosRate.ToString("0.###", CultureInfo.InvariantCulture);
                     // LOD keeps its long name in the short layout too. The loader reads "LOD" in
                     // both branches.
                     key["LOD"] = (int)editwave.LOD;
@@ -994,14 +995,14 @@ public class NormalWaveData : MonoBehaviour
                     key["PI"] = editwave.PatternIndex;
                     // "SDT" and "IT" hold StartingDelayTime and IntervalTime. The Strawberry short
                     // loader reads these same keys.
-                    key["SDT"] = editwave.StartingDelayTime.ToString("0.###");
-                    key["IT"] = editwave.IntervalTime.ToString("0.###");
+                    key["SDT"] = editwave.StartingDelayTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["IT"] = editwave.IntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     ArrayList alPath = new ArrayList();
                     for (int j = 0; j < editwave.listPath.Count; j++)
                     {
                         Hashtable keyPath = new Hashtable();
-                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###");
-                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###");
+                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###", CultureInfo.InvariantCulture);
+                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###", CultureInfo.InvariantCulture);
                         alPath.Add(keyPath);
                     }
                     key["P"] = alPath;
@@ -1019,39 +1020,39 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfPineapple editwave = listPineapple[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     // Pineapple enemy counts reuse "MC"/"XC", the keys other types use for
                     // MinCount/MaxCount. The moving counts get their own "MMC"/"XMC".
                     key["MC"] = editwave.MinEnemyCount;
                     key["XC"] = editwave.MaxEnemyCount;
                     key["MMC"] = editwave.MinMovingCount;
                     key["XMC"] = editwave.MaxMovingCount;
-                    key["MDT"] = editwave.MinDelayTime.ToString("0.###");
-                    key["XDT"] = editwave.MaxDelayTime.ToString("0.###");
+                    key["MDT"] = editwave.MinDelayTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XDT"] = editwave.MaxDelayTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SD"] = (int)editwave.spawnDirection;
-                    key["PR"] = editwave.PosRate.ToString("0.###");
+                    key["PR"] = editwave.PosRate.ToString("0.###", CultureInfo.InvariantCulture);
                     key["IP"] = editwave.IsPattern;
                     key["PI"] = editwave.PatternIndex;
                     ArrayList alPath = new ArrayList();
                     for (int j = 0; j < editwave.listPath.Count; j++)
                     {
                         Hashtable keyPath = new Hashtable();
-                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###");
-                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###");
+                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###", CultureInfo.InvariantCulture);
+                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###", CultureInfo.InvariantCulture);
                         alPath.Add(keyPath);
                     }
                     key["P"] = alPath;
@@ -1069,26 +1070,26 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfAppleWatermelon editwave = listWatermelon[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
-                    key["RP"] = editwave.RateOfPattern.ToString("0.###");
-                    key["ROS"] = editwave.RateOfSpecial.ToString("0.###");
-                    key["RC"] = editwave.RateOfCrowd.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RP"] = editwave.RateOfPattern.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ROS"] = editwave.RateOfSpecial.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RC"] = editwave.RateOfCrowd.ToString("0.###", CultureInfo.InvariantCulture);
                     key["I"] = editwave.Index;
-                    key["SP"] = editwave.SpawnPos.ToString("0.###");
+                    key["SP"] = editwave.SpawnPos.ToString("0.###", CultureInfo.InvariantCulture);
                     alWatermelon.Add(key);
                 }
                 htSheet["WM"] = alWatermelon;
@@ -1103,32 +1104,32 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfPeach editwave = listPeach[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
-                    key["RP"] = editwave.RateOfPattern.ToString("0.###");
-                    key["ROS"] = editwave.RateOfSpecial.ToString("0.###");
-                    key["RC"] = editwave.RateOfCrowd.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RP"] = editwave.RateOfPattern.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ROS"] = editwave.RateOfSpecial.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RC"] = editwave.RateOfCrowd.ToString("0.###", CultureInfo.InvariantCulture);
                     key["I"] = editwave.Index;
-                    key["SP"] = editwave.SpawnPos.ToString("0.###");
+                    key["SP"] = editwave.SpawnPos.ToString("0.###", CultureInfo.InvariantCulture);
                     // Peach stores SpawnDelay under "SPD" and StartDelay under "SD".
                     // LoadWaveOfPeach reads the same pair.
-                    key["SPD"] = editwave.SpawnDelay.ToString("0.###");
-                    key["SD"] = editwave.StartDelay.ToString("0.###");
-                    key["HT"] = editwave.HideTime.ToString("0.###");
-                    key["AT"] = editwave.AppearTime.ToString("0.###");
+                    key["SPD"] = editwave.SpawnDelay.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SD"] = editwave.StartDelay.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["HT"] = editwave.HideTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["AT"] = editwave.AppearTime.ToString("0.###", CultureInfo.InvariantCulture);
                     // SortType is stored as an int. The loader reads it as a double and then casts
                     // it to int.
                     key["STT"] = (int)editwave.SortType;
@@ -1146,26 +1147,26 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfBanana editwave = listBanana[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
                     // Banana writes spawnposY under "XY" instead of "SY". LoadWaveOfBanana reads
                     // "XY" in its short branch, so the two must change together.
-                    key["XY"] = editwave.spawnposY.ToString("0.###");
+                    key["XY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     key["MC"] = editwave.MinCount;
                     key["XC"] = editwave.MaxCount;
-                    key["SP"] = editwave.SpawnPos.ToString("0.###");
+                    key["SP"] = editwave.SpawnPos.ToString("0.###", CultureInfo.InvariantCulture);
                     alBanana.Add(key);
                 }
                 htSheet["BN"] = alBanana;
@@ -1180,28 +1181,28 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfKiwano editwave = listKiwano[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     key["IP"] = editwave.IsPattern;
                     key["I"] = editwave.Index;
                     key["MC"] = editwave.MinCount;
                     key["XC"] = editwave.MaxCount;
                     // Kiwano WaitingTime is formatted as text. The loader converts it with
                     // Convert.ToInt32, so only whole-number text parses back.
-                    key["WT"] = editwave.WaitingTime.ToString("0.###");
+                    key["WT"] = editwave.WaitingTime.ToString("0.###", CultureInfo.InvariantCulture);
                     alKiwano.Add(key);
                 }
                 htSheet["KN"] = alKiwano;
@@ -1216,32 +1217,32 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfOnebyOne editwave = listOnebyOne[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["ET"] = editwave.enemyType;
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
                     key["MC"] = editwave.MinCount;
                     key["XC"] = editwave.MaxCount;
                     // OnebyOne uses "OMT"/"OXT" for MinTime/MaxTime so they do not collide with
                     // "MT"/"XT", which already hold the interval times.
-                    key["OMT"] = editwave.MinTime.ToString("0.###");
-                    key["OXT"] = editwave.MaxTime.ToString("0.###");
-                    key["SP"] = editwave.SpawnPos.ToString("0.###");
+                    key["OMT"] = editwave.MinTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["OXT"] = editwave.MaxTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SP"] = editwave.SpawnPos.ToString("0.###", CultureInfo.InvariantCulture);
                     // The spawn area bounds are stored as XM/XX/YM/YX, meaning min and max for
                     // each axis.
-                    key["XM"] = editwave.XMin.ToString("0.###");
-                    key["XX"] = editwave.XMax.ToString("0.###");
-                    key["YM"] = editwave.YMin.ToString("0.###");
-                    key["YX"] = editwave.YMax.ToString("0.###");
+                    key["XM"] = editwave.XMin.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XX"] = editwave.XMax.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["YM"] = editwave.YMin.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["YX"] = editwave.YMax.ToString("0.###", CultureInfo.InvariantCulture);
                     alOnebyOne.Add(key);
                 }
                 htSheet["OO"] = alOnebyOne;
@@ -1257,13 +1258,13 @@ public class NormalWaveData : MonoBehaviour
 
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
 
                     ArrayList alWaves = new ArrayList();
@@ -1275,13 +1276,13 @@ public class NormalWaveData : MonoBehaviour
                         keyOfWaves["ET"] = editWaveOfHorizontal.enemyType;
                         keyOfWaves["L"] = editWaveOfHorizontal.Level;
                         keyOfWaves["C"] = editWaveOfHorizontal.Count;
-                        keyOfWaves["DT"] = editWaveOfHorizontal.DelayTime.ToString("0.###");
-                        keyOfWaves["IT"] = editWaveOfHorizontal.IntervalTime.ToString("0.###");
+                        keyOfWaves["DT"] = editWaveOfHorizontal.DelayTime.ToString("0.###", CultureInfo.InvariantCulture);
+                        keyOfWaves["IT"] = editWaveOfHorizontal.IntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                         // Sub-wave spawnDirection is written as the enum value itself. Its loader
                         // converts it with Convert.ToInt32.
                         keyOfWaves["SD"] = editWaveOfHorizontal.spawnDirection;
-                        keyOfWaves["MH"] = editWaveOfHorizontal.MinHeightRate.ToString("0.###");
-                        keyOfWaves["XH"] = editWaveOfHorizontal.MaxHeightRate.ToString("0.###");
+                        keyOfWaves["MH"] = editWaveOfHorizontal.MinHeightRate.ToString("0.###", CultureInfo.InvariantCulture);
+                        keyOfWaves["XH"] = editWaveOfHorizontal.MaxHeightRate.ToString("0.###", CultureInfo.InvariantCulture);
                         alWaves.Add(keyOfWaves);
                     }
                     // Sub-waves of a Horizontal set go under "W". At the root, "W" is not used, so
@@ -1302,37 +1303,37 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfDropShip editwave = listDropShip[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["ET"] = editwave.enemyType;
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
                     key["MC"] = editwave.MinCount;
                     key["XC"] = editwave.MaxCount;
                     // DropShip uses "DMT"/"DXT" for its own min/max times, separate from the
                     // interval keys "MT"/"XT".
-                    key["DMT"] = editwave.MinTime.ToString("0.###");
-                    key["DXT"] = editwave.MaxTime.ToString("0.###");
+                    key["DMT"] = editwave.MinTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["DXT"] = editwave.MaxTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["DL"] = editwave.DropEnemyLevel;
                     key["SD"] = (int)editwave.spawnDirection;
                     // "MU"/"XU" hold MinTurn/MaxTurn as integers.
                     key["MU"] = editwave.MinTurn;
                     key["XU"] = editwave.MaxTurn;
-                    key["XH"] = editwave.MaxHeightRate.ToString("0.###");
-                    key["MH"] = editwave.MinHeightRate.ToString("0.###");
-                    key["O1"] = editwave.Option1.ToString("0.###");
-                    key["O2"] = editwave.Option2.ToString("0.###");
+                    key["XH"] = editwave.MaxHeightRate.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MH"] = editwave.MinHeightRate.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["O1"] = editwave.Option1.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["O2"] = editwave.Option2.ToString("0.###", CultureInfo.InvariantCulture);
 
                     ArrayList alSpawnPosXRate = new ArrayList();
                     for (int j = 0; j < editwave.listSpawnPosXRate.Count; j++)
                     {
                         Hashtable keyOfPosXRate = new Hashtable();
-                        keyOfPosXRate["x"] = editwave.listSpawnPosXRate[j].ToString("0.###");
+                        keyOfPosXRate["x"] = editwave.listSpawnPosXRate[j].ToString("0.###", CultureInfo.InvariantCulture);
                         alSpawnPosXRate.Add(keyOfPosXRate);
                     }
                     // The X rate list is stored under "LX", each entry wrapped as {"x": text}.
@@ -1343,8 +1344,8 @@ public class NormalWaveData : MonoBehaviour
                     for (int j = 0; j < editwave.listPath.Count; j++)
                     {
                         Hashtable keyPath = new Hashtable();
-                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###");
-                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###");
+                        keyPath["x"] = editwave.listPath[j].x.ToString("0.###", CultureInfo.InvariantCulture);
+                        keyPath["y"] = editwave.listPath[j].y.ToString("0.###", CultureInfo.InvariantCulture);
                         alPath.Add(keyPath);
                     }
                     key["P"] = alPath;
@@ -1363,15 +1364,15 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfBoss editwave = listBoss[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["ET"] = editwave.enemyType;
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
 
                     if (editwave.spawns != null)
@@ -1387,21 +1388,21 @@ public class NormalWaveData : MonoBehaviour
                                 // time, L is level, D is start delay and E is end delay. "D" is
                                 // reused for Distance one level deeper in the child pattern
                                 // objects.
-                                keyOfSpawn["S"] = editwave_child.SpawnTime.ToString("0.###");
+                                keyOfSpawn["S"] = editwave_child.SpawnTime.ToString("0.###", CultureInfo.InvariantCulture);
                                 keyOfSpawn["L"] = editwave_child.Level;
-                                keyOfSpawn["D"] = editwave_child.StartTimeDelay.ToString("0.###");
-                                keyOfSpawn["E"] = editwave_child.EndTimeDelay.ToString("0.###");
-                                keyOfSpawn["O1"] = editwave_child.Option1.ToString("0.###");
-                                keyOfSpawn["O2"] = editwave_child.Option2.ToString("0.###");
+                                keyOfSpawn["D"] = editwave_child.StartTimeDelay.ToString("0.###", CultureInfo.InvariantCulture);
+                                keyOfSpawn["E"] = editwave_child.EndTimeDelay.ToString("0.###", CultureInfo.InvariantCulture);
+                                keyOfSpawn["O1"] = editwave_child.Option1.ToString("0.###", CultureInfo.InvariantCulture);
+                                keyOfSpawn["O2"] = editwave_child.Option2.ToString("0.###", CultureInfo.InvariantCulture);
                                 if (editwave.enemyType == EnemiesType.BossPear)
                                 {
-                                    keyOfSpawn["SL"] = editwave_child.SpawnPosRate_Left.ToString("0.###");
-                                    keyOfSpawn["SR"] = editwave_child.SpawnPosRate_Right.ToString("0.###");
+                                    keyOfSpawn["SL"] = editwave_child.SpawnPosRate_Left.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyOfSpawn["SR"] = editwave_child.SpawnPosRate_Right.ToString("0.###", CultureInfo.InvariantCulture);
                                     // In a BossPear spawn, "ST" and "SB" mean top and bottom spawn
                                     // rates. They do not refer to StartTime or the Strawberry
                                     // list, which only use those keys at other levels.
-                                    keyOfSpawn["ST"] = editwave_child.SpawnPosRate_Top.ToString("0.###");
-                                    keyOfSpawn["SB"] = editwave_child.SpawnPosRate_Bottom.ToString("0.###");
+                                    keyOfSpawn["ST"] = editwave_child.SpawnPosRate_Top.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyOfSpawn["SB"] = editwave_child.SpawnPosRate_Bottom.ToString("0.###", CultureInfo.InvariantCulture);
                                 }
                                 keyOfSpawn["IP"] = editwave_child.IsPattern;
                                 keyOfSpawn["PI"] = editwave_child.PatternIndex;
@@ -1409,8 +1410,8 @@ public class NormalWaveData : MonoBehaviour
                                 for (int k = 0; k < editwave_child.listPath.Count; k++)
                                 {
                                     Hashtable keyPath = new Hashtable();
-                                    keyPath["x"] = editwave_child.listPath[k].x.ToString("0.###");
-                                    keyPath["y"] = editwave_child.listPath[k].y.ToString("0.###");
+                                    keyPath["x"] = editwave_child.listPath[k].x.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyPath["y"] = editwave_child.listPath[k].y.ToString("0.###", CultureInfo.InvariantCulture);
                                     alPath.Add(keyPath);
                                 }
                                 keyOfSpawn["P"] = alPath;
@@ -1426,11 +1427,11 @@ public class NormalWaveData : MonoBehaviour
                                     // Child pattern keys: T is spawn type, X/Y is position, A is
                                     // angle, D is distance and W is waiting time.
                                     keyOfChild["T"] = (int)editPatternCombination.bosschildSpawnType;
-                                    keyOfChild["X"] = editPatternCombination.SpawnPos.x.ToString("0.###");
-                                    keyOfChild["Y"] = editPatternCombination.SpawnPos.y.ToString("0.###");
-                                    keyOfChild["A"] = editPatternCombination.Angle.ToString("0.###");
-                                    keyOfChild["D"] = editPatternCombination.Distance.ToString("0.###");
-                                    keyOfChild["W"] = editPatternCombination.WaitingTime.ToString("0.###");
+                                    keyOfChild["X"] = editPatternCombination.SpawnPos.x.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyOfChild["Y"] = editPatternCombination.SpawnPos.y.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyOfChild["A"] = editPatternCombination.Angle.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyOfChild["D"] = editPatternCombination.Distance.ToString("0.###", CultureInfo.InvariantCulture);
+                                    keyOfChild["W"] = editPatternCombination.WaitingTime.ToString("0.###", CultureInfo.InvariantCulture);
                                     alChild.Add(keyOfChild);
                                 }
                                 keyOfSpawn["C"] = alChild;
@@ -1453,24 +1454,24 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfStarFruit editwave = listStarFruit[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     // The short key for StarFruit Count is "NC". The long layout uses MaxCount.
                     key["NC"] = editwave.Count;
-                    key["WT"] = editwave.WaitingTime.ToString("0.###");
+                    key["WT"] = editwave.WaitingTime.ToString("0.###", CultureInfo.InvariantCulture);
                     alStarFruit.Add(key);
                 }
                 htSheet["SF"] = alStarFruit;
@@ -1486,24 +1487,24 @@ public class NormalWaveData : MonoBehaviour
                     WaveOfShip editwave = listShip[i];
                     Hashtable key = new Hashtable();
                     key["WN"] = editwave.WaveName;
-                    key["RD"] = editwave.RandomSpawn.ToString("0.###");
-                    key["RS"] = editwave.RateOfSpawn.ToString("0.###");
+                    key["RD"] = editwave.RandomSpawn.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RS"] = editwave.RateOfSpawn.ToString("0.###", CultureInfo.InvariantCulture);
                     key["RST"] = editwave.RandomStartTime;
-                    key["PO"] = editwave.PreventOverlap.ToString("0.###");
-                    key["ST"] = editwave.StartTime.ToString("0.###");
-                    key["LT"] = editwave.LastTime.ToString("0.###");
-                    key["MT"] = editwave.MinIntervalTime.ToString("0.###");
-                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###");
+                    key["PO"] = editwave.PreventOverlap.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["ST"] = editwave.StartTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["LT"] = editwave.LastTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["MT"] = editwave.MinIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["XT"] = editwave.MaxIntervalTime.ToString("0.###", CultureInfo.InvariantCulture);
                     key["L"] = editwave.Level;
-                    key["RE"] = editwave.RateOfEasy.ToString("0.###");
-                    key["RN"] = editwave.RateOfNormal.ToString("0.###");
-                    key["RH"] = editwave.RateOfHard.ToString("0.###");
+                    key["RE"] = editwave.RateOfEasy.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RN"] = editwave.RateOfNormal.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["RH"] = editwave.RateOfHard.ToString("0.###", CultureInfo.InvariantCulture);
                     key["SPT"] = (int)editwave.spawnType;
-                    key["SX"] = editwave.spawnposX.ToString("0.###");
-                    key["SY"] = editwave.spawnposY.ToString("0.###");
+                    key["SX"] = editwave.spawnposX.ToString("0.###", CultureInfo.InvariantCulture);
+                    key["SY"] = editwave.spawnposY.ToString("0.###", CultureInfo.InvariantCulture);
                     key["IP"] = editwave.IsPattern;
                     key["PI"] = editwave.PatternIndex;
-                    key["SP"] = editwave.SpawnPos.ToString("0.###");
+                    key["SP"] = editwave.SpawnPos.ToString("0.###", CultureInfo.InvariantCulture);
                     alShip.Add(key);
                 }
                 // At the root, "SP" is the Ship list. Inside each wave "SP" is SpawnPos.
@@ -1789,15 +1790,15 @@ public class NormalWaveData : MonoBehaviour
                 MapIndex = Convert.ToInt32(hastable["MapIndex"]);
                 dayTime = (DayTime)Convert.ToInt32(hastable["dayTime"]);
                 weather = (Weather)Convert.ToInt32(hastable["weather"]);
-                WeatherRate = (float)Convert.ToDouble(hastable["WeatherRate"]);
-                MinWeatherEffectTime = (float)Convert.ToDouble(hastable["MinWeatherEffectTime"]);
-                MaxWeatherEffectTime = (float)Convert.ToDouble(hastable["MaxWeatherEffectTime"]);
-                weatherValue = (float)Convert.ToDouble(hastable["weatherValue"]);
-                ScreenRate = (float)Convert.ToDouble(hastable["ScreenRate"]);
-                SpeedRate = (float)Convert.ToDouble(hastable["SpeedRate"]);
+                WeatherRate = (float)Convert.ToDouble(hastable["WeatherRate"], CultureInfo.InvariantCulture);
+                MinWeatherEffectTime = (float)Convert.ToDouble(hastable["MinWeatherEffectTime"], CultureInfo.InvariantCulture);
+                MaxWeatherEffectTime = (float)Convert.ToDouble(hastable["MaxWeatherEffectTime"], CultureInfo.InvariantCulture);
+                weatherValue = (float)Convert.ToDouble(hastable["weatherValue"], CultureInfo.InvariantCulture);
+                ScreenRate = (float)Convert.ToDouble(hastable["ScreenRate"], CultureInfo.InvariantCulture);
+                SpeedRate = (float)Convert.ToDouble(hastable["SpeedRate"], CultureInfo.InvariantCulture);
                 ShipLife = Convert.ToInt32(hastable["ShipLife"]);
-                StartTime = (float)Convert.ToDouble(hastable["StartTime"]);
-                FinishTime = (float)Convert.ToDouble(hastable["FinishTime"]);
+                StartTime = (float)Convert.ToDouble(hastable["StartTime"], CultureInfo.InvariantCulture);
+                FinishTime = (float)Convert.ToDouble(hastable["FinishTime"], CultureInfo.InvariantCulture);
                 Seed = Convert.ToInt32(hastable["Seed"]);
 
 
@@ -1807,8 +1808,8 @@ public class NormalWaveData : MonoBehaviour
                 playoptionData = new PlayOptionData();
                 playoptionData.playType = (PlayType)Convert.ToInt32(playoptionHash["playType"]);
                 playoptionData.earthPosition = (EarthPosition)Convert.ToInt32(playoptionHash["earthPosition"]);
-                playoptionData.OceanHero_EarthMovingSpeed = (float)Convert.ToDouble(playoptionHash["OceanHero_EarthMovingSpeed"]);
-                playoptionData.OceanHero_EarthEndPos = (float)Convert.ToDouble(playoptionHash["OceanHero_EarthEndPos"]);
+                playoptionData.OceanHero_EarthMovingSpeed = (float)Convert.ToDouble(playoptionHash["OceanHero_EarthMovingSpeed"], CultureInfo.InvariantCulture);
+                playoptionData.OceanHero_EarthEndPos = (float)Convert.ToDouble(playoptionHash["OceanHero_EarthEndPos"], CultureInfo.InvariantCulture);
                 playoptionData.SafeReturn_Count = Convert.ToInt32(playoptionHash["SafeReturn_Count"]);
                 playoptionData.LimitedChance_Count = Convert.ToInt32(playoptionHash["LimitedChance_Count"]);
                 playoptionData.WaveLevel = Convert.ToInt32(playoptionHash["WaveLevel"]);
@@ -2159,15 +2160,15 @@ public class NormalWaveData : MonoBehaviour
                 MapIndex = Convert.ToInt32(hastable["MT"]);
                 dayTime = (DayTime)Convert.ToInt32(hastable["DT"]);
                 weather = (Weather)Convert.ToInt32(hastable["WT"]);
-                WeatherRate = (float)Convert.ToDouble(hastable["WR"]);
-                MinWeatherEffectTime = (float)Convert.ToDouble(hastable["MWE"]);
-                MaxWeatherEffectTime = (float)Convert.ToDouble(hastable["XWE"]);
-                weatherValue = (float)Convert.ToDouble(hastable["WV"]);
-                ScreenRate = (float)Convert.ToDouble(hastable["SR"]);
-                SpeedRate = (float)Convert.ToDouble(hastable["SPR"]);
+                WeatherRate = (float)Convert.ToDouble(hastable["WR"], CultureInfo.InvariantCulture);
+                MinWeatherEffectTime = (float)Convert.ToDouble(hastable["MWE"], CultureInfo.InvariantCulture);
+                MaxWeatherEffectTime = (float)Convert.ToDouble(hastable["XWE"], CultureInfo.InvariantCulture);
+                weatherValue = (float)Convert.ToDouble(hastable["WV"], CultureInfo.InvariantCulture);
+                ScreenRate = (float)Convert.ToDouble(hastable["SR"], CultureInfo.InvariantCulture);
+                SpeedRate = (float)Convert.ToDouble(hastable["SPR"], CultureInfo.InvariantCulture);
                 ShipLife = Convert.ToInt32(hastable["SL"]);
-                StartTime = (float)Convert.ToDouble(hastable["ST"]);
-                FinishTime = (float)Convert.ToDouble(hastable["FT"]);
+                StartTime = (float)Convert.ToDouble(hastable["ST"], CultureInfo.InvariantCulture);
+                FinishTime = (float)Convert.ToDouble(hastable["FT"], CultureInfo.InvariantCulture);
                 // At the root "SD" is Seed.
                 Seed = Convert.ToInt32(hastable["SD"]);
 
@@ -2180,8 +2181,8 @@ public class NormalWaveData : MonoBehaviour
                 playoptionData = new PlayOptionData();
                 playoptionData.playType = (PlayType)Convert.ToInt32(playoptionHash["PT"]);
                 playoptionData.earthPosition = (EarthPosition)Convert.ToInt32(playoptionHash["EP"]);
-                playoptionData.OceanHero_EarthMovingSpeed = (float)Convert.ToDouble(playoptionHash["MS"]);
-                playoptionData.OceanHero_EarthEndPos = (float)Convert.ToDouble(playoptionHash["OEP"]);
+                playoptionData.OceanHero_EarthMovingSpeed = (float)Convert.ToDouble(playoptionHash["MS"], CultureInfo.InvariantCulture);
+                playoptionData.OceanHero_EarthEndPos = (float)Convert.ToDouble(playoptionHash["OEP"], CultureInfo.InvariantCulture);
                 playoptionData.SafeReturn_Count = Convert.ToInt32(playoptionHash["SC"]);
                 playoptionData.LimitedChance_Count = Convert.ToInt32(playoptionHash["LC"]);
                 playoptionData.WaveLevel = Convert.ToInt32(playoptionHash["WL"]);
@@ -2524,25 +2525,25 @@ public class NormalWaveData : MonoBehaviour
             // Convert.ToInt32 on a double rounds to the nearest even integer, so 2.5 becomes 2 and
             // 3.5 becomes 4. On text it must parse as a whole number.
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
-            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RateOfPattern"]);
-            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["RateOfSpecial"]);
-            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RateOfCrowd"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
+            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RateOfPattern"], CultureInfo.InvariantCulture);
+            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["RateOfSpecial"], CultureInfo.InvariantCulture);
+            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RateOfCrowd"], CultureInfo.InvariantCulture);
             editwave.Index = (int)Convert.ToInt32(ht["Index"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"]);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"], CultureInfo.InvariantCulture);
             // enemyClass is read as a plain int without an enum cast.
             editwave.enemyClass = Convert.ToInt32(ht["enemyClass"]);
         }
@@ -2552,25 +2553,25 @@ public class NormalWaveData : MonoBehaviour
             // In the short layout this is text such as "3". Convert.ToInt32 parses it with the
             // current culture.
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
-            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RP"]);
-            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["ROS"]);
-            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RC"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
+            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RP"], CultureInfo.InvariantCulture);
+            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["ROS"], CultureInfo.InvariantCulture);
+            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RC"], CultureInfo.InvariantCulture);
             editwave.Index = (int)Convert.ToInt32(ht["I"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"]);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"], CultureInfo.InvariantCulture);
             editwave.enemyClass = Convert.ToInt32(ht["C"]);
         }
 
@@ -2587,20 +2588,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.MinCount = (int)Convert.ToInt32(ht["MinCount"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["MaxCount"]);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["spawnDirection"]);
@@ -2608,7 +2609,7 @@ public class NormalWaveData : MonoBehaviour
             // 0.
             if (ht["PosRate"] != null)
             {
-                editwave.PosRate = (float)Convert.ToDouble(ht["PosRate"]);
+                editwave.PosRate = (float)Convert.ToDouble(ht["PosRate"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -2628,8 +2629,8 @@ public class NormalWaveData : MonoBehaviour
                         // indexing.
                         Hashtable arrItem = (Hashtable)alist[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -2639,26 +2640,26 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.MinCount = (int)Convert.ToInt32(ht["MC"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["XC"]);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["SD"]);
             if (ht["PR"] != null)
             {
-                editwave.PosRate = (float)Convert.ToDouble(ht["PR"]);
+                editwave.PosRate = (float)Convert.ToDouble(ht["PR"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -2674,8 +2675,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -2695,26 +2696,26 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.MinCount = (int)Convert.ToInt32(ht["MinCount"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["MaxCount"]);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["spawnDirection"]);
             if (ht["PosRate"] != null)
             {
-                editwave.PosRate = (float)Convert.ToDouble(ht["PosRate"]);
+                editwave.PosRate = (float)Convert.ToDouble(ht["PosRate"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -2725,8 +2726,8 @@ public class NormalWaveData : MonoBehaviour
             editwave.LOD = (LevelOfDifficulty)Convert.ToInt32(ht["LOD"]);
             editwave.IsPattern = (bool)Convert.ToBoolean(ht["IsPattern"]);
             editwave.PatternIndex = (int)Convert.ToInt32(ht["PatternIndex"]);
-            editwave.StartingDelayTime = (float)Convert.ToDouble(ht["StartingDelayTime"]);
-            editwave.IntervalTime = (float)Convert.ToDouble(ht["IntervalTime"]);
+            editwave.StartingDelayTime = (float)Convert.ToDouble(ht["StartingDelayTime"], CultureInfo.InvariantCulture);
+            editwave.IntervalTime = (float)Convert.ToDouble(ht["IntervalTime"], CultureInfo.InvariantCulture);
 
 
             editwave.listPath.Clear();
@@ -2739,8 +2740,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -2750,26 +2751,26 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.MinCount = (int)Convert.ToInt32(ht["MC"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["XC"]);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["SD"]);
             if (ht["PR"] != null)
             {
-                editwave.PosRate = (float)Convert.ToDouble(ht["PR"]);
+                editwave.PosRate = (float)Convert.ToDouble(ht["PR"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -2778,8 +2779,8 @@ public class NormalWaveData : MonoBehaviour
             editwave.LOD = (LevelOfDifficulty)Convert.ToInt32(ht["LOD"]);
             editwave.IsPattern = (bool)Convert.ToBoolean(ht["IP"]);
             editwave.PatternIndex = (int)Convert.ToInt32(ht["PI"]);
-            editwave.StartingDelayTime = (float)Convert.ToDouble(ht["SDT"]);
-            editwave.IntervalTime = (float)Convert.ToDouble(ht["IT"]);
+            editwave.StartingDelayTime = (float)Convert.ToDouble(ht["SDT"], CultureInfo.InvariantCulture);
+            editwave.IntervalTime = (float)Convert.ToDouble(ht["IT"], CultureInfo.InvariantCulture);
 
 
             editwave.listPath.Clear();
@@ -2792,8 +2793,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -2813,30 +2814,30 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.MinEnemyCount = (int)Convert.ToInt32(ht["MinEnemyCount"]);
             editwave.MaxEnemyCount = (int)Convert.ToInt32(ht["MaxEnemyCount"]);
             editwave.MinMovingCount = (int)Convert.ToInt32(ht["MinMovingCount"]);
             editwave.MaxMovingCount = (int)Convert.ToInt32(ht["MaxMovingCount"]);
-            editwave.MinDelayTime = (float)Convert.ToDouble(ht["MinDelayTime"]);
-            editwave.MaxDelayTime = (float)Convert.ToDouble(ht["MaxDelayTime"]);
+            editwave.MinDelayTime = (float)Convert.ToDouble(ht["MinDelayTime"], CultureInfo.InvariantCulture);
+            editwave.MaxDelayTime = (float)Convert.ToDouble(ht["MaxDelayTime"], CultureInfo.InvariantCulture);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["spawnDirection"]);
             if (ht["PosRate"] != null)
             {
-                editwave.PosRate = (float)Convert.ToDouble(ht["PosRate"]);
+                editwave.PosRate = (float)Convert.ToDouble(ht["PosRate"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -2856,8 +2857,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -2867,30 +2868,30 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.MinEnemyCount = (int)Convert.ToInt32(ht["MC"]);
             editwave.MaxEnemyCount = (int)Convert.ToInt32(ht["XC"]);
             editwave.MinMovingCount = (int)Convert.ToInt32(ht["MMC"]);
             editwave.MaxMovingCount = (int)Convert.ToInt32(ht["XMC"]);
-            editwave.MinDelayTime = (float)Convert.ToDouble(ht["MDT"]);
-            editwave.MaxDelayTime = (float)Convert.ToDouble(ht["XDT"]);
+            editwave.MinDelayTime = (float)Convert.ToDouble(ht["MDT"], CultureInfo.InvariantCulture);
+            editwave.MaxDelayTime = (float)Convert.ToDouble(ht["XDT"], CultureInfo.InvariantCulture);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["SD"]);
             if (ht["PR"] != null)
             {
-                editwave.PosRate = (float)Convert.ToDouble(ht["PR"]);
+                editwave.PosRate = (float)Convert.ToDouble(ht["PR"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -2910,8 +2911,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
 
@@ -2930,49 +2931,49 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
-            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RateOfPattern"]);
-            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["RateOfSpecial"]);
-            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RateOfCrowd"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
+            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RateOfPattern"], CultureInfo.InvariantCulture);
+            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["RateOfSpecial"], CultureInfo.InvariantCulture);
+            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RateOfCrowd"], CultureInfo.InvariantCulture);
             editwave.Index = (int)Convert.ToInt32(ht["Index"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"]);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"], CultureInfo.InvariantCulture);
         }
         else
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
-            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RP"]);
-            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["ROS"]);
-            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RC"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
+            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RP"], CultureInfo.InvariantCulture);
+            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["ROS"], CultureInfo.InvariantCulture);
+            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RC"], CultureInfo.InvariantCulture);
             editwave.Index = (int)Convert.ToInt32(ht["I"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"]);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"], CultureInfo.InvariantCulture);
         }
 
         return editwave;
@@ -2987,63 +2988,63 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
-            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RateOfPattern"]);
-            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["RateOfSpecial"]);
-            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RateOfCrowd"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
+            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RateOfPattern"], CultureInfo.InvariantCulture);
+            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["RateOfSpecial"], CultureInfo.InvariantCulture);
+            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RateOfCrowd"], CultureInfo.InvariantCulture);
             editwave.Index = (int)Convert.ToInt32(ht["Index"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"]);
-            editwave.SpawnDelay = (float)Convert.ToDouble(ht["SpawnDelay"]);
-            editwave.StartDelay = (float)Convert.ToDouble(ht["StartDelay"]);
-            editwave.HideTime = (float)Convert.ToDouble(ht["HideTime"]);
-            editwave.AppearTime = (float)Convert.ToDouble(ht["AppearTime"]);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"], CultureInfo.InvariantCulture);
+            editwave.SpawnDelay = (float)Convert.ToDouble(ht["SpawnDelay"], CultureInfo.InvariantCulture);
+            editwave.StartDelay = (float)Convert.ToDouble(ht["StartDelay"], CultureInfo.InvariantCulture);
+            editwave.HideTime = (float)Convert.ToDouble(ht["HideTime"], CultureInfo.InvariantCulture);
+            editwave.AppearTime = (float)Convert.ToDouble(ht["AppearTime"], CultureInfo.InvariantCulture);
             // SortType goes through double and then int, so 1.9 would become 1. The cast drops the
             // fraction instead of rounding.
-            editwave.SortType = (PatternSortType)(int)Convert.ToDouble(ht["SortType"]);
+            editwave.SortType = (PatternSortType)(int)Convert.ToDouble(ht["SortType"], CultureInfo.InvariantCulture);
 
         }
         else
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
-            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RP"]);
-            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["ROS"]);
-            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RC"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
+            editwave.RateOfPattern = (float)Convert.ToDouble(ht["RP"], CultureInfo.InvariantCulture);
+            editwave.RateOfSpecial = (float)Convert.ToDouble(ht["ROS"], CultureInfo.InvariantCulture);
+            editwave.RateOfCrowd = (float)Convert.ToDouble(ht["RC"], CultureInfo.InvariantCulture);
             editwave.Index = (int)Convert.ToInt32(ht["I"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"]);
-            editwave.SpawnDelay = (float)Convert.ToDouble(ht["SPD"]);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"], CultureInfo.InvariantCulture);
+            editwave.SpawnDelay = (float)Convert.ToDouble(ht["SPD"], CultureInfo.InvariantCulture);
             // In a Peach entry "SD" is StartDelay, not spawnDirection as in Orange.
-            editwave.StartDelay = (float)Convert.ToDouble(ht["SD"]);
-            editwave.HideTime = (float)Convert.ToDouble(ht["HT"]);
-            editwave.AppearTime = (float)Convert.ToDouble(ht["AT"]);
-            editwave.SortType = (PatternSortType)(int)Convert.ToDouble(ht["STT"]);
+            editwave.StartDelay = (float)Convert.ToDouble(ht["SD"], CultureInfo.InvariantCulture);
+            editwave.HideTime = (float)Convert.ToDouble(ht["HT"], CultureInfo.InvariantCulture);
+            editwave.AppearTime = (float)Convert.ToDouble(ht["AT"], CultureInfo.InvariantCulture);
+            editwave.SortType = (PatternSortType)(int)Convert.ToDouble(ht["STT"], CultureInfo.InvariantCulture);
         }
 
         return editwave;
@@ -3058,26 +3059,26 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.MinCount = (int)Convert.ToInt32(ht["MinCount"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["MaxCount"]);
 
             if (ht["SpawnPos"] != null)
             {
-                editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"]);
+                editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -3088,27 +3089,27 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
             // spawnposY is read from "XY", the key the Banana short save writes.
-            editwave.spawnposY = (float)Convert.ToDouble(ht["XY"]);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["XY"], CultureInfo.InvariantCulture);
             editwave.MinCount = (int)Convert.ToInt32(ht["MC"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["XC"]);
 
             if (ht["SP"] != null)
             {
-                editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"]);
+                editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"], CultureInfo.InvariantCulture);
             }
             else
             {
@@ -3129,20 +3130,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.IsPattern = (bool)Convert.ToBoolean(ht["IsPattern"]);
             editwave.Index = (int)Convert.ToInt32(ht["Index"]);
             editwave.MinCount = (int)Convert.ToInt32(ht["MinCount"]);
@@ -3155,20 +3156,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.IsPattern = (bool)Convert.ToBoolean(ht["IP"]);
             editwave.Index = (int)Convert.ToInt32(ht["I"]);
             editwave.MinCount = (int)Convert.ToInt32(ht["MC"]);
@@ -3190,52 +3191,52 @@ public class NormalWaveData : MonoBehaviour
             editwave.enemyType = (EnemiesType)Convert.ToInt32(ht["enemyType"]);
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
             editwave.MinCount = (int)Convert.ToInt32(ht["MinCount"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["MaxCount"]);
-            editwave.MinTime = (float)Convert.ToDouble(ht["MinTime"]);
-            editwave.MaxTime = (float)Convert.ToDouble(ht["MaxTime"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"]);
-            editwave.XMin = (float)Convert.ToDouble(ht["XMin"]);
-            editwave.XMax = (float)Convert.ToDouble(ht["XMax"]);
-            editwave.YMin = (float)Convert.ToDouble(ht["YMin"]);
-            editwave.YMax = (float)Convert.ToDouble(ht["YMax"]);
+            editwave.MinTime = (float)Convert.ToDouble(ht["MinTime"], CultureInfo.InvariantCulture);
+            editwave.MaxTime = (float)Convert.ToDouble(ht["MaxTime"], CultureInfo.InvariantCulture);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SpawnPos"], CultureInfo.InvariantCulture);
+            editwave.XMin = (float)Convert.ToDouble(ht["XMin"], CultureInfo.InvariantCulture);
+            editwave.XMax = (float)Convert.ToDouble(ht["XMax"], CultureInfo.InvariantCulture);
+            editwave.YMin = (float)Convert.ToDouble(ht["YMin"], CultureInfo.InvariantCulture);
+            editwave.YMax = (float)Convert.ToDouble(ht["YMax"], CultureInfo.InvariantCulture);
         }
         else
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.enemyType = (EnemiesType)Convert.ToInt32(ht["ET"]);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
             editwave.MinCount = (int)Convert.ToInt32(ht["MC"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["XC"]);
-            editwave.MinTime = (float)Convert.ToDouble(ht["OMT"]);
-            editwave.MaxTime = (float)Convert.ToDouble(ht["OXT"]);
-            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"]);
-            editwave.XMin = (float)Convert.ToDouble(ht["XM"]);
-            editwave.XMax = (float)Convert.ToDouble(ht["XX"]);
-            editwave.YMin = (float)Convert.ToDouble(ht["YM"]);
-            editwave.YMax = (float)Convert.ToDouble(ht["YX"]);
+            editwave.MinTime = (float)Convert.ToDouble(ht["OMT"], CultureInfo.InvariantCulture);
+            editwave.MaxTime = (float)Convert.ToDouble(ht["OXT"], CultureInfo.InvariantCulture);
+            editwave.SpawnPos = (float)Convert.ToDouble(ht["SP"], CultureInfo.InvariantCulture);
+            editwave.XMin = (float)Convert.ToDouble(ht["XM"], CultureInfo.InvariantCulture);
+            editwave.XMax = (float)Convert.ToDouble(ht["XX"], CultureInfo.InvariantCulture);
+            editwave.YMin = (float)Convert.ToDouble(ht["YM"], CultureInfo.InvariantCulture);
+            editwave.YMax = (float)Convert.ToDouble(ht["YX"], CultureInfo.InvariantCulture);
         }
 
 
@@ -3251,12 +3252,12 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
 
 
@@ -3279,11 +3280,11 @@ public class NormalWaveData : MonoBehaviour
                         editwave.waves[i].enemyType = (EnemiesType)Convert.ToInt32(keyOfWaves["enemyType"]);
                         editwave.waves[i].Level = (int)Convert.ToInt32(keyOfWaves["Level"]);
                         editwave.waves[i].Count = (int)Convert.ToInt32(keyOfWaves["Count"]);
-                        editwave.waves[i].DelayTime = (float)Convert.ToDouble(keyOfWaves["DelayTime"]);
-                        editwave.waves[i].IntervalTime = (float)Convert.ToDouble(keyOfWaves["IntervalTime"]);
+                        editwave.waves[i].DelayTime = (float)Convert.ToDouble(keyOfWaves["DelayTime"], CultureInfo.InvariantCulture);
+                        editwave.waves[i].IntervalTime = (float)Convert.ToDouble(keyOfWaves["IntervalTime"], CultureInfo.InvariantCulture);
                         editwave.waves[i].spawnDirection = (SpawnDirection)Convert.ToInt32(keyOfWaves["spawnDirection"]);
-                        editwave.waves[i].MinHeightRate = (float)Convert.ToDouble(keyOfWaves["MinHeightRate"]);
-                        editwave.waves[i].MaxHeightRate = (float)Convert.ToDouble(keyOfWaves["MaxHeightRate"]);
+                        editwave.waves[i].MinHeightRate = (float)Convert.ToDouble(keyOfWaves["MinHeightRate"], CultureInfo.InvariantCulture);
+                        editwave.waves[i].MaxHeightRate = (float)Convert.ToDouble(keyOfWaves["MaxHeightRate"], CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -3292,12 +3293,12 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
 
 
@@ -3316,11 +3317,11 @@ public class NormalWaveData : MonoBehaviour
                         editwave.waves[i].enemyType = (EnemiesType)Convert.ToInt32(keyOfWaves["ET"]);
                         editwave.waves[i].Level = (int)Convert.ToInt32(keyOfWaves["L"]);
                         editwave.waves[i].Count = (int)Convert.ToInt32(keyOfWaves["C"]);
-                        editwave.waves[i].DelayTime = (float)Convert.ToDouble(keyOfWaves["DT"]);
-                        editwave.waves[i].IntervalTime = (float)Convert.ToDouble(keyOfWaves["IT"]);
+                        editwave.waves[i].DelayTime = (float)Convert.ToDouble(keyOfWaves["DT"], CultureInfo.InvariantCulture);
+                        editwave.waves[i].IntervalTime = (float)Convert.ToDouble(keyOfWaves["IT"], CultureInfo.InvariantCulture);
                         editwave.waves[i].spawnDirection = (SpawnDirection)Convert.ToInt32(keyOfWaves["SD"]);
-                        editwave.waves[i].MinHeightRate = (float)Convert.ToDouble(keyOfWaves["MH"]);
-                        editwave.waves[i].MaxHeightRate = (float)Convert.ToDouble(keyOfWaves["XH"]);
+                        editwave.waves[i].MinHeightRate = (float)Convert.ToDouble(keyOfWaves["MH"], CultureInfo.InvariantCulture);
+                        editwave.waves[i].MaxHeightRate = (float)Convert.ToDouble(keyOfWaves["XH"], CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -3340,26 +3341,26 @@ public class NormalWaveData : MonoBehaviour
             editwave.enemyType = (EnemiesType)Convert.ToInt32(ht["enemyType"]);
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
             editwave.MinCount = (int)Convert.ToInt32(ht["MinCount"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["MaxCount"]);
-            editwave.MinTime = (float)Convert.ToDouble(ht["MinTime"]);
-            editwave.MaxTime = (float)Convert.ToDouble(ht["MaxTime"]);
+            editwave.MinTime = (float)Convert.ToDouble(ht["MinTime"], CultureInfo.InvariantCulture);
+            editwave.MaxTime = (float)Convert.ToDouble(ht["MaxTime"], CultureInfo.InvariantCulture);
             editwave.DropEnemyLevel = (int)Convert.ToInt32(ht["DropEnemyLevel"]);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["spawnDirection"]);
             editwave.MinTurn = (int)Convert.ToInt32(ht["MinTurn"]);
             editwave.MaxTurn = (int)Convert.ToInt32(ht["MaxTurn"]);
-            editwave.MaxHeightRate = (float)Convert.ToDouble(ht["MaxHeightRate"]);
-            editwave.MinHeightRate = (float)Convert.ToDouble(ht["MinHeightRate"]);
-            editwave.Option1 = (float)Convert.ToDouble(ht["Option1"]);
-            editwave.Option2 = (float)Convert.ToDouble(ht["Option2"]);
+            editwave.MaxHeightRate = (float)Convert.ToDouble(ht["MaxHeightRate"], CultureInfo.InvariantCulture);
+            editwave.MinHeightRate = (float)Convert.ToDouble(ht["MinHeightRate"], CultureInfo.InvariantCulture);
+            editwave.Option1 = (float)Convert.ToDouble(ht["Option1"], CultureInfo.InvariantCulture);
+            editwave.Option2 = (float)Convert.ToDouble(ht["Option2"], CultureInfo.InvariantCulture);
             // Each X rate entry is a one-key object. Only its "x" value is kept.
             ArrayList alist = (ArrayList)ht["listSpawnPosXRate"];
             if (alist != null)
@@ -3369,7 +3370,7 @@ public class NormalWaveData : MonoBehaviour
                     for (int i = 0; i < alist.Count; i++)
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
-                        float x = (float)Convert.ToDouble(arrItem["x"]);
+                        float x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
                         editwave.listSpawnPosXRate.Add(x);
                     }
                 }
@@ -3386,8 +3387,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist2[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -3397,27 +3398,27 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.enemyType = (EnemiesType)Convert.ToInt32(ht["ET"]);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
             editwave.MinCount = (int)Convert.ToInt32(ht["MC"]);
             editwave.MaxCount = (int)Convert.ToInt32(ht["XC"]);
-            editwave.MinTime = (float)Convert.ToDouble(ht["DMT"]);
-            editwave.MaxTime = (float)Convert.ToDouble(ht["DXT"]);
+            editwave.MinTime = (float)Convert.ToDouble(ht["DMT"], CultureInfo.InvariantCulture);
+            editwave.MaxTime = (float)Convert.ToDouble(ht["DXT"], CultureInfo.InvariantCulture);
             editwave.DropEnemyLevel = (int)Convert.ToInt32(ht["DL"]);
             editwave.spawnDirection = (SpawnDirection)Convert.ToInt32(ht["SD"]);
             editwave.MinTurn = (int)Convert.ToInt32(ht["MU"]);
             editwave.MaxTurn = (int)Convert.ToInt32(ht["XU"]);
-            editwave.MaxHeightRate = (float)Convert.ToDouble(ht["XH"]);
-            editwave.MinHeightRate = (float)Convert.ToDouble(ht["MH"]);
-            editwave.Option1 = (float)Convert.ToDouble(ht["O1"]);
-            editwave.Option2 = (float)Convert.ToDouble(ht["O2"]);
+            editwave.MaxHeightRate = (float)Convert.ToDouble(ht["XH"], CultureInfo.InvariantCulture);
+            editwave.MinHeightRate = (float)Convert.ToDouble(ht["MH"], CultureInfo.InvariantCulture);
+            editwave.Option1 = (float)Convert.ToDouble(ht["O1"], CultureInfo.InvariantCulture);
+            editwave.Option2 = (float)Convert.ToDouble(ht["O2"], CultureInfo.InvariantCulture);
             ArrayList alist = (ArrayList)ht["LX"];
             if (alist != null)
             {
@@ -3426,7 +3427,7 @@ public class NormalWaveData : MonoBehaviour
                     for (int i = 0; i < alist.Count; i++)
                     {
                         Hashtable arrItem = (Hashtable)alist[i];
-                        float x = (float)Convert.ToDouble(arrItem["x"]);
+                        float x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
                         editwave.listSpawnPosXRate.Add(x);
                     }
                 }
@@ -3443,8 +3444,8 @@ public class NormalWaveData : MonoBehaviour
                     {
                         Hashtable arrItem = (Hashtable)alist2[i];
                         Vector2 xy = Vector2.zero;
-                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                         editwave.listPath.Add(xy);
                     }
                 }
@@ -3464,13 +3465,13 @@ public class NormalWaveData : MonoBehaviour
             editwave.enemyType = (EnemiesType)Convert.ToInt32(ht["enemyType"]);
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
 
             ArrayList al = (ArrayList)ht["WaveOfSpawnByBoss"];
@@ -3486,21 +3487,21 @@ public class NormalWaveData : MonoBehaviour
                         if (keyOfSpawn != null)
                         {
                             WaveOfSpawnByBoss editwave_child = new WaveOfSpawnByBoss();
-                            editwave_child.SpawnTime = (float)Convert.ToDouble(keyOfSpawn["SpawnTime"]);
+                            editwave_child.SpawnTime = (float)Convert.ToDouble(keyOfSpawn["SpawnTime"], CultureInfo.InvariantCulture);
                             editwave_child.Level = (int)Convert.ToInt32(keyOfSpawn["Level"]);
-                            editwave_child.StartTimeDelay = (float)Convert.ToDouble(keyOfSpawn["StartTimeDelay"]);
-                            editwave_child.EndTimeDelay = (float)Convert.ToDouble(keyOfSpawn["EndTimeDelay"]);
-                            editwave_child.Option1 = (float)Convert.ToDouble(keyOfSpawn["Option1"]);
-                            editwave_child.Option2 = (float)Convert.ToDouble(keyOfSpawn["Option2"]);
+                            editwave_child.StartTimeDelay = (float)Convert.ToDouble(keyOfSpawn["StartTimeDelay"], CultureInfo.InvariantCulture);
+                            editwave_child.EndTimeDelay = (float)Convert.ToDouble(keyOfSpawn["EndTimeDelay"], CultureInfo.InvariantCulture);
+                            editwave_child.Option1 = (float)Convert.ToDouble(keyOfSpawn["Option1"], CultureInfo.InvariantCulture);
+                            editwave_child.Option2 = (float)Convert.ToDouble(keyOfSpawn["Option2"], CultureInfo.InvariantCulture);
 
                             // The edge rates are only read for BossPear. For other bosses they
                             // keep the child's constructor values, even if the file has them.
                             if (editwave.enemyType == EnemiesType.BossPear)
                             {
-                                editwave_child.SpawnPosRate_Left = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Left"]);
-                                editwave_child.SpawnPosRate_Right = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Right"]);
-                                editwave_child.SpawnPosRate_Top = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Top"]);
-                                editwave_child.SpawnPosRate_Bottom = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Bottom"]);
+                                editwave_child.SpawnPosRate_Left = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Left"], CultureInfo.InvariantCulture);
+                                editwave_child.SpawnPosRate_Right = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Right"], CultureInfo.InvariantCulture);
+                                editwave_child.SpawnPosRate_Top = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Top"], CultureInfo.InvariantCulture);
+                                editwave_child.SpawnPosRate_Bottom = (float)Convert.ToDouble(keyOfSpawn["SpawnPosRate_Bottom"], CultureInfo.InvariantCulture);
                             }
 
                             editwave_child.LOD = (LevelOfDifficulty)Convert.ToInt32(keyOfSpawn["LOD"]);
@@ -3516,8 +3517,8 @@ public class NormalWaveData : MonoBehaviour
                                     {
                                         Hashtable arrItem = (Hashtable)alPath[j];
                                         Vector2 xy = Vector2.zero;
-                                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                                         editwave_child.listPath.Add(xy);
                                     }
                                 }
@@ -3540,11 +3541,11 @@ public class NormalWaveData : MonoBehaviour
                                             // SpawnPos is assigned per component. This only
                                             // changes the child if SpawnPos is a field; a property
                                             // returning a copy would not compile here.
-                                            editPatternCombination.SpawnPos.x = (float)Convert.ToDouble(keyOfChild["SpawnPosX"]);
-                                            editPatternCombination.SpawnPos.y = (float)Convert.ToDouble(keyOfChild["SpawnPosY"]);
-                                            editPatternCombination.Angle = (float)Convert.ToDouble(keyOfChild["Angle"]);
-                                            editPatternCombination.Distance = (float)Convert.ToDouble(keyOfChild["Distance"]);
-                                            editPatternCombination.WaitingTime = (float)Convert.ToDouble(keyOfChild["WaitingTime"]);
+                                            editPatternCombination.SpawnPos.x = (float)Convert.ToDouble(keyOfChild["SpawnPosX"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.SpawnPos.y = (float)Convert.ToDouble(keyOfChild["SpawnPosY"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.Angle = (float)Convert.ToDouble(keyOfChild["Angle"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.Distance = (float)Convert.ToDouble(keyOfChild["Distance"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.WaitingTime = (float)Convert.ToDouble(keyOfChild["WaitingTime"], CultureInfo.InvariantCulture);
                                             editwave_child.patterns.Add(editPatternCombination);
                                         }
                                     }
@@ -3561,14 +3562,14 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.enemyType = (EnemiesType)Convert.ToInt32(ht["ET"]);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
             ArrayList al = (ArrayList)ht["B"];
             if (al != null)
@@ -3583,20 +3584,20 @@ public class NormalWaveData : MonoBehaviour
                             WaveOfSpawnByBoss editwave_child = new WaveOfSpawnByBoss();
                             // Short-layout spawn: S, L, D and E match the keys written in
                             // SaveSheet.
-                            editwave_child.SpawnTime = (float)Convert.ToDouble(keyOfSpawn["S"]);
+                            editwave_child.SpawnTime = (float)Convert.ToDouble(keyOfSpawn["S"], CultureInfo.InvariantCulture);
                             editwave_child.Level = (int)Convert.ToInt32(keyOfSpawn["L"]);
-                            editwave_child.StartTimeDelay = (float)Convert.ToDouble(keyOfSpawn["D"]);
-                            editwave_child.EndTimeDelay = (float)Convert.ToDouble(keyOfSpawn["E"]);
-                            editwave_child.Option1 = (float)Convert.ToDouble(keyOfSpawn["O1"]);
-                            editwave_child.Option2 = (float)Convert.ToDouble(keyOfSpawn["O2"]);
+                            editwave_child.StartTimeDelay = (float)Convert.ToDouble(keyOfSpawn["D"], CultureInfo.InvariantCulture);
+                            editwave_child.EndTimeDelay = (float)Convert.ToDouble(keyOfSpawn["E"], CultureInfo.InvariantCulture);
+                            editwave_child.Option1 = (float)Convert.ToDouble(keyOfSpawn["O1"], CultureInfo.InvariantCulture);
+                            editwave_child.Option2 = (float)Convert.ToDouble(keyOfSpawn["O2"], CultureInfo.InvariantCulture);
 
                             if (editwave.enemyType == EnemiesType.BossPear)
                             {
-                                editwave_child.SpawnPosRate_Left = (float)Convert.ToDouble(keyOfSpawn["SL"]);
-                                editwave_child.SpawnPosRate_Right = (float)Convert.ToDouble(keyOfSpawn["SR"]);
+                                editwave_child.SpawnPosRate_Left = (float)Convert.ToDouble(keyOfSpawn["SL"], CultureInfo.InvariantCulture);
+                                editwave_child.SpawnPosRate_Right = (float)Convert.ToDouble(keyOfSpawn["SR"], CultureInfo.InvariantCulture);
                                 // In a short BossPear spawn, "ST" is the top edge rate.
-                                editwave_child.SpawnPosRate_Top = (float)Convert.ToDouble(keyOfSpawn["ST"]);
-                                editwave_child.SpawnPosRate_Bottom = (float)Convert.ToDouble(keyOfSpawn["SB"]);
+                                editwave_child.SpawnPosRate_Top = (float)Convert.ToDouble(keyOfSpawn["ST"], CultureInfo.InvariantCulture);
+                                editwave_child.SpawnPosRate_Bottom = (float)Convert.ToDouble(keyOfSpawn["SB"], CultureInfo.InvariantCulture);
                             }
 
                             editwave_child.IsPattern = (bool)Convert.ToBoolean(keyOfSpawn["IP"]);
@@ -3611,8 +3612,8 @@ public class NormalWaveData : MonoBehaviour
                                     {
                                         Hashtable arrItem = (Hashtable)alPath[j];
                                         Vector2 xy = Vector2.zero;
-                                        xy.x = (float)Convert.ToDouble(arrItem["x"]);
-                                        xy.y = (float)Convert.ToDouble(arrItem["y"]);
+                                        xy.x = (float)Convert.ToDouble(arrItem["x"], CultureInfo.InvariantCulture);
+                                        xy.y = (float)Convert.ToDouble(arrItem["y"], CultureInfo.InvariantCulture);
                                         editwave_child.listPath.Add(xy);
                                     }
                                 }
@@ -3632,11 +3633,11 @@ public class NormalWaveData : MonoBehaviour
                                         {
                                             PatternOfBossChild editPatternCombination = new PatternOfBossChild();
                                             editPatternCombination.bosschildSpawnType = (BossChildSpawnType)Convert.ToInt32(keyOfChild["T"]);
-                                            editPatternCombination.SpawnPos.x = (float)Convert.ToDouble(keyOfChild["X"]);
-                                            editPatternCombination.SpawnPos.y = (float)Convert.ToDouble(keyOfChild["Y"]);
-                                            editPatternCombination.Angle = (float)Convert.ToDouble(keyOfChild["A"]);
-                                            editPatternCombination.Distance = (float)Convert.ToDouble(keyOfChild["D"]);
-                                            editPatternCombination.WaitingTime = (float)Convert.ToDouble(keyOfChild["W"]);
+                                            editPatternCombination.SpawnPos.x = (float)Convert.ToDouble(keyOfChild["X"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.SpawnPos.y = (float)Convert.ToDouble(keyOfChild["Y"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.Angle = (float)Convert.ToDouble(keyOfChild["A"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.Distance = (float)Convert.ToDouble(keyOfChild["D"], CultureInfo.InvariantCulture);
+                                            editPatternCombination.WaitingTime = (float)Convert.ToDouble(keyOfChild["W"], CultureInfo.InvariantCulture);
                                             editwave_child.patterns.Add(editPatternCombination);
                                         }
                                     }
@@ -3661,20 +3662,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.Count = (int)Convert.ToInt32(ht["MaxCount"]);
             editwave.WaitingTime = (int)Convert.ToInt32(ht["WaitingTime"]);
         }
@@ -3682,20 +3683,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.Count = (int)Convert.ToInt32(ht["NC"]);
             editwave.WaitingTime = (int)Convert.ToInt32(ht["WT"]);
         }
@@ -3714,27 +3715,27 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             // IsFree, direction, shakerType and the height bounds are read only in the long
             // layout.
             editwave.IsFree = (bool)Convert.ToBoolean(ht["IsFree"]);
             editwave.direction = (SpawnDirection)Convert.ToInt32(ht["direction"]);
             editwave.shakerType = (ShakerType)Convert.ToInt32(ht["shakerType"]);
-            editwave.MinHeight = (float)Convert.ToDouble(ht["MinHeight"]);
-            editwave.MaxHeight = (float)Convert.ToDouble(ht["MaxHeight"]);
+            editwave.MinHeight = (float)Convert.ToDouble(ht["MinHeight"], CultureInfo.InvariantCulture);
+            editwave.MaxHeight = (float)Convert.ToDouble(ht["MaxHeight"], CultureInfo.InvariantCulture);
         }
         else
         {
@@ -3752,20 +3753,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WaveName"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RandomSpawn"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RateOfSpawn"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RandomStartTime"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PreventOverlap"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["StartTime"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LastTime"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MinIntervalTime"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["MaxIntervalTime"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["Level"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RateOfEasy"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RateOfNormal"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RateOfHard"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["spawnType"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["spawnposX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["spawnposY"], CultureInfo.InvariantCulture);
             editwave.IsPattern = (bool)Convert.ToBoolean(ht["IsPattern"]);
             editwave.PatternIndex = (int)Convert.ToInt32(ht["PatternIndex"]);
             // Convert.ToInt32 rounds a numeric SpawnPos to the nearest even integer. On text it
@@ -3776,20 +3777,20 @@ public class NormalWaveData : MonoBehaviour
         {
             editwave.WaveName = ht["WN"].ToString();
             editwave.RandomSpawn = (int)Convert.ToInt32(ht["RD"]);
-            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"]);
+            editwave.RateOfSpawn = (float)Convert.ToDouble(ht["RS"], CultureInfo.InvariantCulture);
             editwave.RandomStartTime = (bool)Convert.ToBoolean(ht["RST"]);
-            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"]);
-            editwave.StartTime = (float)Convert.ToDouble(ht["ST"]);
-            editwave.LastTime = (float)Convert.ToDouble(ht["LT"]);
-            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"]);
-            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"]);
+            editwave.PreventOverlap = (float)Convert.ToDouble(ht["PO"], CultureInfo.InvariantCulture);
+            editwave.StartTime = (float)Convert.ToDouble(ht["ST"], CultureInfo.InvariantCulture);
+            editwave.LastTime = (float)Convert.ToDouble(ht["LT"], CultureInfo.InvariantCulture);
+            editwave.MinIntervalTime = (float)Convert.ToDouble(ht["MT"], CultureInfo.InvariantCulture);
+            editwave.MaxIntervalTime = (float)Convert.ToDouble(ht["XT"], CultureInfo.InvariantCulture);
             editwave.Level = (int)Convert.ToInt32(ht["L"]);
-            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"]);
-            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"]);
-            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"]);
+            editwave.RateOfEasy = (float)Convert.ToDouble(ht["RE"], CultureInfo.InvariantCulture);
+            editwave.RateOfNormal = (float)Convert.ToDouble(ht["RN"], CultureInfo.InvariantCulture);
+            editwave.RateOfHard = (float)Convert.ToDouble(ht["RH"], CultureInfo.InvariantCulture);
             editwave.spawnType = (SpawnType)Convert.ToInt32(ht["SPT"]);
-            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"]);
-            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"]);
+            editwave.spawnposX = (float)Convert.ToDouble(ht["SX"], CultureInfo.InvariantCulture);
+            editwave.spawnposY = (float)Convert.ToDouble(ht["SY"], CultureInfo.InvariantCulture);
             editwave.IsPattern = (bool)Convert.ToBoolean(ht["IP"]);
             editwave.PatternIndex = (int)Convert.ToInt32(ht["PI"]);
             editwave.SpawnPos = (int)Convert.ToInt32(ht["SP"]);
@@ -3804,11 +3805,11 @@ public class NormalWaveData : MonoBehaviour
     {
         if (Origin)
         {
-            return (float)Convert.ToDouble(ht["WaveCutLine"]);
+            return (float)Convert.ToDouble(ht["WaveCutLine"], CultureInfo.InvariantCulture);
         }
         else
         {
-            return (float)Convert.ToDouble(ht["W"]);
+            return (float)Convert.ToDouble(ht["W"], CultureInfo.InvariantCulture);
         }
     }
 
@@ -3820,12 +3821,12 @@ public class NormalWaveData : MonoBehaviour
         if (Origin)
         {
             editHiddenMission.missionType = (HiddenMissionType)Convert.ToInt32(ht["missionType"]);
-            editHiddenMission.TargetValue  = (float)Convert.ToDouble(ht["TargetValue"]);
+            editHiddenMission.TargetValue  = (float)Convert.ToDouble(ht["TargetValue"], CultureInfo.InvariantCulture);
         }
         else
         {
             editHiddenMission.missionType = (HiddenMissionType)Convert.ToInt32(ht["missionType"]);
-            editHiddenMission.TargetValue = (float)Convert.ToDouble(ht["TargetValue"]);
+            editHiddenMission.TargetValue = (float)Convert.ToDouble(ht["TargetValue"], CultureInfo.InvariantCulture);
         }
 
         return editHiddenMission;
