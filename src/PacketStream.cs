@@ -17,7 +17,9 @@ public class PacketStream {
         if( length == 0 )
             return null;
 
-        if( bufferIndex < 0 || bufferIndex + 1 >= buffer.Length )
+        int available = System.Math.Min(bufferIndex + length, buffer.Length);
+
+        if( bufferIndex < 0 || bufferIndex + 1 >= available )
             return null;
 
         int size = PacketSize();
@@ -25,7 +27,7 @@ public class PacketStream {
         if( size < Packet.PACKETHEADERSIZE )
             return null;
 
-        if( size > buffer.Length - bufferIndex )
+        if( size > available - bufferIndex )
             return null;
 
         Packet retPack = new Packet(buffer, bufferIndex, bufferIndex + size);
