@@ -205,7 +205,7 @@ public class Popup_Pause : MonoBehaviour {
 		// and loads scene 5; every other case loads scene 4.
 		if (PlayerPrefs.GetInt("IsClear", 0) == 1)
 		{
-			if (GameManager.StageIndex == 29)
+			if (GameManager.StageIndex == 29 && GameManager.EpisodeIndex >= 0 && GameManager.EpisodeIndex <= 2)
 			{
 				if (GameManager.EpisodeIndex == 0)
 				{
