@@ -43,6 +43,7 @@ public class Popup_Revival : MonoBehaviour
 		else
 		{
 			GO_FreeRevive.SetActive(false);
+			CanClick = true;
 			FinishGame();
 		}
 	}
