@@ -85,9 +85,9 @@ public class PowerShot_SATI5 : MonoBehaviour {
 		// Keeps FixedUpdate idle until the appear sequence ends.
 		On = false;
 		
-		// Replaces the OpenPos given to Init with a random on-screen point, so the approach heads
-		// there instead.
-		FindNextTarget();
+		// Keeps the OpenPos given to Init when flying there; otherwise picks a random on-screen
+		// point.
+		if(GoToTargetPos == false) FindNextTarget();
 		MovingSpeed = CVSATI.PowerShot_SATI5_MovingSpeedInAppear * Mng_Resolution.ScreenRate;
 		Direction = TargetPos - this.transform.position;
 		Direction.Normalize();
