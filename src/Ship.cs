@@ -20,6 +20,7 @@ public class Ship : MonoBehaviour {
     private ShieldShip shieldShip = null;
 
     private bool OnActive = false;
+    private bool IsDead = false;
 
     /// <summary>
     /// The TmpLevel argument is always overwritten from the current mission, episode and stage, so
@@ -27,6 +28,7 @@ public class Ship : MonoBehaviour {
     /// </summary>
     public void Init(SpawnType spawnType, int TmpLevel) {
         this.OnActive = false;
+        this.IsDead = false;
 
         // Both counters are decremented only in Die, so every Init must be matched by exactly one
         // Die.
@@ -297,6 +299,11 @@ public class Ship : MonoBehaviour {
     /// destruction spends a remaining ship and may end the game at zero.
     /// </summary>
     private void Die(bool ByAttack) {
+        if(this.IsDead) {
+            return;
+        }
+        this.IsDead = true;
+
         Mng_Wave.DecreaseCountOfEnemies();
 
         Spawner_Ship.CurrentShipCount--;
