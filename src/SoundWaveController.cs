@@ -15,6 +15,7 @@ public class SoundWaveController : MonoBehaviour
 	int ComboIndex;
 
 	bool OnFullPower = false;
+	bool IsDead = false;
 	Vector3 LastPos;
 
 	#region SoundwaveSetting
@@ -291,6 +292,9 @@ public class SoundWaveController : MonoBehaviour
 	/// frees the combo slot and path, and fades out the particles.
 	/// </summary>
 	public void Die(bool TmpOnFullPower){
+		if(IsDead)
+			return;
+		IsDead = true;
 
 		Mng_Controller.CurrentSoundWaveCount --;
 		if(TmpOnFullPower){
