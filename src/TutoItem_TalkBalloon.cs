@@ -42,6 +42,7 @@ public class TutoItem_TalkBalloon : MonoBehaviour
   // Skip mothod 연결
   UIButton Btn_Block = GetComponentInChildren<UIButton>();
   Btn_Block.methodToInvoke = "Skip";
+  StopCoroutine( "TwinkleEndArrow" );
   Ps_EndArrow.SetActive(false);
  }
  
@@ -80,7 +81,8 @@ public class TutoItem_TalkBalloon : MonoBehaviour
  System.Collections.IEnumerator PlayMessageCoroutine( string message )
  {
   Fnt_Note.Text = message;
-  StartCoroutine( TwinkleEndArrow() );
+  StopCoroutine( "TwinkleEndArrow" );
+  StartCoroutine( "TwinkleEndArrow" );
   yield return new WaitForSeconds( 0.6f );
   IsSkip = true;
  }

@@ -107,6 +107,11 @@ namespace UnityEngine
 			return co;
 		}
 
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
+
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			object r = Messages.Call(this, methodName, value);
