@@ -859,7 +859,9 @@ public class Mng_ScrollingStage : MonoBehaviour
 				for(int j = 0; j < skeletons.Length; j++)
 				{
 					strBuilder.AppendFormat("{0}{1}", (episode - 1), skeletons[j].name);
-					skeletons[j].state.SetAnimation(0, strBuilder.ToString(), true);
+					Spine.TrackEntry current = skeletons[j].state.GetCurrent(0);
+					if(current == null || current.Animation.Name != strBuilder.ToString())
+						skeletons[j].state.SetAnimation(0, strBuilder.ToString(), true);
 					strBuilder.Remove(0, strBuilder.Length);
 				}			
 			}
@@ -876,7 +878,9 @@ public class Mng_ScrollingStage : MonoBehaviour
 				for(int j = 0; j < skeletons.Length; j++)
 				{
 					strBuilder.AppendFormat("{0}{1}", episode, skeletons[j].name);
-					skeletons[j].state.SetAnimation(0, strBuilder.ToString(), true);
+					Spine.TrackEntry current = skeletons[j].state.GetCurrent(0);
+					if(current == null || current.Animation.Name != strBuilder.ToString())
+						skeletons[j].state.SetAnimation(0, strBuilder.ToString(), true);
 					strBuilder.Remove(0, strBuilder.Length);
 				}			
 			}
