@@ -160,10 +160,10 @@ public class Mng_ScrollingStage : MonoBehaviour
 			{
 				// Each foliage child name must have a third underscore-separated part that parses
 				// as an int. The list is ordered by that number, lowest first.
-				int test1 = int.Parse( grasses[i].name.Split('_')[2]);
-				int test2 = int.Parse( grasses[j].name.Split('_')[2]);
+				int number1 = int.Parse( grasses[i].name.Split('_')[2]);
+				int number2 = int.Parse( grasses[j].name.Split('_')[2]);
 
-				if(test1 > test2)
+				if(number1 > number2)
 				{
 					Transform temp = grasses[i];
 					grasses[i] = grasses[j];
