@@ -1,5 +1,5 @@
 // The scene table: for each scene number, the root objects and the src components on them that the scene holds,
-// with the few inspector values a scene must set. Scene graph: shared/gaps/jobs.md.
+// with the few inspector values a scene must set.
 using System;
 using UnityEngine;
 using static Parts;

@@ -1,4 +1,4 @@
-// The lobby's menu boxes (issue 8, first half): options and cheats, daily mission, daily gift, dictionary,
+// The lobby's menu boxes: options and cheats, daily mission, daily gift, dictionary,
 // refrigerator, heroes and passive skills, opened from the lobby's buttons as the player opens them.
 using System;
 using System.Collections;
