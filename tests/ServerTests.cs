@@ -58,6 +58,16 @@ public class ServerTests : IDisposable
 		game.StaticCall("StageManager", "SetStageRecord", record);
 	}
 
+	// Signed in, the server goes down and a play of stage 1-1 (700) fails to go up this many times.
+	static object FailedToSend(GameSession game, int failures)
+	{
+		object mng = LogIn(game);
+		Proxy(ClosedPort());
+		Played(game, 700);
+		game.Until(() => (int)GameSession.Field(mng, "retryCount") == failures);
+		return mng;
+	}
+
 	static int Gold(GameSession game)
 	{
 		return (int)GameSession.Call(GameSession.Field(game.Static("GameData", "userinfo"), "Gold"), "get");
@@ -161,10 +171,7 @@ public class ServerTests : IDisposable
 			Proxy(server.Port);
 			using (GameSession game = Returning())
 			{
-				object mng = LogIn(game);
-				Proxy(ClosedPort());
-				Played(game, 700);
-				game.Until(() => (int)GameSession.Field(mng, "retryCount") == 1);
+				object mng = FailedToSend(game, 1);
 				Assert.Equal(1, Queue(mng).Count);
 				Assert.Null(server.Service.GetBestScore(UserId, 0, 0));
 
@@ -185,12 +192,9 @@ public class ServerTests : IDisposable
 			using (GameSession game = Returning())
 			{
 				prefs = game.PrefsPath;
-				object mng = LogIn(game);
-				Proxy(ClosedPort());
-				Played(game, 700);
-				game.Until(() => (int)GameSession.Field(mng, "retryCount") == 3);
+				object mng = FailedToSend(game, 3);
 
-				// back, but this run sends nothing more
+				// back, but nothing more is sent while the game asks the server nothing
 				Proxy(server.Port);
 				game.Run("frames 400");
 				Assert.Equal(1, Queue(mng).Count);
@@ -212,10 +216,7 @@ public class ServerTests : IDisposable
 			Proxy(server.Port);
 			using (GameSession game = Returning())
 			{
-				object mng = LogIn(game);
-				Proxy(ClosedPort());
-				Played(game, 700);
-				game.Until(() => (int)GameSession.Field(mng, "retryCount") == 3);
+				object mng = FailedToSend(game, 3);
 
 				// back: the Ready box asks for the stage's ranking, which the server gets again
 				Proxy(server.Port);
