@@ -118,6 +118,9 @@ public class MessageBox_PowerPlaying : MessageBoxParent
 				break;
 		}
 
+		// The weights are shared out on a copy, so the CV tables stay as they are.
+		fProbTable = (float[])fProbTable.Clone();
+
 		// If no slot is reached (empty table, or weights summing below the roll), page 0 is used.
 		int iSelectIndex = 0;
 		if (fProbTable.Length > 0)
@@ -233,8 +236,8 @@ public class MessageBox_PowerPlaying : MessageBoxParent
 
 	/// <summary>
 	/// Sets Prob[TargetIndex] to zero and shares its weight equally among the other slots that
-	/// still have weight. The result is written into the array passed in, which is returned, so the
-	/// CV tables are changed too. Example: [10,20,30,40] with target 1 becomes
+	/// still have weight. The result is written into the array passed in, which is returned (RandomCreate
+	/// passes a copy of the CV table). Example: [10,20,30,40] with target 1 becomes
 	/// [16.67,0,36.67,46.67].
 	/// </summary>
 	float[] DividedProbability(float[] Prob, int TargetIndex)

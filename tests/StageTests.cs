@@ -569,6 +569,8 @@ public class StageTests : IDisposable
 		{
 			Assert.True(Until(game, () => game.Find("MessageBox_PowerPlaying") != null, 1500));
 			object box = game.Find("MessageBox_PowerPlaying");
+			// the page drawn leaves the game's weights as they are (no pet yet: the pet page's share went elsewhere)
+			Assert.Equal(15f, ((float[])game.Static("CV", "PowerUpValue_Normal"))[4]);
 			// the bomb page, as the box's paging shows it
 			GameSession.Call(box, "Init");
 			GameSession.Call(box, "Create", Enum.Parse(game.Game.GetType("PowerUp", true), "Item_Bomb"));
