@@ -99,9 +99,7 @@ public struct CVDailyMission
                 break;
             // 별이 처치
             case MissionKind.A_1_EnemiesKill_StarFruits:
-                // Level 0 here yields -1, and no guard below changes it, so callers receive a
-                // negative target for this level.
-                arrayValue = new int[3] { -1, 3, 5 };
+                arrayValue = new int[3] { 1, 3, 5 };
                 break;
 
             // 사과우주선 처치 0,1,2
@@ -160,8 +158,7 @@ public struct CVDailyMission
                 break;
                 // 출석체크
             case MissionKind.B_1_GoCat:
-                // Level 1 yields -1, passed through unchanged like the StarFruits entry.
-                arrayValue = new int[3] { 1, -1, 2 };
+                arrayValue = new int[3] { 1, 1, 2 };
                 break;
                 // 게임플레이
             case MissionKind.B_1_GamePlay:

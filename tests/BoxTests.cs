@@ -161,6 +161,10 @@ public class BoxTests : IDisposable
 			object daily = game.Find("Mng_DailyMission");
 			IList missions = (IList)GameSession.Call(daily, "GetMission");
 			object play = GameSession.Field(missions[0], "mKind");
+			// every target is a count to reach, at every level
+			foreach (object kind in Enum.GetValues(play.GetType()))
+				for (int level = 0; level < 3; level++)
+					Assert.True((int)game.StaticCall("CVDailyMission", "GetMissionStandardValue", kind, level) >= 0, kind + " " + level);
 			GameSession.Call(daily, "AddValue", play, 2);
 			game.Run("click Btn_Play", "frames 30", "click Btn_Mission", "frames 30");
 			string screen = Screen(game, "MessageBox_DailyMission(Clone)");
