@@ -3,6 +3,7 @@ using UnityEngine;
 public class PacketStream {
     public byte[] buffer;
     int bufferIndex;
+    public int Left;    // bytes of a packet not yet whole, kept at the front of buffer for the next read
 
     public PacketStream() {
         buffer = new byte[Packet.PACKETSIZE];
@@ -37,7 +38,9 @@ public class PacketStream {
         return retPack;
     }
 
-    public void Clear() {
+    public void Clear(int left) {
+        System.Buffer.BlockCopy(buffer, bufferIndex, buffer, 0, left);
+        Left = left;
         bufferIndex = 0;
     }
 }

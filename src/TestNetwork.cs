@@ -83,6 +83,7 @@ public class TestNetwork : MonoBehaviour {
 
 
             if (bytesRead > 0) {
+                bytesRead += state.Packet.Left;
                 Packet pak = state.Packet.GetPacket(bytesRead);
 
                 while (pak != null) {
@@ -91,8 +92,8 @@ public class TestNetwork : MonoBehaviour {
                     bytesRead -= pak.Size;
                     pak = state.Packet.GetPacket(bytesRead);
                 }
-                state.Packet.Clear();
-                client.BeginReceive(state.Packet.buffer, 0, state.Packet.buffer.Length, SocketFlags.None, new AsyncCallback(ReceiveCallback), state);
+                state.Packet.Clear(bytesRead);
+                client.BeginReceive(state.Packet.buffer, bytesRead, state.Packet.buffer.Length - bytesRead, SocketFlags.None, new AsyncCallback(ReceiveCallback), state);
             }
         }
 
