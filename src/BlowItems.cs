@@ -42,8 +42,6 @@ public class BlowItems : MonoBehaviour
 
         EnlargeSpeed *= Mng_Resolution.ScreenRate;
         MovingSpeed *= Mng_Resolution.ScreenRate;
-        // MaxDistance is scaled here, but the distance to the origin it was measured from is not.
-        MaxDistance *= Mng_Resolution.ScreenRate;
     }
 
     void FixedUpdate()
